@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.Tilemaps;
+namespace ELLEDEX.Builder
+{
+    /// <summary>
+    /// Paints tileToPaint into each cell the cursor enters while the left button is held.
+    /// </summary>
+    public class TilemapPainter : MonoBehaviour
+    {
+        public Tilemap tilemap;
+        public TileBase tileToPaint;
+        private Vector3Int startPos;
+        private bool isDragging;
+        [SerializeField] Camera m_mainCamera;
+        void Awake()
+        {
+            
+        }
+        void Update()
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                Vector3 mousePos = m_mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                startPos = tilemap.WorldToCell(mousePos);
+                tilemap.SetTile(startPos, tileToPaint);
+                isDragging = true;
+            }
+
+            if (Input.GetMouseButton(0) && isDragging)
+            {
+                Vector3 mousePos = m_mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                Vector3Int currentPos = tilemap.WorldToCell(mousePos);
+
+                // Writes only when the cursor changes cell. A fast drag can jump several cells in
+                // one frame, and only the cell it lands on is painted.
+                if (currentPos != startPos)
+                {
+                    tilemap.SetTile(currentPos, tileToPaint);
+                    startPos = currentPos;
+                }
+            }
+
+            if (Input.GetMouseButtonUp(0))
+            {
+                isDragging = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace ELLEDEX
+{
+    /// <summary>
+    /// Without numbers, ASC is zero and the default.
+    /// </summary>
+    public enum OrderBy
+    {
+        ASC,
+        DESC 
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using I2.Loc;
+using UnityEngine;
+
+namespace ELLEDEX
+{
+    /// <summary>
+    /// Panel of unit types buyable from the built factories.
+    /// </summary>
+    public class PanelPlayerUnit : MonoBehaviour
+    {
+        [SerializeField] private UIGridPlayerUnity _itemPrefab;
+
+        [SerializeField] private RectTransform _itemParent;
+
+        public UnityEngine.Events.UnityEvent onMoneyNeed;
+        public UnityEngine.Events.UnityEvent onPopNeed;
+
+        private List<ConfAssetItemShip> _unitList = new List<ConfAssetItemShip>();
+
+        private void OnEnable()
+        {
+            GameEvent.OnUnityFactoryBuild += OnUnityFactoryBuild;
+            GameEvent.OnUnityFactoryDestroy += OnUnityFactoryDestroy;
+        }
+
+        private void OnDisable()
+        {
+            GameEvent.OnUnityFactoryBuild -= OnUnityFactoryBuild;
+            GameEvent.OnUnityFactoryDestroy -= OnUnityFactoryDestroy;
+        }
+
+        /// <summary>
+        /// A type is removed even if another standing factory still offers it.
+        /// </summary>
+        private void OnUnityFactoryDestroy(UnitFactory factory)
+        {
+            var ships = factory.ConfAssetShips;
+            for (var i = 0; i < ships.Count; i++)
+            {
+                // Contains before Remove is redundant with List.Remove but harmless.
+                if (_unitList.Contains(ships[i]))
+                {
+                    _unitList.Remove(ships[i]);
+                }
+            }
+
+            Refresh();
+        }
+
+        private void OnUnityFactoryBuild(UnitFactory factory)
+        {
+            var ships = factory.ConfAssetShips;
+            for (var i = 0; i < ships.Count; i++)
+            {
+                // Each unit type appears once, however many factories offer it.
+                if (!_unitList.Contains(ships[i]))
+                {
+                    _unitList.Add(ships[i]);
+                }
+            }
+
+            Refresh();
+        }
+
+        /// <summary>
+        /// Every child is destroyed and recreated; Destroy defers to frame end, so old and new
+        /// items coexist for one frame.
+        /// </summary>
+        private void Refresh()
+        {
+            foreach (Transform child in _itemParent)
+            {
+                Destroy(child.gameObject);
+            }
+
+            foreach (var item in _unitList)
+            {
+                var obj = Instantiate(_itemPrefab, _itemParent);
+                obj.SetData(item, onMoneyNeed, onPopNeed);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ELLEDEX
+{
+    /// <summary>
+    /// Adds nothing to SceneObject.
+    /// </summary>
+    public class SceneCreature : SceneObject
+    { }
+}
