@@ -1,0 +1,37 @@
+// The host: Unity's part for the game's scripts. Subcommands try the helper parts:
+//   translate-setup APPID SECRET     stores the translation API's app id and secret (PlayerPrefs)
+//   translate TEXT FROM TO           prints TranslateBaidu.Translate(TEXT, FROM, TO)
+//   pointer X Y                      moves the mouse, clicks, and prints what PointerUtility reads
+using System;
+using ELLEDEX;
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        switch (args.Length > 0 ? args[0] : "")
+        {
+            case "translate-setup" when args.Length == 3:
+                TranslateBaidu.AppId = args[1];
+                TranslateBaidu.SecretKey = args[2];
+                return 0;
+            case "translate" when args.Length == 4:
+                Console.WriteLine(TranslateBaidu.Translate(args[1], args[2], args[3]));
+                return 0;
+            case "pointer" when args.Length == 3:
+                Mouse.current.position.Set(new Vector2(float.Parse(args[1]), float.Parse(args[2])));
+                Mouse.current.leftButton.Set(true);
+                Engine.Step();
+                Console.WriteLine($"position {PointerUtility.GetPointerPosition()} pressed {PointerUtility.IsPointerPressedThisFrame()}");
+                Mouse.current.leftButton.Set(false);
+                Engine.Step();
+                Console.WriteLine($"released {PointerUtility.IsPointerReleasedThisFrame()} cancel {PointerUtility.IsPointerCancel()}");
+                return 0;
+            default:
+                Console.Error.WriteLine("usage: translate-setup APPID SECRET | translate TEXT FROM TO | pointer X Y");
+                return 2;
+        }
+    }
+}
