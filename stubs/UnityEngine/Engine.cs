@@ -21,8 +21,8 @@ namespace UnityEngine
         /// <summary>Length of one frame in seconds of unscaled time.</summary>
         public static float FrameLength = 0.02f;
 
-        /// <summary>Hooks run each frame at the point Unity runs them: input before FixedUpdate, physics after it.</summary>
-        public static event Action BeforeFrame, AfterFixedUpdate;
+        /// <summary>Hooks run each frame at the point Unity runs them: input before FixedUpdate, physics after it, animation after Update.</summary>
+        public static event Action BeforeFrame, AfterFixedUpdate, AfterUpdate;
 
         /// <summary>Forgets every object and resets the clock: a fresh start of the player.</summary>
         public static void Reset()
@@ -59,6 +59,7 @@ namespace UnityEngine
             foreach (var b in Live()) Call(b, "Update", null);
             RunInvokes();
             ResumeCoroutines(c => c.Ready() && !(c.m_waiting is WaitForEndOfFrame) && !(c.m_waiting is WaitForFixedUpdate));
+            AfterUpdate?.Invoke();
             foreach (var b in Live()) Call(b, "LateUpdate", null);
             ResumeCoroutines(c => c.m_waiting is WaitForEndOfFrame);
             RunDestroys();
