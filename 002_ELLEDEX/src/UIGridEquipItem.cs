@@ -1,4 +1,3 @@
-using Lean.Gui;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using City;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 
