@@ -21,6 +21,16 @@ namespace ELLEDEX
     }
 
     /// <summary>
+    /// The levels of one skill type's skills.
+    /// </summary>
+    [System.Serializable]
+    public class SaveSkillTypeData
+    {
+        public UIGridSkillSelect.SkillType skillType;
+        public List<SaveSkillLevel> skills = new List<SaveSkillLevel>();
+    }
+
+    /// <summary>
     /// 保存背包的ITEM数据
     /// </summary>
     [System.Serializable]

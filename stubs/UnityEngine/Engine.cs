@@ -35,6 +35,8 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             Time.Reset();
             InputSystem.InputDevices.Reset();
+            SceneManagement.SceneManager.Reset();
+            AssetData.ClearCache();
         }
 
         public static void Step(int frames = 1)

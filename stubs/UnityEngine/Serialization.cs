@@ -18,18 +18,35 @@ namespace UnityEngine
         {
             if (s_cache.TryGetValue(type, out var fields)) return fields;
             var list = new List<FieldInfo>();
-            for (var t = type; t != null && t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            for (var t = type; t != null && t != typeof(object) && !s_engineBases.Contains(t); t = t.BaseType)
             {
+                int at = 0;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized) continue;
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && f.GetCustomAttribute<SerializeReference>() == null) continue;
+                    // The stand-ins keep an engine component's settings in public auto-properties.
+                    bool setting = t.Assembly == typeof(Object).Assembly && IsPublicProperty(t, Name(f));
+                    if (!f.IsPublic && !setting && f.GetCustomAttribute<SerializeField>() == null && f.GetCustomAttribute<SerializeReference>() == null) continue;
                     if (!IsSerializable(f.FieldType)) continue;
-                    list.Add(f);
+                    list.Insert(at++, f);
                 }
             }
-            list.Reverse();
             return s_cache[type] = list.ToArray();
+        }
+
+        static readonly HashSet<Type> s_engineBases = new HashSet<Type>
+        {
+            typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(ScriptableObject), typeof(Transform),
+        };
+
+        /// <summary>The name a field is serialized under: an auto-property's backing field goes by the property's name.</summary>
+        public static string Name(FieldInfo f) =>
+            f.Name.StartsWith("<") && f.Name.EndsWith(">k__BackingField") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
+
+        static bool IsPublicProperty(Type t, string name)
+        {
+            var p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            return p != null && p.GetMethod != null && p.SetMethod != null && p.SetMethod.IsPublic;
         }
 
         public static bool IsSerializable(Type t)
@@ -60,6 +77,7 @@ namespace UnityEngine
             {
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = p.Writable = true;
+                p.PropertyName = SerializedFields.Name((FieldInfo)member);
                 return p;
             }
         }

@@ -75,12 +75,13 @@ namespace UnityEngine
     /// <summary>
     /// Layers, tags and the 2D layer collision matrix. Unity keeps them in the project settings;
     /// here they are read from a JSON file: {"layers": ["Default", …], "tags": [...],
-    /// "ignoreCollisions": [["Player", "PlayerBullet"], …]}.
+    /// "ignoreCollisions": [["Player", "PlayerBullet"], …], "gravity": [0, 0]} (2D gravity, default (0, -9.81)).
     /// </summary>
     public static class ProjectSettings
     {
         public static string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
         public static string[] Tags = { "Untagged", "Respawn", "Finish", "EditorOnly", "MainCamera", "Player", "GameController" };
+        public static Vector2 Gravity = new Vector2(0f, -9.81f);
         static readonly HashSet<(int, int)> s_ignored = new HashSet<(int, int)>();
 
         public static void Load(string file)
@@ -88,6 +89,7 @@ namespace UnityEngine
             var json = JObject.Parse(File.ReadAllText(file));
             Layers = json["layers"]?.ToObject<string[]>() ?? Layers;
             Tags = json["tags"]?.ToObject<string[]>() ?? Tags;
+            if (json["gravity"] is JArray g) Gravity = new Vector2((float)g[0], (float)g[1]);
             s_ignored.Clear();
             foreach (var pair in json["ignoreCollisions"] ?? new JArray())
                 IgnoreLayerCollision(LayerMask.NameToLayer((string)pair[0]), LayerMask.NameToLayer((string)pair[1]), true);

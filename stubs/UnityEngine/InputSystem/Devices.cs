@@ -1,5 +1,6 @@
-// Stand-in for the Input System's pointer and keyboard devices. The host feeds them with Press,
-// Release and Move; a change made between frames counts for the next frame, as a queued event would.
+// Stand-in for the Input System's devices and settings. The host feeds the controls with Set; a change
+// made between frames counts from the next frame, as a queued event would, and then the actions update.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.InputSystem.Controls
@@ -8,6 +9,7 @@ namespace UnityEngine.InputSystem.Controls
     {
         public string name { get; internal set; }
         public string path { get; internal set; }
+        internal virtual void Apply() { }
     }
 
     public abstract class InputControl<TValue> : InputControl where TValue : struct
@@ -32,7 +34,7 @@ namespace UnityEngine.InputSystem.Controls
             InputDevices.Queue(this);
         }
 
-        internal void Apply()
+        internal override void Apply()
         {
             if (m_pending == m_pressed) return;
             m_pressed = m_pending;
@@ -48,10 +50,25 @@ namespace UnityEngine.InputSystem.Controls
 
     public class Vector2Control : InputControl<Vector2>
     {
-        Vector2 m_value;
+        Vector2 m_value, m_pending;
+        internal bool m_delta;
         public override Vector2 ReadValue() => m_value;
-        /// <summary>Host side: the new value.</summary>
-        public void Set(Vector2 value) => m_value = value;
+
+        /// <summary>Host side: the value from the next frame. A delta control (scroll, in notches; delta)
+        /// adds up what is set between frames and goes back to zero the frame after.</summary>
+        public void Set(Vector2 value)
+        {
+            m_pending = m_delta ? m_pending + value : value;
+            InputDevices.Queue(this);
+        }
+
+        internal override void Apply()
+        {
+            m_value = m_pending;
+            if (!m_delta || (m_value.x == 0f && m_value.y == 0f)) return;
+            m_pending = Vector2.zero;
+            InputDevices.Queue(this);
+        }
     }
 
     public class TouchControl : InputControl
@@ -68,12 +85,16 @@ namespace UnityEngine.InputSystem
     public abstract class InputDevice
     {
         public string name => GetType().Name;
+        internal virtual InputControl FindControl(string name) => null;
     }
 
     public class Pointer : InputDevice
     {
         public Vector2Control position { get; } = new Vector2Control { name = "position", path = "/Mouse/position" };
-        public Vector2Control delta { get; } = new Vector2Control { name = "delta" };
+        public Vector2Control delta { get; } = new Vector2Control { name = "delta", m_delta = true };
+
+        internal override InputControl FindControl(string name) =>
+            name == "position" ? position : name == "delta" ? (InputControl)delta : null;
     }
 
     public class Mouse : Pointer
@@ -82,7 +103,25 @@ namespace UnityEngine.InputSystem
         public ButtonControl leftButton { get; } = new ButtonControl { name = "leftButton", path = "/Mouse/leftButton" };
         public ButtonControl rightButton { get; } = new ButtonControl { name = "rightButton", path = "/Mouse/rightButton" };
         public ButtonControl middleButton { get; } = new ButtonControl { name = "middleButton", path = "/Mouse/middleButton" };
-        public Vector2Control scroll { get; } = new Vector2Control { name = "scroll", path = "/Mouse/scroll" };
+        public Vector2Control scroll { get; } = new Vector2Control { name = "scroll", path = "/Mouse/scroll", m_delta = true };
+
+        internal override InputControl FindControl(string name)
+        {
+            switch (name)
+            {
+                case "leftbutton": return leftButton;
+                case "rightbutton": return rightButton;
+                case "middlebutton": return middleButton;
+                case "scroll": return scroll;
+                default: return base.FindControl(name);
+            }
+        }
+    }
+
+    public class Gamepad : InputDevice
+    {
+        public static Gamepad current { get; internal set; }
+        public Vector2Control rightStick { get; } = new Vector2Control { name = "rightStick", path = "/Gamepad/rightStick" };
     }
 
     public class Touchscreen : Pointer
@@ -95,6 +134,28 @@ namespace UnityEngine.InputSystem
     {
         public static Keyboard current { get; internal set; } = new Keyboard();
         readonly Dictionary<Key, KeyControl> m_keys = new Dictionary<Key, KeyControl>();
+        static readonly Dictionary<string, Key> s_names = KeyNames();
+
+        static string ControlName(Key key)
+        {
+            var n = key.ToString();
+            return char.ToLowerInvariant(n[0]) + n.Substring(1);
+        }
+
+        // Control names: the lowerCamelCase key name ("leftArrow"); a digit key is also "1".
+        static Dictionary<string, Key> KeyNames()
+        {
+            var names = new Dictionary<string, Key>(StringComparer.OrdinalIgnoreCase) { ["anyKey"] = Key.None };
+            foreach (Key k in Enum.GetValues(typeof(Key)))
+            {
+                if (k == Key.None) continue;
+                names[ControlName(k)] = k;
+                if (k >= Key.Digit1 && k <= Key.Digit0) names[k.ToString().Substring(5)] = k;
+            }
+            return names;
+        }
+
+        internal override InputControl FindControl(string name) => s_names.TryGetValue(name, out var k) ? this[k] : null;
 
         public KeyControl this[Key key]
         {
@@ -102,8 +163,7 @@ namespace UnityEngine.InputSystem
             {
                 if (!m_keys.TryGetValue(key, out var k))
                 {
-                    var n = key.ToString();
-                    var name = char.ToLowerInvariant(n[0]) + n.Substring(1);
+                    var name = ControlName(key);
                     m_keys[key] = k = new KeyControl { keyCode = key, name = name, path = "/Keyboard/" + name };
                 }
                 return k;
@@ -131,6 +191,16 @@ namespace UnityEngine.InputSystem
         public KeyControl iKey => this[Key.I];
         public KeyControl tKey => this[Key.T];
         public KeyControl bKey => this[Key.B];
+        public KeyControl digit1Key => this[Key.Digit1];
+        public KeyControl digit2Key => this[Key.Digit2];
+        public KeyControl digit3Key => this[Key.Digit3];
+        public KeyControl digit4Key => this[Key.Digit4];
+        public KeyControl digit5Key => this[Key.Digit5];
+        public KeyControl digit6Key => this[Key.Digit6];
+        public KeyControl digit7Key => this[Key.Digit7];
+        public KeyControl digit8Key => this[Key.Digit8];
+        public KeyControl digit9Key => this[Key.Digit9];
+        public KeyControl digit0Key => this[Key.Digit0];
     }
 
     public enum Key
@@ -145,36 +215,84 @@ namespace UnityEngine.InputSystem
         F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
     }
 
-    /// <summary>The queue of device changes, applied at the start of each frame.</summary>
+    public class InputSettings
+    {
+        public enum UpdateMode
+        {
+            ProcessEventsInDynamicUpdate = 1,
+            ProcessEventsInFixedUpdate = 2,
+            ProcessEventsManually = 3,
+        }
+
+        public UpdateMode updateMode { get; set; } = UpdateMode.ProcessEventsInDynamicUpdate;
+    }
+
+    public static class InputSystem
+    {
+        public static InputSettings settings { get; internal set; } = new InputSettings();
+    }
+
+    /// <summary>The queue of device changes, applied at the start of a frame, and the update of the actions.</summary>
     public static class InputDevices
     {
-        static readonly List<ButtonControl> s_queued = new List<ButtonControl>();
+        static readonly List<InputControl> s_queued = new List<InputControl>();
         static bool s_hooked;
 
-        internal static void Queue(ButtonControl control)
+        internal static void Hook()
         {
-            if (!s_hooked)
-            {
-                s_hooked = true;
-                Engine.BeforeFrame += Update;
-            }
-            s_queued.Add(control);
+            if (s_hooked) return;
+            s_hooked = true;
+            Engine.BeforeFrame += Update;
         }
 
+        internal static void Queue(InputControl control)
+        {
+            Hook();
+            if (!s_queued.Contains(control)) s_queued.Add(control);
+        }
+
+        // Dynamic mode processes input every frame; fixed mode only in a frame that runs a fixed step
+        // (none while the time scale is 0); manual mode never on its own.
         static void Update()
         {
-            var queued = s_queued.ToArray();
-            s_queued.Clear();
-            foreach (var c in queued) c.Apply();
+            var mode = InputSystem.settings.updateMode;
+            bool fixedStep = Time.timeScale > 0f && Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1E-5f;
+            if (mode == InputSettings.UpdateMode.ProcessEventsInDynamicUpdate
+                || mode == InputSettings.UpdateMode.ProcessEventsInFixedUpdate && fixedStep)
+            {
+                var queued = s_queued.ToArray();
+                s_queued.Clear();
+                foreach (var c in queued) c.Apply();
+                InputAction.UpdateAll();
+            }
+            Input.Step();
         }
 
-        /// <summary>Fresh devices, as at the start of the player.</summary>
+        /// <summary>The control a binding path such as "&lt;Keyboard&gt;/w" names (any case), or null.</summary>
+        internal static InputControl Resolve(string path)
+        {
+            int slash = path == null ? -1 : path.IndexOf('/');
+            if (slash < 2 || path[0] != '<' || path[slash - 1] != '>') return null;
+            InputDevice device;
+            switch (path.Substring(1, slash - 2).ToLowerInvariant())
+            {
+                case "keyboard": device = Keyboard.current; break;
+                case "mouse": case "pointer": device = Mouse.current; break;
+                default: device = null; break;
+            }
+            return device?.FindControl(path.Substring(slash + 1).ToLowerInvariant());
+        }
+
+        /// <summary>Fresh devices and settings, and no action enabled, as at the start of the player.</summary>
         public static void Reset()
         {
             s_queued.Clear();
             Mouse.current = new Mouse();
             Touchscreen.current = new Touchscreen();
             Keyboard.current = new Keyboard();
+            InputSystem.settings = new InputSettings();
+            InputAction.ForgetAll();
+            Input.Reset();
         }
     }
 }
