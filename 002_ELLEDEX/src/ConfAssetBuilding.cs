@@ -17,7 +17,7 @@ namespace ELLEDEX
 		[Serializable]
 		public class ItemToMoney
 		{
-			public Item m_item;
+			public CityBuilderCore.Item m_item;
 			//花费
 			public MoneyType m_moneyType;
 
@@ -42,7 +42,7 @@ namespace ELLEDEX
 		/// </summary>
 		/// <param name="moneyType"></param>
 		/// <returns></returns>
-		public Item GetItemByMoney(MoneyType moneyType)
+		public CityBuilderCore.Item GetItemByMoney(MoneyType moneyType)
 		{
 			// Returns the first match when several rows share a currency type. Returns null when
 			// none match.

@@ -66,7 +66,7 @@ namespace ELLEDEX
         {
             // FireCoolDown is in milliseconds and negatives count as zero: 250 gives a 0.25 s
             // wait.
-            var cooldown = m_conf.GetLevelData(m_level).m_attributes.GetAttributeValue(CharacterAttributeName.FireCoolDown);
+            float cooldown = m_conf.GetLevelData(m_level).m_attributes.GetAttributeValue(CharacterAttributeName.FireCoolDown);
             cooldown = Mathf.Max(0, cooldown);
             cooldown /= 1000f;
             m_isCooldown = true;

@@ -1,10 +1,11 @@
 namespace ELLEDEX
 {
     /// <summary>
-    /// Starts at one, so a default of zero is not a valid difficulty.
+    /// The difficulties start at one: a default of zero is None, not a valid difficulty.
     /// </summary>
     public enum LevelDifficulty
     {
+        None=0,
         ///简单
         Easy=1,
         ///普通

@@ -81,7 +81,7 @@ namespace ELLEDEX
         private void OnMoneyChanged(Money money, long value)
         {
             // Only coin gains count; spending is reported with a negative value and is skipped.
-            if (money.m_type == MoneyType.Coin && value > 0L)
+            if (money.m_type == MoneyType.Gold && value > 0L)
             {
                 m_gold += value;
             }

@@ -641,9 +641,9 @@ namespace ELLEDEX
                     return EquipPos.LeftArm;
                 }
 
-                // A Right-handed weapon takes the first free slot, left before right. If both are
+                // A one-handed weapon takes the first free slot, left before right. If both are
                 // taken it falls through to the left slot.
-                if ((item as EquipWeaponItem).EquipWeaponConfig.m_handType == HandType.Right)
+                if ((item as EquipWeaponItem).EquipWeaponConfig.m_handType == HandType.One)
                 {
                     if (leftItem == null)
                     {
@@ -857,14 +857,14 @@ namespace ELLEDEX
                 return false;
             }
 
-            // A two-handed weapon hides both arm objects. A Right-handed one hides only the left
+            // A two-handed weapon hides both arm objects. A one-handed one hides only the left
             // arm.
             if (config.m_handType == HandType.Two)
             {
                 _armLeft.gameObject.SetActive(false);
                 _armRight.gameObject.SetActive(false);
             }
-            else if (config.m_handType == HandType.Right)
+            else if (config.m_handType == HandType.One)
             {
                 _armLeft.gameObject.SetActive(false);
             }

@@ -106,7 +106,7 @@ namespace ELLEDEX
         protected override void TriggerPrefab(Vector3 hitPoint)
         {
             // No damage type means no hit prefab is spawned.
-            if (Conf.m_damageType == CharacterType.None)
+            if (Conf.m_damageType == DamageType.None)
             {
                 return;
             }

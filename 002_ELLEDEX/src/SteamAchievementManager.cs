@@ -394,7 +394,7 @@ public class SteamAchievementManager : MonoBehaviour
     void OnMoneyChanged(Money money, long value)
     {
         //钱币增加
-        if (money.m_type == MoneyType.Money)
+        if (money.m_type == MoneyType.Gold)
         {
             var achievement = GetAchievement(Achievement.ACH_MONEY_GOLD_10000);
             if (achievement == null)
@@ -405,14 +405,14 @@ public class SteamAchievementManager : MonoBehaviour
             {
                 return;
             }
-            // value is the new balance, not the gain. Only a new high is recorded, capped at
-            // 10000.
-            if (m_moneyGold >= value)
+            // The balance is read from money, since value is the change. Only a new high is
+            // recorded, capped at 10000.
+            if (m_moneyGold >= money.m_value)
             {
                 return;
             }
             m_bStoreStats = true;
-            m_moneyGold = (int)value;
+            m_moneyGold = (int)money.m_value;
             if (m_moneyGold >= 10000)
             {
                 m_moneyGold = 10000;

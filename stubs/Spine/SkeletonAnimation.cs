@@ -84,7 +84,7 @@ namespace Spine.Unity.AttachmentTools
     {
         /// <summary>A copy of a region attachment, at the same place, showing the sprite at its pixel size.
         /// premultiplyAlpha and cloneMeshAsLinked concern drawing and meshes, which the stand-in has not.</summary>
-        public static Attachment GetRemappedClone(this Attachment o, Sprite sprite, UnityEngine.Object sourceMaterial,
+        public static Attachment GetRemappedClone(this Attachment o, Sprite sprite, Material sourceMaterial,
             bool premultiplyAlpha = true, bool cloneMeshAsLinked = true)
         {
             var source = (RegionAttachment)o;
