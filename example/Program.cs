@@ -1,8 +1,11 @@
-// The host: Unity's part for the game's scripts. Subcommands try the helper parts:
+// The host: Unity's part for the game's scripts. With no subcommand it starts the game and reads
+// commands (see Host.cs) from standard input, or from the file named on the command line.
+// Subcommands try the helper parts:
 //   translate-setup APPID SECRET     stores the translation API's app id and secret (PlayerPrefs)
 //   translate TEXT FROM TO           prints TranslateBaidu.Translate(TEXT, FROM, TO)
 //   pointer X Y                      moves the mouse, clicks, and prints what PointerUtility reads
 using System;
+using System.IO;
 using ELLEDEX;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -29,8 +32,17 @@ static class Program
                 Engine.Step();
                 Console.WriteLine($"released {PointerUtility.IsPointerReleasedThisFrame()} cancel {PointerUtility.IsPointerCancel()}");
                 return 0;
+            case "":
+            case string file when args.Length == 1 && File.Exists(file):
+                Host.Start(Host.FindRoot(Directory.GetCurrentDirectory()));
+                using (var input = args.Length == 1 ? new StreamReader(args[0]) : Console.In)
+                {
+                    string line;
+                    while ((line = input.ReadLine()) != null && Host.Run(line, Console.Out)) { }
+                }
+                return 0;
             default:
-                Console.Error.WriteLine("usage: translate-setup APPID SECRET | translate TEXT FROM TO | pointer X Y");
+                Console.Error.WriteLine("usage: [COMMAND-FILE] | translate-setup APPID SECRET | translate TEXT FROM TO | pointer X Y");
                 return 2;
         }
     }

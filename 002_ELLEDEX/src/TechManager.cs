@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UIGridSkillSelect;
+using static ELLEDEX.UIGridSkillSelect;
 using UnityEngine;
 
 namespace ELLEDEX
