@@ -180,13 +180,13 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// The bar is updated from HP before this hit is applied, so it lags one hit behind.
+        /// The bar is updated from HP after this hit is applied.
         /// </summary>
         public override void TakeDamage(long damage, Vector3 hitPoint, Vector2 hitDirection)
         {
             long maxHp = this.GetAttributeValue(CharacterAttributeName.HpMax);
-            healthBar.UpdateStats(m_hp, maxHp);
             base.TakeDamage(damage, hitPoint, hitDirection);
+            healthBar.UpdateStats(m_hp, maxHp);
         }
 
         public override CharacterType GetCharacterType()

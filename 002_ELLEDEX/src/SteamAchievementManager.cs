@@ -361,7 +361,7 @@ public class SteamAchievementManager : MonoBehaviour
     void OnTechUpgrade(UIGridSkillSelect.SkillType type, int id, int level)
     {
         //科技升级
-        if (type == UIGridSkillSelect.SkillType.Technology)
+        if (type == UIGridSkillSelect.SkillType.Building)
         {
             if (id == 41)
             {

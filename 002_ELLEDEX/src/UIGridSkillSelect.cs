@@ -22,10 +22,6 @@ namespace ELLEDEX
             AttributeWeapon,
             GameEffect,
             PassiveSkill,
-            /// <summary>
-            /// 科技升级：建筑科技，TechManager 以 Building 记录建筑升级
-            /// </summary>
-            Technology = Building,
         }
 
         [SerializeField] Button _button;
