@@ -28,14 +28,6 @@ namespace Spine.Unity
         public Skeleton Skeleton => m_skeleton ?? (m_skeleton = Build());
         public AnimationState AnimationState => m_state ?? (m_state = new AnimationState());
 
-        // Instantiate's copy: the skeleton itself is rebuilt from the data, as a new instance's is.
-        internal override void CopyState(Component source)
-        {
-            var s = (SkeletonAnimation)source;
-            bones = new List<BoneEntry>(s.bones);
-            slots = new List<SlotEntry>(s.slots);
-            skins = new List<SkinEntry>(s.skins);
-        }
 
         void Update() => Update(Time.deltaTime);
 

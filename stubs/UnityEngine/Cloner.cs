@@ -58,7 +58,6 @@ namespace UnityEngine
                 if (c.m_destroyed) continue;
                 var copy = go.AttachComponent(c.GetType());
                 if (c is Behaviour b) ((Behaviour)copy).m_enabled = b.m_enabled;
-                copy.CopyState(c);
                 map[c] = copy;
             }
             var st = src.transform;

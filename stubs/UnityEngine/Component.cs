@@ -30,9 +30,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             m_gameObject.SendMessage(methodName, value, options);
         public void SendMessage(string methodName, SendMessageOptions options) => m_gameObject.SendMessage(methodName, null, options);
-
-        // Instantiate copies an engine component's own settings through this (the game's fields go through SerializedFields).
-        internal virtual void CopyState(Component source) { }
     }
 
     public class Behaviour : Component

@@ -151,14 +151,6 @@ namespace UnityEngine
                 Debug.LogError($"'{name}' AnimationEvent '{e.function}' on animation '{s.name}' has no receiver! Are you missing a component?");
         }
 
-        internal override void CopyState(Component source)
-        {
-            var a = (Animator)source;
-            m_states = a.m_states;
-            m_defaultState = a.m_defaultState;
-            m_unscaledTime = a.m_unscaledTime;
-            speed = a.speed;
-        }
     }
 
     public struct AnimatorStateInfo

@@ -74,13 +74,5 @@ namespace UnityEngine
 
         void OnDisable() => Stop();
 
-        internal override void CopyState(Component source)
-        {
-            var s = (AudioSource)source;
-            m_clip = s.m_clip;
-            m_loop = s.m_loop;
-            m_volume = s.m_volume;
-            m_pitch = s.m_pitch;
-        }
     }
 }

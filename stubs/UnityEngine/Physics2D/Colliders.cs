@@ -25,12 +25,6 @@ namespace UnityEngine
         }
 
         internal virtual Shape? WorldShape() => null;
-        internal override void CopyState(Component source)
-        {
-            var s = (Collider2D)source;
-            isTrigger = s.isTrigger;
-            offset = s.offset;
-        }
         // Position, rotation and scale apply through the transform.
         internal Vector2 World(Vector2 local) => transform.TransformPoint(offset + local);
     }
@@ -43,11 +37,6 @@ namespace UnityEngine
             float x = size.x / 2f, y = size.y / 2f;
             return new Shape(new[] { World(new Vector2(-x, -y)), World(new Vector2(x, -y)), World(new Vector2(x, y)), World(new Vector2(-x, y)) }, 0f);
         }
-        internal override void CopyState(Component source)
-        {
-            base.CopyState(source);
-            size = ((BoxCollider2D)source).size;
-        }
     }
 
     public class CircleCollider2D : Collider2D
@@ -57,11 +46,6 @@ namespace UnityEngine
         {
             var s = transform.lossyScale;
             return new Shape(new[] { World(Vector2.zero) }, radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)));
-        }
-        internal override void CopyState(Component source)
-        {
-            base.CopyState(source);
-            radius = ((CircleCollider2D)source).radius;
         }
     }
 
@@ -76,13 +60,6 @@ namespace UnityEngine
             var end = vertical ? new Vector2(0f, half) : new Vector2(half, 0f);
             var s = transform.lossyScale;
             return new Shape(new[] { World(-end), World(end) }, r * Mathf.Abs(vertical ? s.x : s.y));
-        }
-        internal override void CopyState(Component source)
-        {
-            base.CopyState(source);
-            var s = (CapsuleCollider2D)source;
-            size = s.size;
-            direction = s.direction;
         }
     }
 

@@ -38,13 +38,5 @@ namespace UnityEngine
             transform.position += (Vector3)(velocity * dt);
         }
 
-        internal override void CopyState(Component source)
-        {
-            var s = (Rigidbody2D)source;
-            bodyType = s.bodyType;
-            mass = s.mass;
-            drag = s.drag;
-            gravityScale = s.gravityScale;
-        }
     }
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
         /// <summary>A ray from the camera's plane, along its forward axis.</summary>
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), transform.forward);
 
-        internal override void CopyState(Component source) => m_orthographicSize = ((Camera)source).m_orthographicSize;
     }
 
     public struct Ray

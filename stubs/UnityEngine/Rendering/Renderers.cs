@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         [SerializeField] Sprite m_sprite;
         public Sprite sprite { get => m_sprite; set => m_sprite = value; }
-        internal override void CopyState(Component source) => m_sprite = ((SpriteRenderer)source).m_sprite;
     }
 
     /// <summary>A placeholder named after the name it was found by.</summary>

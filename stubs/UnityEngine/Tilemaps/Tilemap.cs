@@ -76,12 +76,6 @@ namespace UnityEngine.Tilemaps
         public Vector3 GetCellCenterWorld(Vector3Int cell) =>
             transform.TransformPoint(new Vector3((cell.x + 0.5f) * m_cellSize.x, (cell.y + 0.5f) * m_cellSize.y, cell.z * m_cellSize.z));
 
-        internal override void CopyState(Component source)
-        {
-            var s = (Tilemap)source;
-            m_cells = s.m_cells.Select(c => new Cell { position = c.position, tile = c.tile }).ToList();
-            m_cellSize = s.m_cellSize;
-        }
     }
 
     /// <summary>What Unity's Tilemap hands a tile's GetTileData; callers use none of its members.</summary>
