@@ -10,8 +10,8 @@ namespace ELLEDEX
 
 		private void Start()
 	    {
-			// Start shows the unit count; the event later replaces it with the capacity value.
-			m_value.text = $"{GameManager.Instance.UnitCount}";
+			// Start shows the capacity; the event later refreshes it.
+			m_value.text = $"{GameManager.Instance.UnitCapacity}";
 		}
 
 		private void OnEnable()

@@ -10,8 +10,8 @@ namespace ELLEDEX
 
 		private void Start()
 		{
-			// Start shows the capacity; the event later replaces it with the population value.
-			m_value.text = $"{GameManager.Instance.UnitCapacity}";
+			// Start shows the population; the event later refreshes it.
+			m_value.text = $"{GameManager.Instance.UnitCount}";
 		}
 
 		private void OnEnable()
