@@ -25,8 +25,13 @@ public static class Host
         AssetData.Root = Path.Combine(root, "002_ELLEDEX", "Assets");
         ProjectSettings.Load(Path.Combine(AssetData.Root, "ProjectSettings.json"));
         SceneTable.LoadFile(Path.Combine(root, "example", "scenes.json"));
+        SceneManager.activeSceneChanged -= OnActiveSceneChanged;
+        SceneManager.activeSceneChanged += OnActiveSceneChanged;
         SceneManager.LoadScene("GameStart");
     }
+
+    // The player's title bar, as it were: which scene is showing.
+    static void OnActiveSceneChanged(Scene old, Scene next) => Console.WriteLine("active scene: " + next.name);
 
     /// <summary>Runs one command; false for quit.</summary>
     public static bool Run(string line, TextWriter output)

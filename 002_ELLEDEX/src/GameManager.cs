@@ -262,6 +262,8 @@ namespace ELLEDEX
             _techManager.ClearAll();
             _playerSaveData = new PlayerSaveData();
             _playerSaveData.CreateNewData();
+            // Save reads the money from MoneyManager, so the fresh save's Tech money goes there first.
+            _playerSaveData.moneys.ForEach(x => m_moneyManager.AddMoney(x.type, x.amount));
             Save();
         }
 

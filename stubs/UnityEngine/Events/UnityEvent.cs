@@ -2,6 +2,8 @@
 // the data as a list of {target, method} pairs, called by name on the target.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -37,7 +39,12 @@ namespace UnityEngine.Events
                 object target = call.m_Target;
                 Engine.Call(target, call.m_MethodName, call.m_StringArgument ?? (args.Length > 0 ? args[0] : null));
             }
-            foreach (var d in m_listeners.ToArray()) d.DynamicInvoke(args);
+            // A listener's exception reaches the caller as itself, as from a direct call.
+            foreach (var d in m_listeners.ToArray())
+            {
+                try { d.DynamicInvoke(args); }
+                catch (TargetInvocationException e) when (e.InnerException != null) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's SceneManager: a scene is the list of prefabs the host's SceneTable gives for its name.
 using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace UnityEngine.SceneManagement
@@ -18,6 +19,9 @@ namespace UnityEngine.SceneManagement
         static Scene s_active;
 
         public static Scene GetActiveScene() => s_active;
+
+        /// <summary>Raised once a scene loaded Single is the active one and its objects have woken: (the old active scene, the new one).</summary>
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         /// <summary>Loads at once (the host's entry point too); an unknown scene logs Unity's error and changes nothing.</summary>
         public static void LoadScene(string sceneName)
@@ -57,6 +61,7 @@ namespace UnityEngine.SceneManagement
                 built.Add(go);
             }
             var scene = new Scene(name);
+            var old = s_active;
             if (mode == LoadSceneMode.Single)
             {
                 s_active = scene;
@@ -64,6 +69,7 @@ namespace UnityEngine.SceneManagement
             }
             foreach (var go in built)
                 if (go) Engine.Register(go);
+            if (mode == LoadSceneMode.Single) activeSceneChanged?.Invoke(old, scene);
             return scene;
         }
 
