@@ -60,25 +60,20 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// A projectile of a scene weapon: the weapon places and arms it before it activates.
+        /// A projectile of a weapon: the weapon places and arms it before it activates. Scene and
+        /// equipped weapons each declare their own PrepareProjectile, hence two overloads.
         /// </summary>
-        public static GameObject Release(GameObject prefab, SceneRangeWeapon weapon)
-        {
-            var obj = Take(prefab, weapon.transform.position, Quaternion.identity, null);
-            if (obj == null) return null;
-            weapon.PrepareProjectile(obj);
-            obj.SetActive(true);
-            return obj;
-        }
+        public static GameObject Release(GameObject prefab, SceneRangeWeapon weapon) =>
+            Release(prefab, weapon.transform, weapon.PrepareProjectile);
 
-        /// <summary>
-        /// A projectile of an equipped weapon: the weapon places and arms it before it activates.
-        /// </summary>
-        public static GameObject Release(GameObject prefab, EquipWeapon weapon)
+        public static GameObject Release(GameObject prefab, EquipWeapon weapon) =>
+            Release(prefab, weapon.transform, weapon.PrepareProjectile);
+
+        private static GameObject Release(GameObject prefab, Transform weapon, System.Action<GameObject> prepare)
         {
-            var obj = Take(prefab, weapon.transform.position, Quaternion.identity, null);
+            var obj = Take(prefab, weapon.position, Quaternion.identity, null);
             if (obj == null) return null;
-            weapon.PrepareProjectile(obj);
+            prepare(obj);
             obj.SetActive(true);
             return obj;
         }
