@@ -42,7 +42,7 @@ namespace ELLEDEX
 
         public static GameObject Release(GameObject prefab, Vector3 position)
         {
-            return Release(prefab, position, prefab == null ? Quaternion.identity : prefab.transform.rotation);
+            return Release(prefab, position, (Transform)null);
         }
 
         public static GameObject Release(GameObject prefab, Vector3 position, Quaternion rotation)
