@@ -41,13 +41,12 @@ namespace ELLEDEX
 
         public override string CvsData()
         {
-            // Column order must match CvsHead. The third value is maxLevel again, although the
-            // header names a max tech level. Each format adds its own trailing comma before the
+            // Column order must match CvsHead. Each format adds its own trailing comma before the
             // material list.
             return base.CvsData()
                    + "," + string.Format("{0},", minLevel)
                    + string.Format("{0},", maxLevel)
-                   + string.Format("{0},", maxLevel)
+                   + string.Format("{0},", m_maxLevel)
                    + string.Format("{0},", m_hp)
                    + string.Format("{0},", m_amount)
                    + CvsTool.ListTechMaterial(m_materials);
