@@ -20,7 +20,7 @@ namespace ELLEDEX.Tests
         long Tech => GM.MoneyManager.GetMoney(MoneyType.Tech);
 
         /// <summary>Starts the player as the host does and steps until the main menu shows, its fade done.</summary>
-        void StartToMainMenu()
+        internal static void StartToMainMenu()
         {
             Host.Start(Root);
             for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != "MainMenu"; i++) Engine.Step();
