@@ -14,6 +14,7 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_waiting;
         internal float m_resumeTime;
+        internal int m_frame;
         internal bool m_done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -26,6 +27,9 @@ namespace UnityEngine
         internal void Wait(object y)
         {
             m_waiting = y;
+            // A frame's wait ends in the next frame; one begun between frames (the host's input, which
+            // Unity handles inside a frame) in the frame after.
+            m_frame = Time.frameCount + (Engine.InFrame ? 0 : 1);
             if (y is WaitForSeconds w) m_resumeTime = Time.time + w.m_seconds;
         }
 
@@ -36,7 +40,7 @@ namespace UnityEngine
                 case WaitForSeconds _: return Time.time + 1E-6f >= m_resumeTime;
                 case Coroutine c: return c.m_done;
                 case IAsyncWait a: return a.IsDone;
-                default: return true;
+                default: return Time.frameCount > m_frame;
             }
         }
     }

@@ -27,6 +27,7 @@ namespace UnityEngine
         /// <summary>Forgets every object and resets the clock: a fresh start of the player.</summary>
         public static void Reset()
         {
+            InFrame = false;
             foreach (var r in Roots.ToArray()) DestroyNow(r);
             Roots.Clear();
             s_behaviours.Clear();
@@ -44,8 +45,11 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
+        internal static bool InFrame { get; private set; }
+
         static void Frame()
         {
+            InFrame = true;
             Time.BeginFrame(FrameLength);
             BeforeFrame?.Invoke();
             RunStarts();
@@ -65,6 +69,7 @@ namespace UnityEngine
             foreach (var b in Live()) Call(b, "LateUpdate", null);
             ResumeCoroutines(c => c.m_waiting is WaitForEndOfFrame);
             RunDestroys();
+            InFrame = false;
         }
 
         static IEnumerable<MonoBehaviour> Live() =>

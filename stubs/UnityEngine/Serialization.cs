@@ -27,7 +27,7 @@ namespace UnityEngine
                     // The stand-ins keep an engine component's settings in public auto-properties.
                     bool setting = t.Assembly == typeof(Object).Assembly && IsPublicProperty(t, Name(f));
                     if (!f.IsPublic && !setting && f.GetCustomAttribute<SerializeField>() == null && f.GetCustomAttribute<SerializeReference>() == null) continue;
-                    if (!IsSerializable(f.FieldType)) continue;
+                    if (!IsSerializable(f.FieldType) && f.GetCustomAttribute<SerializeReference>() == null) continue;
                     list.Insert(at++, f);
                 }
             }

@@ -173,6 +173,8 @@ namespace UnityEngine
                 r.m_AssetGUID = ((string)tok).TrimStart('@');
                 return r;
             }
+            // A [SerializeReference] field holds a subclass, named by "type".
+            if (tok is JObject typed && typed["type"] != null) type = AssetData.FindType((string)typed["type"]) ?? type;
             var obj = Create(type);
             if (tok is JArray values)
             {
@@ -180,7 +182,7 @@ namespace UnityEngine
                 var fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public);
                 for (int i = 0; i < values.Count && i < fields.Length; i++) fields[i].SetValue(obj, Read(values[i], fields[i].FieldType));
             }
-            else Fill(obj, (JObject)tok);
+            else Fill(obj, (JObject)tok, "type");
             return obj;
         }
 
