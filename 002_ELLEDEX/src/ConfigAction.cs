@@ -1,14 +1,29 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Xml.Linq;
 using UnityEngine;
 
 namespace ELLEDEX
 {
     /// <summary>
-    /// The object that runs an event's actions.
+    /// The object that runs an event's actions, one after another.
     /// </summary>
     public class EventObject : MonoBehaviour
     {
+        [SerializeReference] public List<ConfigAction> m_actions = new List<ConfigAction>();
+
+        public void Execute()
+        {
+            StartCoroutine(Run());
+        }
+
+        IEnumerator Run()
+        {
+            foreach (var action in m_actions)
+            {
+                yield return action.Execute(this);
+            }
+        }
     }
 
     /// <summary>

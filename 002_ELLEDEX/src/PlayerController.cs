@@ -39,11 +39,13 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// The state table is built in PlayerStateMachine.Awake, so the first state is set here.
+        /// The state table is built in PlayerStateMachine.Awake, so the first state is set here,
+        /// and the player starts taking game input.
         /// </summary>
         private void Start()
         {
             m_stateMachine.InitState();
+            PersistentSingleton<GameManager>.Instance.SwitchGameInput();
         }
 
         private void Update()

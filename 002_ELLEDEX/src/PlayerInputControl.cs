@@ -105,7 +105,8 @@ namespace ELLEDEX
         {
             //-----------------------------------关闭 UI 
             // 关闭当前界面 （创建NPC界面需要保留暂停）
-            if (m_playerInputActions.UIInput.Close.WasPressedThisFrame())
+            if (m_playerInputActions.UIInput.Close.WasPressedThisFrame()
+                && !PersistentSingleton<GameManager>.Instance.UIManager.IsEscapeKeyLocked)
             {
                 // ClosePanel runs one frame after the press, not during this Update.
                 StartCoroutine(CloseNextFrame());

@@ -46,7 +46,7 @@ namespace ELLEDEX
             if (!m_layers.Contains(other.gameObject))//图层不匹配
                 return;
             Debug.Log("进入门" + other.gameObject.name);
-            StartCoroutine(PersistentSingleton<GameManager>.Instance.SceneLoader.LoadAddressableSceneCoroutine(m_sceneName, false, true));
+            PersistentSingleton<GameManager>.Instance.SceneLoader.LoadScene(m_sceneName, false, true);
         }
     }
 }
