@@ -14,18 +14,11 @@ namespace ELLEDEX.Tests
     /// <summary>The start as the host runs it (GameStart, then MainMenu), the save and the preferences.</summary>
     public class StartTests : EngineTest
     {
-        static readonly string Root = Host.FindRoot(AppContext.BaseDirectory);
         static GameManager GM => GameManager.Instance;
         string SaveFile => Path.Combine(DataPath, "Save", "Player.data");
         long Tech => GM.MoneyManager.GetMoney(MoneyType.Tech);
 
-        /// <summary>Starts the player as the host does and steps until the main menu shows, its fade done.</summary>
-        internal static void StartToMainMenu()
-        {
-            Host.Start(Root);
-            for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != "MainMenu"; i++) Engine.Step();
-            Engine.Step(60);
-        }
+        internal static void StartToMainMenu() => Flow.StartToMainMenu();
 
         /// <summary>
         /// A new start with the same data folder. Ending the old run destroys the GameManager before

@@ -1,0 +1,72 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace ELLEDEX.Tests
+{
+    /// <summary>Plays the game as the host does: the start, the lord choice, the scenes.</summary>
+    static class Flow
+    {
+        static readonly string Root = Host.FindRoot(AppContext.BaseDirectory);
+
+        public static string Scene => SceneManager.GetActiveScene().name;
+
+        /// <summary>Steps frames until the condition holds; fails after the given number.</summary>
+        public static void StepUntil(Func<bool> done, int frames = 600)
+        {
+            for (int i = 0; i < frames && !done(); i++) Engine.Step();
+            Assert.True(done(), "not reached in " + frames + " frames");
+        }
+
+        /// <summary>Starts the player and steps until the main menu shows, its fade done.</summary>
+        public static void StartToMainMenu()
+        {
+            Host.Start(Root);
+            StepUntil(() => Scene == "MainMenu");
+            Engine.Step(60);
+        }
+
+        /// <summary>Loads a scene the way the game does and waits for its fade.</summary>
+        public static void WaitForScene(string name)
+        {
+            StepUntil(() => Scene == name);
+            Engine.Step(60);
+        }
+
+        /// <summary>From the start: the lord card, its loadout's Start, then the summary's Go, into the home scene.</summary>
+        public static void StartToHome(int lordCard = 1)
+        {
+            StartToMainMenu();
+            Click($"MainMenu/PanelRoleSelect/Card{lordCard}");
+            Click("MainMenu/PanelRoleInit/Start");
+            Click("MainMenu/PanelRoleInit/Confirm/Yes");
+            Click("MainMenu/PanelRoleSelected/Go");
+            WaitForScene("Home");
+        }
+
+        /// <summary>Walks the player right with D until the scene changes.</summary>
+        public static void WalkRightInto(string scene)
+        {
+            Keyboard.current[Key.D].Set(true);
+            StepUntil(() => Scene == scene);
+            Keyboard.current[Key.D].Set(false);
+            Engine.Step(60);
+        }
+
+        /// <summary>From the start, through the home scene's open door, into the first level.</summary>
+        public static void StartToLevel(int lordCard = 1)
+        {
+            StartToHome(lordCard);
+            WalkRightInto("Level1");
+        }
+
+        public static void Click(string path)
+        {
+            Assert.True(UIHost.Click(path), "nothing to click at " + path);
+            Engine.Step();
+        }
+    }
+}

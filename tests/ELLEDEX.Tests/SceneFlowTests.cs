@@ -1,0 +1,157 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using Xunit;
+using static ELLEDEX.Tests.Flow;
+
+namespace ELLEDEX.Tests
+{
+    /// <summary>The lord choice and its loadout, and the way from the main menu through the home scene and the levels.</summary>
+    public class SceneFlowTests : EngineTest
+    {
+        static GameManager GM => GameManager.Instance;
+        const string Init = "MainMenu/PanelRoleInit/";
+
+        static bool Shows(string line) => UIHost.Screen().Contains(line);
+
+        [Fact]
+        public void ALordsLoadoutIsPickedUpToItsCapAndConfirmed()
+        {
+            StartToMainMenu();
+            Click("MainMenu/PanelRoleSelect/Card2");
+
+            // Lord 2 offers one building, two active skills and two ships.
+            Assert.True(Shows(Init + "Name text: 机械领主"));
+            Assert.True(Shows(Init + "Ships/GridInitSkillSelect(Clone)[1]/Icon image: Art/Item/Ship_202"));
+            Assert.True(Shows(Init + "ActiveSkills/GridInitSkillSelect(Clone)[1]/Icon image: Art/Skill/Skill_502"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init + "Buildings/GridInitSkillSelect(Clone)[1]"));
+
+            UIHost.Hover(Init + "Ships/GridInitSkillSelect(Clone)[1]");
+            Assert.True(Shows(Init + "Tip/Text text: 重型驱逐舰，火力强大"));
+            Assert.True(Shows(Init + "Tip/Cost/Value text: 150"));
+            UIHost.Leave(Init + "Ships/GridInitSkillSelect(Clone)[1]");
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init + "Tip/"));
+
+            Click(Init + "Ships/GridInitSkillSelect(Clone)[1]");
+            Click(Init + "Ships/GridInitSkillSelect(Clone)");
+            Click(Init + "Buildings/GridInitSkillSelect(Clone)");
+            // The cap is two: the building stays unpicked.
+            Assert.True(Shows(Init + "Count text: 2/2"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init + "Buildings/GridInitSkillSelect(Clone)/Selected"));
+
+            bool raised = false;
+            GameEvent.OnRoleSelected += () => raised = true;
+            Click(Init + "Start");
+
+            Assert.True(raised);
+            Assert.Equal(2, PlayerPrefs.GetInt("SelectedCharacterId"));
+            Assert.Equal(new[] { 201, 202 }, GM.m_initShip.Select(s => s.m_id));
+            Assert.Empty(GM.m_initBuilding);
+            Assert.Empty(GM.m_initActiveSkill);
+            Assert.True(Shows("MainMenu/PanelRoleSelected/Name text: 机械领主"));
+            Assert.True(Shows("MainMenu/PanelRoleSelected/Items/GridInitSkillSelected(Clone)[1] image: Art/Item/Ship_202"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init));
+        }
+
+        [Fact]
+        public void FewerPicksAskFirstAndEscapeGoesBackWithTheOtherLordsChoices()
+        {
+            StartToMainMenu();
+            Click("MainMenu/PanelRoleSelect/Card1");
+            Assert.True(Shows(Init + "Buildings/GridInitSkillSelect(Clone)[1]/Icon image: Art/Building/Building_402"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init + "Ships/GridInitSkillSelect(Clone)[1]"));
+
+            Click(Init + "Start");
+            Assert.True(Shows(Init + "Confirm/Text text: 还可以选择更多，确定开始吗？"));
+            Click(Init + "Confirm/No");
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init + "Confirm/"));
+
+            Keyboard.current[Key.Escape].Set(true);
+            Engine.Step();
+            Keyboard.current[Key.Escape].Set(false);
+            Engine.Step();
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init));
+            Assert.True(Shows("MainMenu/PanelRoleSelect/Card1/Name text: 人类领主"));
+            Assert.Equal(1, GM.GetSelectedCharacter().m_id);
+        }
+
+        [Fact]
+        public void PlayGoesHomeThroughTheLevelsAndBackAndTheNextStartLoadsItsSave()
+        {
+            StartToMainMenu();
+            Click("MainMenu/PanelRoleSelect/Card2");
+            Click(Init + "Start");
+            Click(Init + "Confirm/Yes");
+            Click("MainMenu/PanelRoleSelected/Go");
+            // The scene-change action loads the home scene at once, behind the loading panel.
+            WaitForScene("Home");
+
+            var player = PlayerController.Instance;
+            Assert.Equal("Player2", player.name);
+            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Home/Title text: 主城"));
+            Assert.Null(UIHost.Find("GameManager/Canvas/PanelFade"));
+            Assert.Null(UIHost.Find("GameManager/Canvas/PanelLoadScene"));
+            Assert.True(File.Exists(Path.Combine(DataPath, "Save", "Player.data")));
+
+            WalkRightInto("Level1");
+            Assert.Same(player, PlayerController.Instance);
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith("GameManager/Canvas/PanelGamePlay/Home/"));
+            var door = Object.FindObjectOfType<SceneDoor>();
+            Assert.False(door.m_opened);
+
+            // The closed door lets the player walk past it; a score opens it, and walking back in fades
+            // out of the level and loads the next one.
+            Keyboard.current[Key.D].Set(true);
+            Engine.Step(200);
+            Keyboard.current[Key.D].Set(false);
+            Assert.Equal("Level1", Scene);
+            Assert.True(player.transform.position.x > 9);
+            SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
+            Assert.True(door.m_opened);
+            Assert.True(door.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Open"));
+            Keyboard.current[Key.A].Set(true);
+            StepUntil(() => UIHost.Find("GameManager/Canvas/PanelFade") != null);
+            Assert.Equal("Level1", Scene);
+            Keyboard.current[Key.A].Set(false);
+            WaitForScene("Level2");
+            // Each level puts the player at its spawn point.
+            Assert.True(player.transform.position.x < 0);
+
+            SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
+            WalkRightInto("Home");
+            Assert.Same(player, PlayerController.Instance);
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+
+            Engine.Reset();
+            Log.Clear();
+            StartToMainMenu();
+            Assert.Contains(Log, l => l.text.StartsWith("Successfully load data from"));
+            Assert.Equal(2, GM.GetSelectedCharacter().m_id);
+        }
+
+        [Fact]
+        public void ChoosingALordAtHomeReplacesThePlayerAndTheCameraFollowsIt()
+        {
+            StartToHome(2);
+            Assert.Equal("Player2", PlayerController.Instance.name);
+
+            Click("MainMenu/PanelRoleSelect/Card1");
+            Click(Init + "Start");
+            Click(Init + "Confirm/Yes");
+            Engine.Step(2);
+
+            var player = PlayerController.Instance;
+            Assert.Equal("Player1", player.name);
+            Assert.Single(Object.FindObjectsOfType<PlayerController>());
+            Keyboard.current[Key.W].Set(true);
+            Engine.Step(30);
+            Keyboard.current[Key.W].Set(false);
+            Engine.Step();
+            var camera = SingletonMonoBehaviour<CinemachineCameraShaker>.Instance.transform.position;
+            Assert.True(player.transform.position.y > 1);
+            Assert.Equal(player.transform.position.y, camera.y, 3);
+        }
+    }
+}
