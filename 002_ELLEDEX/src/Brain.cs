@@ -448,17 +448,17 @@ namespace ELLEDEX
             yield return new WaitForSeconds(m_knockbackDuration);
             m_isKnockBack = false;
             // After the knockback time has passed, a state named "KnockBack" is entered; if that
-            // state is already current, nothing changes.
-            TransitionToState("KnockBack");
+            // state is already current, nothing changes. A unit that died meanwhile stays dead.
+            if (!m_owner.IsDead()) TransitionToState("KnockBack");
         }
 
         private void OnTriggerEnter2D(Collider2D other)
         {
             if (other.TryGetComponent<EffectKnockBack>(out EffectKnockBack knockBackInfo))
             {
-                // Hits during an active knockback are ignored, so the force and duration stay as
-                // they were.
-                if (m_isKnockBack) return;
+                // Hits during an active knockback, or on a dead unit, are ignored, so the force and
+                // duration stay as they were.
+                if (m_isKnockBack || m_owner.IsDead()) return;
                 // The hit's values replace the inspector defaults and persist for later
                 // knockbacks.
                 m_knockbackForce = knockBackInfo.m_knockbackForce;

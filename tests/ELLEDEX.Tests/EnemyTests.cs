@@ -1,0 +1,60 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+using static ELLEDEX.Tests.Flow;
+
+namespace ELLEDEX.Tests
+{
+    /// <summary>The enemies of the levels: their AI, their death and what it gives, and their spawners.</summary>
+    public class EnemyTests : EngineTest
+    {
+        static LevelManager Level => SingletonMonoBehaviour<LevelManager>.Instance;
+
+        static T Find<T>(string name) where T : Component =>
+            Object.FindObjectsOfType<T>().Single(c => c.name == name);
+
+        [Fact]
+        public void ABrainEnemyPatrolsChasesTheNearPlayerAndItsDeathInAKnockbackOpensTheDoor()
+        {
+            StartToLevel();
+            var brain = Find<Brain>("Shooter");
+            var player = PlayerController.Instance;
+            // Far from the player it walks around its spawn point.
+            StepUntil(() => brain.currentStateName == "Patrol");
+            Assert.True(Vector2.Distance(brain.transform.position, new Vector2(2, 4)) < 3);
+            Assert.Null(brain.Target);
+
+            Keyboard.current[Key.D].Set(true);
+            StepUntil(() => brain.currentStateName == "Chase");
+            Keyboard.current[Key.D].Set(false);
+            Assert.Same(player.Player, brain.Target);
+            StepUntil(() => brain.currentStateName == "Attack");
+            Assert.True(Vector2.Distance(brain.transform.position, player.transform.position) < 4);
+
+            // A knockback hit pushes it away; killed inside the knockback it still dies and despawns.
+            var hit = new GameObject("Hit") { layer = LayerMask.NameToLayer("PlayerBullet") };
+            hit.transform.position = brain.transform.position;
+            hit.AddComponent<CircleCollider2D>().isTrigger = true;
+            hit.AddComponent<EffectKnockBack>();
+            Engine.Step(2);
+            Assert.Equal("KnockBack", brain.currentStateName);
+            Assert.True(brain.IsKnockback);
+            var door = Object.FindObjectOfType<SceneDoor>();
+            Assert.False(door.m_opened);
+            long exp = player.Player.Exp;
+            brain.GetComponent<EnemyBrain>().TakeDamage(30, brain.transform.position, Vector2.zero);
+            Assert.Equal("死亡", brain.currentStateName);
+            Assert.Equal(exp + 1, player.Player.Exp);
+            Assert.Equal(1, Level.Score);
+            Assert.Equal(1, Level.DeadEnemy);
+            Assert.True(door.m_opened);
+            Engine.Step(20);
+            Assert.Equal("死亡", brain.currentStateName);
+            Engine.Step(20);
+            Assert.True(brain == null);
+            Assert.Single(Object.FindObjectsOfType<MoneyPickUp>());
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
+    }
+}
