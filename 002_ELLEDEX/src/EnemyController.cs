@@ -147,8 +147,8 @@ namespace ELLEDEX
         private void OnTriggerEnter2D(Collider2D other)
         {
             // Force and duration are copied from the knockback source before entering the
-            // knockback state, which reads them.
-            if (other.TryGetComponent(out EffectKnockBack knockback))
+            // knockback state, which reads them. A dead enemy stays in its dead state.
+            if (!enemy.IsDead() && other.TryGetComponent(out EffectKnockBack knockback))
             {
                 m_knockbackForce = knockback.m_knockbackForce;
                 m_duration = knockback.m_duration;

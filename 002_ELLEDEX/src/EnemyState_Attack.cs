@@ -59,12 +59,12 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// Prefers m_target over the player. The hit point is the target's own position, and no
-        /// knockback is passed.
+        /// Prefers a living m_target over the player, as the target choice above does. The hit
+        /// point is the target's own position, and no knockback is passed.
         /// </summary>
         private void Hit()
         {
-            if (owner.m_target != null)
+            if (owner.m_target != null && !owner.m_target.IsDead())
             {
                 owner.m_target.TakeDamage(owner.Damage, owner.m_target.transform.position, Vector2.zero);
                 return;

@@ -14,6 +14,18 @@ namespace ELLEDEX.Tests
         static T Find<T>(string name) where T : Component =>
             Object.FindObjectsOfType<T>().Single(c => c.name == name);
 
+        /// <summary>A player's bullet with a knockback effect, where an enemy stands.</summary>
+        static void KnockBackHit(Vector3 at)
+        {
+            var hit = new GameObject("Hit") { layer = LayerMask.NameToLayer("PlayerBullet") };
+            hit.transform.position = at;
+            hit.AddComponent<CircleCollider2D>().isTrigger = true;
+            hit.AddComponent<EffectKnockBack>();
+            Engine.Step(2);
+        }
+
+        static bool Plays(Component c, string state) => c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
+
         [Fact]
         public void ABrainEnemyPatrolsChasesTheNearPlayerAndItsDeathInAKnockbackOpensTheDoor()
         {
@@ -33,11 +45,7 @@ namespace ELLEDEX.Tests
             Assert.True(Vector2.Distance(brain.transform.position, player.transform.position) < 4);
 
             // A knockback hit pushes it away; killed inside the knockback it still dies and despawns.
-            var hit = new GameObject("Hit") { layer = LayerMask.NameToLayer("PlayerBullet") };
-            hit.transform.position = brain.transform.position;
-            hit.AddComponent<CircleCollider2D>().isTrigger = true;
-            hit.AddComponent<EffectKnockBack>();
-            Engine.Step(2);
+            KnockBackHit(brain.transform.position);
             Assert.Equal("KnockBack", brain.currentStateName);
             Assert.True(brain.IsKnockback);
             var door = Object.FindObjectOfType<SceneDoor>();
@@ -54,6 +62,36 @@ namespace ELLEDEX.Tests
             Engine.Step(20);
             Assert.True(brain == null);
             Assert.Single(Object.FindObjectsOfType<MoneyPickUp>());
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
+
+        [Fact]
+        public void TheMeleeChaserHitsTheLivingTargetIsPushedBackAndStaysDeadUnderAKnockback()
+        {
+            StartToLevel();
+            var chaser = Find<Enemy>("Chaser");
+            var player = PlayerController.Instance.Player;
+            long hp = GameSetup.Hp(player);
+            Assert.True(Plays(chaser, "Walk"));
+            StepUntil(() => Plays(chaser, "KnockBack"), 1000);
+            Assert.True(Vector2.Distance(chaser.transform.position, player.transform.position) < 1.3f);
+            Assert.Equal(hp - 5, GameSetup.Hp(player));
+            // With a dead target kept, the next hit still goes to the player in reach.
+            var controller = chaser.GetComponent<EnemyController>();
+            controller.m_target = new GameObject("Corpse").AddComponent<Character>();
+            controller.m_targetCheckFrequency = 100;
+            StepUntil(() => GameSetup.Hp(player) == hp - 10, 200);
+
+            chaser.TakeDamage(20, chaser.transform.position, Vector2.zero);
+            Assert.True(Plays(chaser, "Dead"));
+            Assert.Equal(1, Level.Score);
+            Assert.True(Object.FindObjectOfType<SceneDoor>().m_opened);
+            // A knockback on the corpse does not bring it back: it despawns after its death and drops its loot.
+            KnockBackHit(chaser.transform.position);
+            Assert.True(Plays(chaser, "Dead"));
+            StepUntil(() => !chaser.gameObject.activeSelf, 40);
+            // Its loot drops by the player, who may pick it up at once.
+            Assert.Single(Object.FindObjectsOfType<MoneyPickUp>(true));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
     }
