@@ -235,9 +235,13 @@ namespace UnityEngine
         {
             var m = FindMethod(target.GetType(), name);
             if (m == null) return null;
+            var ps = m.GetParameters();
+            // An argument typed in the inspector comes as text; a bool or number parameter takes its value.
+            if (ps.Length == 1 && arg is string text && ps[0].ParameterType.IsPrimitive)
+                arg = Convert.ChangeType(text, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
             try
             {
-                return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+                return m.Invoke(target, ps.Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {
