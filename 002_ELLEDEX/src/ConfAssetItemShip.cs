@@ -132,8 +132,8 @@ namespace ELLEDEX
 		public long GetAttributeValue(CharacterAttributeName name)
 		{
 			long val = m_attributesTech.GetAttributeValue(name);
-			int level = PersistentSingleton<GameManager>.Instance.GetShipLevel(m_id);
-			// Attributes scale linearly with ship level: 5 HpMax per level at level 3 gives 15,
+			int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this);
+			// Attributes scale linearly with the tech level: 5 HpMax per level at level 3 gives 15,
 			// and level 0 gives 0.
 			return val * level;
 		}
