@@ -172,6 +172,23 @@ namespace ELLEDEX
         }
     }
 
+    /// <summary>
+    /// Plays the attack state; its animation events make the attack object from m_attackPrefab
+    /// and go back to the idle state.
+    /// </summary>
+    [TaskCategory("暗黑维度")]
+    public class ActionAttack : ActionEnemy
+    {
+        public string m_attackStateName;
+        public string m_idleStateName;
+        public GameObject m_attackPrefab;
+        public override BehaviorDesigner.Runtime.Tasks.TaskStatus OnUpdate()
+        {
+            m_owner.Attack(m_attackStateName, m_idleStateName, m_attackPrefab);
+            return TaskStatus.Success;
+        }
+    }
+
     [TaskCategory("暗黑维度")]
     public class ActionPlayAnimate : ActionEnemy
     {

@@ -1,4 +1,5 @@
-// Stand-in for Behavior Designer's runtime: a behavior tree component that runs the tasks its data lists, in sequence.
+// Stand-in for Behavior Designer's runtime: a behavior tree component that runs the tasks its data lists, in sequence,
+// and its Wait task.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +65,14 @@ namespace BehaviorDesigner.Runtime
                 return null;
             }
             var task = (Task)Activator.CreateInstance(type);
-            if (!string.IsNullOrEmpty(entry.fields)) JsonUtility.FromJsonOverwrite(entry.fields, task);
+            if (!string.IsNullOrEmpty(entry.fields))
+            {
+                JsonUtility.FromJsonOverwrite(entry.fields, task);
+                // A GameObject field names an object under the tree's own, as "#Child/Path".
+                foreach (var p in Newtonsoft.Json.Linq.JObject.Parse(entry.fields).Properties())
+                    if (type.GetField(p.Name) is System.Reflection.FieldInfo f && f.FieldType == typeof(GameObject) && ((string)p.Value).StartsWith("#"))
+                        f.SetValue(task, transform.Find(((string)p.Value).Substring(1))?.gameObject);
+            }
             task.Owner = this;
             return task;
         }
@@ -89,6 +97,16 @@ namespace BehaviorDesigner.Runtime.Tasks
 
     public abstract class Action : Task
     {
+    }
+
+    /// <summary>Running until waitTime seconds have passed since it started.</summary>
+    public class Wait : Action
+    {
+        public float waitTime = 1f;
+        float m_start;
+
+        public override void OnStart() => m_start = Time.time;
+        public override TaskStatus OnUpdate() => Time.time - m_start >= waitTime ? TaskStatus.Success : TaskStatus.Running;
     }
 
     [AttributeUsage(AttributeTargets.Class)]

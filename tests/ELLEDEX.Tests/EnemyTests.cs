@@ -94,5 +94,48 @@ namespace ELLEDEX.Tests
             Assert.Single(Object.FindObjectsOfType<MoneyPickUp>(true));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
+    
+        /// <summary>Into the second level, through the door the first level's shooter opens when it dies.</summary>
+        static void StartToLevel2()
+        {
+            StartToLevel();
+            Find<EnemyBrain>("Shooter").TakeDamage(30, Vector3.zero, Vector2.zero);
+            WalkRightInto("Level2");
+        }
+
+        [Fact]
+        public void TheBossTreeMovesDashesAndAttacksItsBarFollowsItsHpAndItsDeathStopsTheTree()
+        {
+            StartToLevel2();
+            var boss = Find<EnemyBehaivor>("Boss");
+            var body = boss.transform.Find("Body").GetComponent<Animator>();
+            // It has walked toward the player; a dash pushes it on.
+            Assert.True(boss.transform.position.x < 0 && boss.transform.position.y < 6);
+            StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Dash"));
+            var start = boss.transform.position;
+            Engine.Step(20);
+            Assert.True(Vector2.Distance(boss.transform.position, start) > 0.5f);
+            // The attack clip's events make the attack object where the boss stands, then remove it.
+            StepUntil(() => GameObject.Find("Attack(Clone)") != null);
+            Assert.True(Vector2.Distance(GameObject.Find("Attack(Clone)").transform.position, boss.transform.position) < 2);
+            StepUntil(() => GameObject.Find("Attack(Clone)") == null, 30);
+            StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Idle"), 30);
+
+            var fill = boss.transform.Find("HealthBar/Fill").GetComponent<UnityEngine.UI.Image>();
+            boss.TakeDamage(50, boss.transform.position, Vector2.zero);
+            Assert.Equal(0.75f, fill.fillAmount, 3);
+            bool bossDead = false;
+            GameEvent.OnEnemyDead += t => bossDead |= t == CharacterType.Boss;
+            boss.TakeDamage(150, boss.transform.position, Vector2.zero);
+            Assert.Equal(0f, fill.fillAmount);
+            Assert.True(bossDead);
+            Assert.Equal(1, Level.DeadBoss);
+            Assert.True(body.GetCurrentAnimatorStateInfo(0).IsName("Death"));
+            Assert.False(boss.GetComponent<BehaviorDesigner.Runtime.BehaviorTree>().enabled);
+            Assert.Single(Object.FindObjectsOfType<MoneyPickUp>(true));
+            Engine.Step(150);
+            Assert.True(body.GetCurrentAnimatorStateInfo(0).IsName("Death"));
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
     }
 }

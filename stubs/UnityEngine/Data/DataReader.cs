@@ -173,8 +173,9 @@ namespace UnityEngine
                 r.m_AssetGUID = ((string)tok).TrimStart('@');
                 return r;
             }
-            // A [SerializeReference] field holds a subclass, named by "type".
-            if (tok is JObject typed && typed["type"] != null) type = AssetData.FindType((string)typed["type"]) ?? type;
+            // A [SerializeReference] field holds a subclass, named by "type"; otherwise "type" is a field of its own.
+            bool subclass = tok is JObject typed && typed["type"] != null && AssetData.FindType((string)typed["type"]) is Type sub && type.IsAssignableFrom(sub);
+            if (subclass) type = AssetData.FindType((string)tok["type"]);
             var obj = Create(type);
             if (tok is JArray values)
             {
@@ -182,7 +183,8 @@ namespace UnityEngine
                 var fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public);
                 for (int i = 0; i < values.Count && i < fields.Length; i++) fields[i].SetValue(obj, Read(values[i], fields[i].FieldType));
             }
-            else Fill(obj, (JObject)tok, "type");
+            else if (subclass) Fill(obj, (JObject)tok, "type");
+            else Fill(obj, (JObject)tok);
             return obj;
         }
 
