@@ -76,10 +76,14 @@ namespace ELLEDEX.Tests
             Assert.Equal(1, Count("Skill_503(Clone)"));
             Assert.Equal(29, Mp(player));
 
+            // The heal-all goes through the home's building registry.
+            Press(Key.Digit1);
+            Assert.True(Shows(Bar + "/Icon image: Art/Skill/Skill_503"));
+
             // Leaving home takes the shrine down, and its skill with it.
             WalkRightInto("Level1");
-            Assert.True(Shows(Bar + "/Icon image: Art/Skill/Skill_502"));
-            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Bar + "[1]"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Bar));
+            Assert.DoesNotContain(Log, l => l.type == LogType.Exception);
         }
 
         [Fact]
