@@ -115,6 +115,7 @@ namespace ELLEDEX.Tests
             SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
             WalkRightInto("Home");
             Assert.Empty(GM.m_passiveSkillManager.Data);
+            Assert.Equal(attack, player.GetAttributeValue(CharacterAttributeName.AttackPower));
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Grid));
         }
 
