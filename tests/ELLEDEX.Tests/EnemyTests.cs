@@ -137,5 +137,35 @@ namespace ELLEDEX.Tests
             Assert.True(body.GetCurrentAnimatorStateInfo(0).IsName("Death"));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
+    
+        [Fact]
+        public void TheLegacyEnemyRunsItsAIBrainStatesFromPatrolToItsDeath()
+        {
+            StartToLevel2();
+            var brain = Find<AIBrain>("Sentry");
+            var player = PlayerController.Instance;
+            Assert.Contains(brain.CurrentState.StateName, new[] { "Patrol", "Idle" });
+            Assert.True(Vector2.Distance(brain.transform.position, new Vector2(4, -4)) < 3);
+
+            Keyboard.current[Key.D].Set(true);
+            StepUntil(() => brain.CurrentState.StateName == "Chase");
+            Keyboard.current[Key.D].Set(false);
+            Assert.Same(player.transform, brain.Target);
+            StepUntil(() => brain.CurrentState.StateName == "Attack");
+            Assert.True(Vector2.Distance(brain.transform.position, player.transform.position) < 4);
+
+            KnockBackHit(brain.transform.position);
+            Assert.Equal("KnockBack", brain.CurrentState.StateName);
+            StepUntil(() => brain.CurrentState.StateName != "KnockBack", 60);
+
+            var door = Object.FindObjectOfType<SceneDoor>();
+            brain.GetComponent<EnemyAI>().TakeDamage(30, brain.transform.position, Vector2.zero);
+            Assert.Equal("死亡", brain.CurrentState.StateName);
+            Assert.Equal(1, Level.Score);
+            Assert.True(door.m_opened);
+            StepUntil(() => !brain.gameObject.activeSelf, 40);
+            Assert.Single(Object.FindObjectsOfType<MoneyPickUp>(true));
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
     }
 }
