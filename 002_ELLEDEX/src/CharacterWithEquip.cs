@@ -75,7 +75,7 @@ namespace ELLEDEX
 			EffectRoleLevel roleLevelEffect = new EffectRoleLevel(m_confCharacter.m_levelupTable);
 			roleLevelEffect.CastTo(this);
 			// 装备效果
-			new EffectEquip().CanCast(this);
+			new EffectEquip().CastTo(this);
 			// 玩家被动技能
 			if(m_confCharacter.m_camp == ConfAssetCharacter.Camp.Player)
 			{

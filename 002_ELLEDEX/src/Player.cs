@@ -352,7 +352,7 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// Base character, level, attribute weapon and passive skill effects are cast once at load.
+        /// Base character, level, attribute weapon, passive skill and equipment effects are cast once at load.
         /// Later changes recalculate through CalcEffectAttributes.
         /// </summary>
         private void AddConfigEffect()
@@ -370,6 +370,8 @@ namespace ELLEDEX
 
             EffectPassiveSkill passiveSkillEffect = new EffectPassiveSkill();
             passiveSkillEffect.CastTo(this);
+
+            new EffectEquip().CastTo(this);
         }
 
         /// <summary>
@@ -430,6 +432,7 @@ namespace ELLEDEX
             {
                 m_level++;
                 _curExp -= conf.m_exp;
+                CalcEffectAttributes();
                 GameEvent.OnLevelUp.Invoke();
             }
         }
@@ -819,6 +822,7 @@ namespace ELLEDEX
             // recalculated for level 1 by level-based effects.
             m_level = 1;
             _curExp = 0;
+            CalcEffectAttributes();
             GameEvent.OnLevelUp.Invoke();
             GameEvent.OnExpChange.Invoke();
             m_hp = GetAttributeValue(CharacterAttributeName.HpMax);

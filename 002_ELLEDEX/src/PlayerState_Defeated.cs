@@ -26,14 +26,15 @@ namespace ELLEDEX
             m_isGoHome = false;
         }
         /// <summary>
-        /// m_isGoHome becomes true once the defeat animation finishes and stays true until the
-        /// state is entered again.
+        /// Once the defeat animation finishes the player goes home, once: m_isGoHome stays true
+        /// until the state is entered again.
         /// </summary>
         public override void LogicUpdate()
         {
             if (IsAnimationFinished && m_isGoHome == false)
             {
                 m_isGoHome = true;
+                PersistentSingleton<GameManager>.Instance.GoHome();
             }
         }
     }

@@ -7,7 +7,7 @@ namespace ELLEDEX.Tests
     /// <summary>Music and sound effects reach the GameManager's AudioManager, whose sources record what they play.</summary>
     public class SoundTests : EngineTest
     {
-        static AudioSource Source(string field) => (AudioSource)typeof(AudioManager)
+        internal static AudioSource Source(string field) => (AudioSource)typeof(AudioManager)
             .GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameManager.Instance.AudioManager);
 
         [Fact]
