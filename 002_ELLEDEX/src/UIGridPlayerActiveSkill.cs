@@ -40,8 +40,6 @@ namespace ELLEDEX
         private System.Collections.IEnumerator CooldownRoutine()
         {
             _isCooldown = true;
-            // Starts from GetCoolDown but fills against m_coolDown; with values 5 and 10 the fill
-            // starts near 0.5.
             float timer = _data.m_conf.GetCoolDown();
             _cooldownImage.fillAmount = 1;
 
@@ -49,7 +47,7 @@ namespace ELLEDEX
             while (timer > 0)
             {
                 timer -= Time.deltaTime;
-                _cooldownImage.fillAmount = timer / _data.m_conf.m_coolDown;
+                _cooldownImage.fillAmount = timer / _data.m_conf.GetCoolDown();
                 yield return null;
             }
 

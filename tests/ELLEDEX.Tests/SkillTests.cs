@@ -53,7 +53,7 @@ namespace ELLEDEX.Tests
             // A chosen skill is cast once, at the tech level's prefab, following the player.
             GM.TechManager.ConvertFromSaveData(new List<SaveSkillTypeData>
             {
-                new SaveSkillTypeData { skillType = SkillType.ActiveSkill, skills = { new SaveSkillLevel { skillId = 501, level = 1 } } },
+                new SaveSkillTypeData { skillType = SkillType.ActiveSkill, skills = { new SaveSkillLevel { skillId = 501, level = 1 }, new SaveSkillLevel { skillId = 503, level = 1 } } },
             });
             Press(Key.Digit1);
             Assert.Same(player.transform, GameObject.Find("Skill_501_1(Clone)").transform.parent);
@@ -61,20 +61,21 @@ namespace ELLEDEX.Tests
             Assert.True(Shows(Bar + "/Icon image: Art/Skill/Skill_502"));
             Assert.True(Shows(Bar + "[1]/Number text: 2"));
 
-            // The shrine's skill spends mana at the shrine, then cools down with a sweep.
+            // The shrine's skill spends its tech level's mana at the shrine, then sweeps through
+            // that level's cooldown.
             Click(Bar + "[1]");
-            Assert.Equal(70, Mp(player));
+            Assert.Equal(80, Mp(player));
             Assert.Equal(new Vector3(-5, 2, 0), GameObject.Find("Skill_503(Clone)").transform.position);
-            Engine.Step(250);
+            Engine.Step(125);
             Assert.True(Shows(Bar + "[1]/Cooldown image: Art/UI/Cooldown fill 0.5"));
             Press(Key.Digit2);
             Assert.Equal(1, Count("Skill_503(Clone)"));
-            Engine.Step(260);
+            Engine.Step(135);
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Bar + "[1]/Cooldown"));
-            typeof(Character).GetField("m_mp", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(player, 29L);
+            typeof(Character).GetField("m_mp", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(player, 19L);
             Press(Key.Digit2);
             Assert.Equal(1, Count("Skill_503(Clone)"));
-            Assert.Equal(29, Mp(player));
+            Assert.Equal(19, Mp(player));
 
             // The heal-all goes through the home's building registry.
             Press(Key.Digit1);
