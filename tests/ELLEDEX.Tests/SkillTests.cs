@@ -4,6 +4,7 @@ using System.Reflection;
 using ELLEDEX.Skill;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using Random = UnityEngine.Random;
 using UnityEngine.InputSystem;
 using Xunit;
 using static ELLEDEX.Tests.Flow;
@@ -93,19 +94,19 @@ namespace ELLEDEX.Tests
             StartToLevel();
             var player = PlayerController.Instance.Player;
             long attack = player.GetAttributeValue(CharacterAttributeName.AttackPower);
+            const string Card = "GameManager/Canvas/PanelSkillSelect/Card1";
             const string Grid = "GameManager/Canvas/PanelGamePlay/PassiveSkills/GridPlayerPassiveSkill(Clone)";
 
-            // What the level-up card does with a passive offer, twice.
-            for (int i = 0; i < 2; i++)
-            {
-                GM.m_passiveSkillManager.Add((ConfAssetAddAttribute)GM.GetConfAssetPassiveSkill(601));
-                GameEvent.OnSelectPassiveSkill();
-                Engine.Step();
-            }
+            // The level-up card offers a passive, drawn from the two configs.
+            PlayerController.Instance.AddExp(100);
+            Random.InitState(3);
+            UIHost.Find(Card).GetComponent<UIGridSkillSelect>().Refresh(SkillType.PassiveSkill);
+            Assert.True(Shows(Card + "/Name text: 锋锐"));
+            Click(Card);
 
-            Assert.Equal(attack + 10, player.GetAttributeValue(CharacterAttributeName.AttackPower));
+            Assert.Equal(attack + 5, player.GetAttributeValue(CharacterAttributeName.AttackPower));
             Assert.True(Shows(Grid + "/Icon image: Art/Skill/Skill_601"));
-            Assert.True(Shows(Grid + "/Level text: 2"));
+            Assert.True(Shows(Grid + "/Level text: 1"));
             UIHost.Hover(Grid);
             Assert.Equal("每级攻击力+5", bl_ToolTip.Instance.Text);
             UIHost.Leave(Grid);
