@@ -33,9 +33,9 @@ namespace ELLEDEX
         public bool EquipItem(Character character, EquipItem item, EquipPos pos, bool force = false)
         {
             // 如果是武器
-            if (pos == EquipPos.LeftArm)
+            if (pos == EquipPos.LeftArm && item is EquipWeaponItem weaponItem)
             {
-                var weapon = (item as EquipWeaponItem).EquipWeaponConfig;
+                var weapon = weaponItem.EquipWeaponConfig;
                 // A two-handed weapon clears both arms but is stored only under LeftArm.
                 if (weapon.m_handType == HandType.Two)
                 {

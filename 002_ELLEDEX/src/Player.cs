@@ -244,8 +244,7 @@ namespace ELLEDEX
                 {
                     if (conf.Type == ItemType.Equip)
                     {
-                        PersistentSingleton<GameManager>.Instance.InventoryManager.AddItem(
-                            new EquipItem(conf as ConfAssetEquip));
+                        PersistentSingleton<GameManager>.Instance.InventoryManager.AddItem(conf);
                     }
                 }
 
@@ -639,7 +638,7 @@ namespace ELLEDEX
 
                 // A two-handed weapon already in the left slot makes the left slot the target
                 // whatever the new item is.
-                if (leftItem != null && (leftItem as EquipWeaponItem).EquipWeaponConfig.m_handType == HandType.Two)
+                if (leftItem is EquipWeaponItem left && left.EquipWeaponConfig.m_handType == HandType.Two)
                 {
                     return EquipPos.LeftArm;
                 }
