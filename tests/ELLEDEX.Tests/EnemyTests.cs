@@ -167,5 +167,39 @@ namespace ELLEDEX.Tests
             Assert.Single(Object.FindObjectsOfType<MoneyPickUp>(true));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
+    
+        [Fact]
+        public void SpawnPointsMakeAWeightedEnemyAndTheRegistryKeepsTheLivingOnes()
+        {
+            StartToLevel();
+            // The trap waits for the player's touch; then it shows its effect and leaves one of its enemies.
+            Assert.NotNull(GameObject.Find("SpawnTrap"));
+            Keyboard.current[Key.D].Set(true);
+            StepUntil(() => GameObject.Find("SpawnTrap") == null);
+            Keyboard.current[Key.D].Set(false);
+            var spawned = Object.FindObjectsOfType<EnemyBrain>().Where(e => e.name.EndsWith("(Clone)")).ToList();
+            Assert.Single(spawned);
+            Assert.Contains(spawned[0].name, new[] { "Shooter(Clone)", "Runner(Clone)" });
+            Assert.NotNull(GameObject.Find("SpawnEffect(Clone)"));
+
+            // The registry hands out living enemies from the pool and forgets the dead.
+            var manager = SingletonMonoBehaviour<EnemyManager>.Instance;
+            Assert.Null(manager.RandomEnemy);
+            var prefab = AssetData.Load<GameObject>("Prefabs/Enemy/Shooter");
+            var a = manager.SpawnEnemy(prefab, new Vector3(-5, 5, 0));
+            var b = manager.SpawnEnemy(prefab, new Vector3(-3, 5, 0));
+            Assert.True(a.activeSelf && a != b);
+            Assert.Equal(new Vector3(-5, 5, 0), a.transform.position);
+            a.GetComponent<EnemyBrain>().TakeDamage(30, Vector3.zero, Vector2.zero);
+            for (int i = 0; i < 10; i++) Assert.Same(b, manager.RandomEnemy);
+
+            // The spawn point of the second level makes its enemy as the level starts.
+            Find<EnemyBrain>("Shooter").TakeDamage(30, Vector3.zero, Vector2.zero);
+            WalkRightInto("Level2");
+            Assert.Null(GameObject.Find("SpawnPoint"));
+            var made = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Chaser(Clone)" || t.name == "Sentry(Clone)").ToList();
+            Assert.Single(made);
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
     }
 }
