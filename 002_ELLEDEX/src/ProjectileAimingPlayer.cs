@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ELLEDEX
 {
 
-    public class ProjectileAimingPlayer : Projectile
+    public class ProjectileAimingPlayer : ProjectileSimple
     {
         /// <summary>
         /// Points local up at the player before movement starts. If the player is directly to the
