@@ -113,15 +113,16 @@ namespace ELLEDEX.Tests
         [Fact]
         public void AShotDealsItsWeaponsDamageAndIsReleasedOnAHitOrAMissAndMissilesHomeOnAnEnemy()
         {
-            StartToQuietLevel();
+            StartToQuietLevel(2);
+            long attack = P.GetAttributeValue(CharacterAttributeName.AttackPower);
             var target = Target(P.transform.position + new Vector3(4, 0, 0), defense: 5);
             AimAt(P.transform.position + new Vector3(8, 0, 0));
             Trigger(true);
             Trigger(false);
             Assert.Equal(1, Active("GunBullet"));
             StepUntil(() => Active("GunBullet") == 0, 20);
-            // The pistol's 15 attack less the target's 5 defense.
-            Assert.Equal(90, GameSetup.Hp(target));
+            // The pistol's 15 attack and the lord's, less the target's 5 defense.
+            Assert.Equal(100 - (15 + attack - 5), GameSetup.Hp(target));
 
             target.gameObject.SetActive(false);
             var wall = new GameObject("Wall");
@@ -145,7 +146,7 @@ namespace ELLEDEX.Tests
             Trigger(true);
             Trigger(false);
             StepUntil(() => GameSetup.Hp(enemy) < 100, 60);
-            Assert.Equal(70, GameSetup.Hp(enemy));
+            Assert.Equal(100 - (30 + attack), GameSetup.Hp(enemy));
             Assert.Equal(0, Active("Missile"));
         }
 
@@ -161,10 +162,11 @@ namespace ELLEDEX.Tests
         }
 
         [Fact]
-        public void ThePistolTakesTheLeftArmFiresOncePerClickAndShowsAndReloadsItsMagazine()
+        public void ThePistolTakesTheFreeArmFiresOncePerClickAndShowsAndReloadsItsMagazine()
         {
-            StartToQuietLevel(1);
-            Assert.Equal(701, P.GetEquipItem(EquipPos.LeftArm).m_config.m_id);
+            // The second lord's left arm holds armour, so the one-handed pistol takes the right.
+            StartToQuietLevel(2);
+            Assert.Equal(701, P.GetEquipItem(EquipPos.RightArm).m_config.m_id);
             Assert.False(P.transform.Find("ArmLeft").gameObject.activeSelf);
             Assert.True(P.transform.Find("ArmRight").gameObject.activeSelf);
             var magazine = UIHost.Find(Hud + "Magazine");
@@ -201,7 +203,7 @@ namespace ELLEDEX.Tests
         [Fact]
         public void TheRifleTakesBothArmsAndItsHeldShotsPierceEveryTargetInLine()
         {
-            StartToQuietLevel(2);
+            StartToQuietLevel(1);
             Assert.Equal(702, P.GetEquipItem(EquipPos.LeftArm).m_config.m_id);
             Assert.False(P.transform.Find("ArmLeft").gameObject.activeSelf);
             Assert.False(P.transform.Find("ArmRight").gameObject.activeSelf);
@@ -212,8 +214,9 @@ namespace ELLEDEX.Tests
             Trigger(true);
             Trigger(false);
             StepUntil(() => GameSetup.Hp(far) < 100, 30);
-            Assert.Equal(90, GameSetup.Hp(near));
-            Assert.Equal(90, GameSetup.Hp(far));
+            long damage = 10 + P.GetAttributeValue(CharacterAttributeName.AttackPower);
+            Assert.Equal(100 - damage, GameSetup.Hp(near));
+            Assert.Equal(100 - damage, GameSetup.Hp(far));
             Assert.Equal(1, Active("RifleBullet"));
 
             // Held, it keeps firing every 0.15 s.
@@ -233,17 +236,17 @@ namespace ELLEDEX.Tests
             Walk(Key.S, () => P.transform.position.y <= -3);
             Walk(Key.D, () => P.GetAttributeWeaponHolders().Count == 2);
             Assert.Equal(new[] { 801, 802 }, P.GetAttributeWeaponHolders().Select(h => h.Conf.m_id));
-            // The second impact core is its level 2: +20 attack rather than +10.
+            // The second energy core is its level 2: +20 attack rather than +10.
             Assert.Equal(attack + 20, P.GetAttributeValue(CharacterAttributeName.AttackPower));
             Assert.Equal(hpMax + 100, P.GetAttributeValue(CharacterAttributeName.HpMax));
 
-            // A pistol hit of the core's damage type sets off its blast.
+            // A rifle hit sets off the blast of the core whose damage type it has.
             var target = Target(P.transform.position + new Vector3(3, 0, 0), 1000);
             AimAt(P.transform.position + new Vector3(8, 0, 0));
             Trigger(true);
             Trigger(false);
             StepUntil(() => Active("Blast") == 1, 20);
-            Assert.Equal(1000 - 15 - attack - 20, GameSetup.Hp(target));
+            Assert.Equal(1000 - 10 - attack - 20, GameSetup.Hp(target));
             target.gameObject.SetActive(false);
             Engine.Step(30);
 
