@@ -45,12 +45,15 @@ namespace ELLEDEX.Tests
             Engine.Step(10);
             Assert.Equal(stop, body.position);
 
-            // A roll dashes at RollSpeed 12 for 0.35 s, then idles; a second press within its 1 s
-            // cooldown does nothing.
+            // The player faces the mouse; without move input a roll dashes that way at RollSpeed 12
+            // for 0.35 s, then idles; a second press within its 1 s cooldown does nothing.
+            Mouse.current.position.Set(Camera.main.WorldToScreenPoint(stop + Vector3.left * 3));
+            Engine.Step();
+            Assert.Equal(-1, body.localScale.x);
             Press(Key.Space);
             Assert.True(In("Roll"));
             StepUntil(() => In("Idle"), 30);
-            Assert.InRange(Vector3.Distance(body.position, stop), 3.8f, 4.6f);
+            Assert.InRange(stop.x - body.position.x, 3.8f, 4.6f);
             stop = body.position;
             Press(Key.Space);
             Assert.True(In("Idle"));
