@@ -150,7 +150,8 @@ namespace ELLEDEX.Tests
             StartToLevel();
             Assert.Equal(500, HpMax);
             PlayerController.Instance.AddExp(100);
-            var card = UIHost.Find(Cards + "Card1").GetComponent<UIGridSkillSelect>();
+            // Whatever type the first card drew, it is made to offer a game effect.
+            var card = UIHost.Find(Cards).transform.Find("Card1").GetComponent<UIGridSkillSelect>();
             card.Refresh(UIGridSkillSelect.SkillType.GameEffect);
             Assert.True(Shows(Cards + "Card1/Name text: 身经百战"));
             Click(Cards + "Card1");
