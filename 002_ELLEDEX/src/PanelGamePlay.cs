@@ -18,11 +18,15 @@ namespace ELLEDEX
 
         [SerializeField] private UIGridSceneWeapon[] m_sceneWeapons;
 
+        [SerializeField] private UIGridShip[] m_ships;
+
         private void OnEnable()
         {
             GameEvent.OnPlayerAttributeChanged += OnPlayerAttributeChanged;
             GameEvent.OnSceneWeaponAdd += OnSceneWeaponChanged;
             GameEvent.OnSceneWeaponRemove += OnSceneWeaponChanged;
+            GameEvent.OnShipAdd += OnShipChanged;
+            GameEvent.OnShipRemove += OnShipChanged;
         }
 
         private void OnDisable()
@@ -30,6 +34,8 @@ namespace ELLEDEX
             GameEvent.OnPlayerAttributeChanged -= OnPlayerAttributeChanged;
             GameEvent.OnSceneWeaponAdd -= OnSceneWeaponChanged;
             GameEvent.OnSceneWeaponRemove -= OnSceneWeaponChanged;
+            GameEvent.OnShipAdd -= OnShipChanged;
+            GameEvent.OnShipRemove -= OnShipChanged;
         }
 
         /// <summary>
@@ -52,6 +58,19 @@ namespace ELLEDEX
             for (int i = 0; i < m_sceneWeapons.Length; i++)
             {
                 m_sceneWeapons[i].SetData(i < holders.Count ? holders[i] : null);
+            }
+        }
+
+        /// <summary>
+        /// Slot i shows the bag's ship stack i with its count; slots past the last stack are hidden.
+        /// </summary>
+        private void OnShipChanged(ItemShip ship)
+        {
+            var ships = GameManager.Instance.InventoryManager.Ship;
+            for (int i = 0; i < m_ships.Length; i++)
+            {
+                m_ships[i].gameObject.SetActive(i < ships.Count);
+                if (i < ships.Count) m_ships[i].SetData(ships[i]);
             }
         }
 

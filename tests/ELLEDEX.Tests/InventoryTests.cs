@@ -51,5 +51,47 @@ namespace ELLEDEX.Tests
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Panel + "Body/Icon"));
             Assert.True(Shows(Panel + "LeftArm/Icon image: Art/Item/Equip_102"));
         }
+        [Fact]
+        public void TheBagTakesEachKindUpToThirtyTwoAndTheHudShowsItsShipsAndMotherShips()
+        {
+            StartToHome();
+            var bag = GM.InventoryManager;
+            int worn = bag.Items.Count;
+            Assert.IsType<EquipItem>(bag.AddItem(GM.GetEquipConfig(102)));
+            bag.AddItem(GM.m_confTechMaterial[0]);
+            bag.AddItem(GM.m_confTechMaterial[0]);
+            bag.AddItem(GM.m_confTechMaterial[1]);
+            Assert.Equal(2, bag.FindItemByID(801, ItemType.TechMaterial).m_count);
+            ConfAssetBuildingData unlocked = null;
+            GameEvent.OnUnLockBuilding += b => unlocked = b;
+            Assert.IsType<ItemBuilding>(bag.AddItem(GM.GetConfAssetBuildingData(402)));
+            Assert.Equal(402, unlocked.m_id);
+            Assert.Null(bag.FindItemByID(402, ItemType.Building));
+            long gold = GM.MoneyManager.GetMoney(MoneyType.Gold);
+            Assert.Null(bag.AddItem(AssetData.Load<ConfAssetItem>("Config/Item/ConfAssetItemCoin_701")));
+            Assert.InRange(GM.MoneyManager.GetMoney(MoneyType.Gold) - gold, 10, 19);
+            Assert.Equal(worn + 3, bag.Items.Count);
+
+            const string Hud = "GameManager/Canvas/PanelGamePlay/";
+            bag.AddItem(GM.GetConfAssetShip(201));
+            bag.AddItem(GM.GetConfAssetShip(201));
+            bag.AddItem(GM.GetConfAssetShip(202));
+            Assert.True(Shows(Hud + "Ships/Ship1/Icon image: Art/Item/Ship_201"));
+            Assert.True(Shows(Hud + "Ships/Ship1/Count text: 2"));
+            Assert.True(Shows(Hud + "Ships/Ship2/Count text: 1"));
+            // Mother ships are held once each.
+            bag.AddItem(GM.GetConfAssetMotherShip(301));
+            bag.AddItem(GM.GetConfAssetMotherShip(301));
+            bag.AddItem(GM.GetConfAssetMotherShip(302));
+            Assert.Equal(new[] { 301, 302 }, bag.MatherShip.Select(m => m.m_id));
+            Assert.True(Shows(Hud + "MotherShips/MotherShip1/Icon image: Art/Item/MotherShip_301"));
+            Assert.True(Shows(Hud + "MotherShips/MotherShip2/Icon image: Art/Item/MotherShip_302"));
+
+            while (!bag.IsFull()) bag.AddItem(GM.GetEquipConfig(101));
+            Assert.Equal(worn + 32, bag.Items.Count);
+            Assert.False(bag.AddItem(new EquipItem(GM.GetEquipConfig(101))));
+            Assert.Contains((LogType.Log, "Inventory is full!"), Log);
+            Assert.Equal(worn + 32, bag.Items.Count);
+        }
     }
 }
