@@ -180,6 +180,8 @@ namespace ELLEDEX
 
             Debug.Log("Add MotherShip:" + ship.Name);
             m_matherShip.Add(ship);
+            // Each mother ship docks m_portNumber more units.
+            PersistentSingleton<GameManager>.Instance.AddUnitCapacity(ship.m_portNumber);
             GameEvent.OnMotherShipAdd.Invoke(ship);
         }
 

@@ -49,8 +49,8 @@ namespace ELLEDEX
             {
                 var techHp = GameManager.Instance.TechManager.GetBuildingMaxHp(m_building.BuildId);
                 Debug.Log(string.Format("科技增加血量{0}", techHp));
-                // The tech bonus is added to current hp only, so hp can start above m_maxHp.
-                m_hp += techHp;
+                // The tech bonus raises the max hp too, so a heal keeps it.
+                m_hp = m_maxHp += techHp;
             }
             m_healthBar?.SetHealth(m_hp,m_maxHp);
         }

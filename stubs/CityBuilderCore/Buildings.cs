@@ -32,6 +32,7 @@ namespace CityBuilderCore
 
     public class BuildingInfo : ScriptableObject
     {
+        public Building Prefab;
         public ItemQuantity[] Cost = new ItemQuantity[0];
     }
 

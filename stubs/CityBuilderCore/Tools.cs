@@ -1,5 +1,6 @@
 // Stand-in for CityBuilderCore's tools: the tools manager that keeps one tool active, and the building and road builders.
 using UnityEngine;
+using UnityEngine.InputSystem;
 
 namespace CityBuilderCore
 {
@@ -10,6 +11,15 @@ namespace CityBuilderCore
     public class BuildingBuilder : BaseTool
     {
         public BuildingInfo BuildingInfo;
+
+        /// <summary>While it is the active tool, a left click places the building's prefab at the mouse, on the whole-unit grid.</summary>
+        void Update()
+        {
+            var tools = Dependencies.Get<ToolsManager>();
+            if (tools == null || tools.ActiveTool != this || !Mouse.current.leftButton.wasPressedThisFrame) return;
+            var p = Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue());
+            Instantiate(BuildingInfo.Prefab, new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), 0f), Quaternion.identity);
+        }
     }
 
     public class RoadBuilder : BaseTool

@@ -71,6 +71,9 @@ namespace UnityEngine
         {
             s_horizontal = Smooth(s_horizontal, Raw(Key.A, Key.LeftArrow, Key.D, Key.RightArrow));
             s_vertical = Smooth(s_vertical, Raw(Key.S, Key.DownArrow, Key.W, Key.UpArrow));
+            // OnMouseDown goes to the collider under the mouse, seen from the main camera, as the left button goes down.
+            if (GetMouseButtonDown(0) && Camera.main != null)
+                Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(mousePosition))?.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
         }
 
         internal static void Reset() => s_horizontal = s_vertical = 0f;

@@ -51,6 +51,9 @@ namespace UnityEngine
         // The first collider or body made hooks the simulation into the player loop.
         internal static void Hook() { }
 
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) =>
+            Overlap(new Shape(new[] { point }, 0f), layerMask).FirstOrDefault();
+
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
             Overlap(new Shape(new[] { point }, radius), layerMask).ToArray();
 
