@@ -90,6 +90,15 @@ namespace ELLEDEX.Tests
             UIHost.Leave(Hud + "WeaponSlots/Slot1");
             Assert.False(bl_ToolTip.Instance.IsShow);
 
+            // The blade hurts what its trigger touches, swinging or not: 40 attack and the lord's,
+            // half the target's 10 defense pierced.
+            AimAt(P.transform.position + new Vector3(8, 0, 0));
+            Engine.Step();
+            var target = Target(P.transform.position + new Vector3(1.2f, 0, 0), defense: 10);
+            Engine.Step(2);
+            Assert.Equal(100 - (40 + P.GetAttributeValue(CharacterAttributeName.AttackPower) - 5), GameSetup.Hp(target));
+            target.gameObject.SetActive(false);
+
             // Straight up, where nothing stops the shots before their lifetime.
             AimAt(P.transform.position + Vector3.up * 5);
             Trigger(true);
