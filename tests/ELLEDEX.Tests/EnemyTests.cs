@@ -43,6 +43,13 @@ namespace ELLEDEX.Tests
             Assert.Same(player.Player, brain.Target);
             StepUntil(() => brain.currentStateName == "Attack");
             Assert.True(Vector2.Distance(brain.transform.position, player.transform.position) < 4);
+            // In range it turns its pistol on the player and shoots.
+            long hp = GameSetup.Hp(player.Player);
+            StepUntil(() => GameSetup.Hp(player.Player) < hp, 200);
+            var gun = brain.transform.Find("Weapons/EquipWeapon_701(Clone)/Weapon");
+            // Facing left, the weapon mirrors its angle.
+            Vector2 aim = new Vector2(gun.right.x * brain.transform.localScale.x, gun.right.y);
+            Assert.True(Vector2.Angle(aim, player.transform.position - brain.transform.position) < 20);
 
             // A knockback hit pushes it away; killed inside the knockback it still dies and despawns.
             KnockBackHit(brain.transform.position);
