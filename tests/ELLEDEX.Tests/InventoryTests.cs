@@ -61,14 +61,14 @@ namespace ELLEDEX.Tests
             bag.AddItem(GM.m_confTechMaterial[0]);
             bag.AddItem(GM.m_confTechMaterial[0]);
             bag.AddItem(GM.m_confTechMaterial[1]);
-            Assert.Equal(2, bag.FindItemByID(801, ItemType.TechMaterial).m_count);
+            Assert.Equal(2, bag.FindItemByID(911, ItemType.TechMaterial).m_count);
             ConfAssetBuildingData unlocked = null;
             GameEvent.OnUnLockBuilding += b => unlocked = b;
             Assert.IsType<ItemBuilding>(bag.AddItem(GM.GetConfAssetBuildingData(402)));
             Assert.Equal(402, unlocked.m_id);
             Assert.Null(bag.FindItemByID(402, ItemType.Building));
             long gold = GM.MoneyManager.GetMoney(MoneyType.Gold);
-            Assert.Null(bag.AddItem(AssetData.Load<ConfAssetItem>("Config/Item/ConfAssetItemCoin_701")));
+            Assert.Null(bag.AddItem(AssetData.Load<ConfAssetItem>("Config/Item/ConfAssetItemCoin_901")));
             Assert.InRange(GM.MoneyManager.GetMoney(MoneyType.Gold) - gold, 10, 19);
             Assert.Equal(worn + 3, bag.Items.Count);
 
@@ -92,6 +92,55 @@ namespace ELLEDEX.Tests
             Assert.False(bag.AddItem(new EquipItem(GM.GetEquipConfig(101))));
             Assert.Contains((LogType.Log, "Inventory is full!"), Log);
             Assert.Equal(worn + 32, bag.Items.Count);
+        }
+        static void StandOn(string path)
+        {
+            Player.transform.position = GameObject.Find(path).transform.position;
+            Engine.Step(2);
+        }
+
+        [Fact]
+        public void ACrateBreaksAfterItsStagesIntoItsLootWhichTheTouchAppliesAndPickupsFillTheBag()
+        {
+            StartToLevel();
+            var crate = GameObject.Find("Loot/Crate").GetComponent<SceneCrate>();
+            var sprite = crate.GetComponent<SpriteRenderer>();
+            crate.TakeDamage(50, crate.transform.position, Vector2.left);
+            Assert.Equal("Art/Scene/Crate_1", sprite.sprite.name);
+            crate.TakeDamage(50, crate.transform.position, Vector2.left);
+            Assert.Equal("Art/Scene/Crate_2", sprite.sprite.name);
+            Assert.False(crate.IsDead());
+            crate.TakeDamage(50, crate.transform.position, Vector2.left);
+            Engine.Step();
+            Assert.Null(GameObject.Find("Loot/Crate"));
+            // Every setting at 100 dropped once, the one at 0 never.
+            string[] drops = { "HP", "MP", "Coin", "Shield", "WeaponPower" };
+            Assert.All(drops, d => Assert.NotNull(GameObject.Find(d + "(Clone)")));
+            Assert.Single(Object.FindObjectsOfType<HPPickUp>());
+
+            Player.TakeDamage(300, Player.transform.position, Vector2.left);
+            Assert.True(Player.SubMP(50));
+            long hp = GameSetup.Hp(Player), mp = GameSetup.Mp(Player), gold = GM.MoneyManager.GetMoney(MoneyType.Gold);
+            Player.transform.position = new Vector3(-6, -6, 0);
+            Engine.Step(2);
+            Assert.All(drops, d => Assert.Null(GameObject.Find(d + "(Clone)")));
+            Assert.Equal(hp + 100, GameSetup.Hp(Player));
+            Assert.Equal(mp + 30, GameSetup.Mp(Player));
+            Assert.Equal(gold + 10, GM.MoneyManager.GetMoney(MoneyType.Gold));
+
+            var bag = GM.InventoryManager;
+            int held = bag.Items.Count;
+            Assert.True(Shows("Loot/Equip_101/Name text: 星际护甲"));
+            StandOn("Loot/Equip_101");
+            StandOn("Loot/EquipWeapon_702");
+            StandOn("Loot/TechMaterial_911");
+            Assert.Equal(new[] { 101, 702, 911 }, bag.Items.Skip(held).Select(i => i.m_config.m_id));
+            Assert.IsType<EquipWeaponItem>(bag.Items[held + 1]);
+
+            hp = GameSetup.Hp(Player);
+            StandOn("Loot/HealZone");
+            Engine.Step(10);
+            Assert.True(GameSetup.Hp(Player) > hp);
         }
     }
 }
