@@ -25,7 +25,7 @@ namespace ELLEDEX.Tests
             UIHost.Find("MainMenu/PanelRoleSelect/Difficulty").GetComponent<Slider>().value = 2;
             WalkRightInto("Level1");
             Assert.Equal(new[] { "Normal" }, new[] { "Easy", "Normal", "Hard" }.Where(n => UIHost.Find("Progress/" + n) != null));
-            Assert.True(Shows(Kill + "Count text: 0/2"));
+            Assert.True(Shows(Kill + "Count text: 0/1"));
 
             var passed = new List<(LevelPassMask, RaceType)>();
             GameEvent.OnLevelPassed += (l, r) => passed.Add((l, r));
@@ -36,9 +36,8 @@ namespace ELLEDEX.Tests
             Assert.Equal(new[] { (LevelPassMask.LV1_5, RaceType.Human) }, passed);
 
             GameEvent.OnEnemyDead(CharacterType.Enemy);
-            GameEvent.OnEnemyDead(CharacterType.Enemy);
             Assert.NotNull(UIHost.Find("Progress/Reward"));
-            Assert.True(Shows(Kill + "Count text: 2/5"));
+            Assert.True(Shows(Kill + "Count text: 1/5"));
             Assert.True(Shows(Kill + "Icon image: Art/Item/Reward"));
             GM.MoneyManager.AddMoney(MoneyType.Gold, 30);
             GM.MoneyManager.SubMoney(MoneyType.Gold, 10);
@@ -47,11 +46,13 @@ namespace ELLEDEX.Tests
             var level = SingletonMonoBehaviour<LevelManager>.Instance;
             Assert.False(level.IsPassed);
 
-            // A boss counts three kills: the win shows, passes the level and pays its result.
+            // A boss counts three kills; the win shows at five, passes the level and pays its result.
             GameEvent.OnEnemyDead(CharacterType.Boss);
+            Assert.True(Shows(Kill + "Count text: 4/5"));
+            Assert.False(level.IsPassed);
+            GameEvent.OnEnemyDead(CharacterType.Enemy);
             Assert.True(level.IsPassed);
             long score = 500 + PlayerController.Instance.Player.WeaponCount * 10;
-            Assert.True(Shows(Kill + "Count text: 5/5"));
             Assert.True(Shows(Win + "击杀敌军 text: 2"));
             Assert.True(Shows(Win + "击杀领主 text: 1"));
             Assert.True(Shows(Win + "获得资源 text: 30"));
