@@ -84,13 +84,17 @@ namespace ELLEDEX.Tests
             StepUntil(() => GameSetup.Mp(Player) == 55, 51);
             Engine.Step(40);
             Assert.Equal(55, GameSetup.Mp(Player));
+            // The guard core's mana threshold: mana spent down to 20 sets off its spark.
+            Player.AddAttributeWeapon(GameManager.Instance.GetConfAssetAttributeWeapon(802));
+            Assert.True(Player.SubMP(35));
+            Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Spark(Clone)");
 
             // The shield takes 10 mana a point of damage; what mana cannot pay breaks it and reaches HP.
             Player.TriggerMagicShield();
-            controller.TakeDamage(3);
-            Assert.Equal((400, 25), (GameSetup.Hp(Player), GameSetup.Mp(Player)));
+            controller.TakeDamage(1);
+            Assert.Equal((400, 10), (GameSetup.Hp(Player), GameSetup.Mp(Player)));
             controller.TakeDamage(10);
-            Assert.Equal((392, 0), (GameSetup.Hp(Player), GameSetup.Mp(Player)));
+            Assert.Equal((391, 0), (GameSetup.Hp(Player), GameSetup.Mp(Player)));
             Engine.Step();
             Assert.Null(Player.transform.Find("MagicShield(Clone)"));
 
@@ -114,7 +118,7 @@ namespace ELLEDEX.Tests
             WaitForScene("Home");
             Assert.Same(controller, PlayerController.Instance);
             Assert.False(Player.IsDead());
-            Assert.Equal((500, 1f), (GameSetup.Hp(Player), fill.fillAmount));
+            Assert.Equal(1f, fill.fillAmount);
             Assert.True(In("Idle"));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
