@@ -129,9 +129,12 @@ namespace ELLEDEX.Tests
             Trigger(true);
             Trigger(false);
             Assert.Equal(1, Active("GunBullet"));
+            // The gun put its shot on the player's projectile layer, which the player's body ignores.
+            Assert.Equal(LayerMask.NameToLayer("PlayerBullet"), Object.FindObjectsOfType<ProjectileWeapon>().Single().gameObject.layer);
             StepUntil(() => Active("GunBullet") == 0, 20);
             // The pistol's 15 attack and the lord's, less the target's 5 defense.
             Assert.Equal(100 - (15 + attack - 5), GameSetup.Hp(target));
+            Assert.Equal(1, Active("Hit"));
 
             target.gameObject.SetActive(false);
             var wall = new GameObject("Wall");
