@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CityBuilderCore;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -71,13 +72,18 @@ namespace ELLEDEX.Tests
         {
             HomeWithBuildings();
             var player = PlayerController.Instance;
+            BaseTool enabled = null, disabled = null;
+            GameEvent.OnBuildingToolEnable += t => enabled = t;
+            GameEvent.OnBuildingToolDisable += t => disabled = t;
             Click(Home + "Build");
             Click(Tools + "GridBuildingTool401(Clone)");
+            Assert.Equal(GM.GetConfAssetBuildingData(401).BuildingInfo, ((BuildingBuilder)enabled).BuildingInfo);
             Assert.Equal(0f, Time.timeScale);
             Assert.True(player.m_isBuildingTool);
             Assert.False(GM.IsInputGameAction());
 
             var barracks = Place<UnitFactory>(401, 4, -3);
+            Assert.Same(enabled, disabled);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(player.m_isBuildingTool);
             Assert.True(GM.IsInputGameAction());
@@ -149,6 +155,10 @@ namespace ELLEDEX.Tests
             ship.TakeDamage(1000, ship.transform.position, Vector2.zero);
             StepUntil(() => GM.UnitCount == 0);
             Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Count text: 0"));
+            GM.MoneyManager.SetMoney(MoneyType.Gold, 50);
+            Click(Units + "GridPlayerUnity(Clone)");
+            Assert.Contains(Log, l => l.text == "Not Enough Money!");
+            Assert.Null(GM.InventoryManager.GetShip(201));
 
             // The first level gives two frigates, which spawn there while the places last.
             WalkRightInto("Level1");
