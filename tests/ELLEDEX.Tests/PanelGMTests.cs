@@ -20,7 +20,6 @@ namespace ELLEDEX.Tests
             SteamUserStats.ResetAllStats(true);
             StartToLevel(1);
             var player = PlayerController.Instance.Player;
-            long power = player.GetAttributeWeaponAttributeValue(CharacterAttributeName.AttackPower);
             long hp = GameSetup.Hp(player);
 
             Click("GameManager/Canvas/PanelGamePlay/GM");
@@ -46,6 +45,12 @@ namespace ELLEDEX.Tests
             Assert.NotNull(GM.InventoryManager.GetShip(202));
             Click(Panel + "Equipment/Add");
             Assert.Equal(101, player.GetEquipItem(EquipPos.Body).EquipConfig.m_id);
+            int weapons = player.WeaponCount;
+            long power = player.GetAttributeWeaponAttributeValue(CharacterAttributeName.AttackPower);
+            Click(Panel + "WeaponScene/Add");
+            Click(Panel + "WeaponAttribute/Add");
+            Assert.Equal(weapons + 2, player.WeaponCount);
+            Assert.Equal(power += 10, player.GetAttributeWeaponAttributeValue(CharacterAttributeName.AttackPower));
             Click(Panel + "AttackPower/Add");
             Assert.Equal(power + 50, player.GetAttributeValue(CharacterAttributeName.AttackPower));
 
