@@ -66,7 +66,7 @@ namespace ELLEDEX.Tests
         public void HitsShieldGodModeAndRegenAndDeathGoesHomeWhereThePlayerRevives()
         {
             StartToLevel();
-            foreach (var enemy in Enemies) Kill(enemy);
+            foreach (var enemy in Enemies) enemy.gameObject.SetActive(false);
             var controller = PlayerController.Instance;
             var fill = UIHost.Find(Hud + "HpBar/Fill").GetComponent<Image>();
             // A melee enemy's hit; a second at once meets the invincibility that follows a hit.
@@ -126,15 +126,16 @@ namespace ELLEDEX.Tests
         const string Cards = "GameManager/Canvas/PanelSkillSelect/";
 
         [Fact]
-        public void AKillReachesLevelTwoWhoseCardsStopTimeUntilOneIsClicked()
+        public void ThreeKillsReachLevelTwoWhoseCardsStopTimeUntilOneIsClicked()
         {
             StartToLevel();
             Assert.True(Shows(Hud + "Level text: 1"));
-            PlayerController.Instance.AddExp(98);
-            Kill(Enemies[0]);
-            Assert.Equal((1, 99L), (Player.Level, Player.Exp));
+            var enemies = Enemies;
+            Kill(enemies[0]);
+            Kill(enemies[1]);
+            Assert.Equal((1, 2L), (Player.Level, Player.Exp));
             Random.InitState(1);
-            Kill(Enemies[1]);
+            Kill(enemies[2]);
             Assert.Equal((2, 0L), (Player.Level, Player.Exp));
             Assert.True(Shows(Hud + "Level text: 2"));
             // The level row's HpMax bonus counts at once.
