@@ -25,7 +25,7 @@ namespace ELLEDEX.Tests
         static Image Image(string path) => UIHost.Find(path).GetComponent<Image>();
 
         /// <summary>Lord 1 with both of its buildings picked, into the home scene.</summary>
-        static void HomeWithBuildings()
+        internal static void HomeWithBuildings()
         {
             StartToMainMenu();
             Click("MainMenu/PanelRoleSelect/Card1");
@@ -37,7 +37,7 @@ namespace ELLEDEX.Tests
         }
 
         /// <summary>The toolbar's button for the building, then a left click at the place.</summary>
-        static T Place<T>(int id, float x, float y) where T : Component
+        internal static T Place<T>(int id, float x, float y) where T : Component
         {
             Click(Home + "Build");
             Click(Tools + $"GridBuildingTool{id}(Clone)");

@@ -142,5 +142,41 @@ namespace ELLEDEX.Tests
             Engine.Step(10);
             Assert.True(GameSetup.Hp(Player) > hp);
         }
+        [Fact]
+        public void MoneyIsAddedSpentRefusedAndClearedAndTheHudShowsItWithTheBuildCostInRed()
+        {
+            CityTests.HomeWithBuildings();
+            var money = GM.MoneyManager;
+            const string Hud = "GameManager/Canvas/PanelGamePlay/Money/";
+            money.AddMoney(MoneyType.Gold, 200);
+            long gold = money.GetMoney(MoneyType.Gold);
+            Assert.True(Shows(Hud + "Gold text: " + gold));
+            Assert.True(Shows(Hud + "Tech text: 10000"));
+
+            Click("GameManager/Canvas/PanelGamePlay/Home/Build");
+            Click("GameManager/Canvas/PanelGamePlay/Home/BuildMask/Tools/GridBuildingTool401(Clone)");
+            Assert.True(Shows(Hud + $"Gold text: {gold}<color=red>-300</color>"));
+            Assert.True(Shows(Hud + "Tech text: 10000"));
+            CityTests.Place<SceneBuilding>(402, 4, -3);
+            Assert.True(Shows(Hud + "Gold text: " + gold));
+
+            Assert.False(money.SubMoney(MoneyType.Gold, gold + 1));
+            Assert.False(money.SubMoney(MoneyType.Wheat, 1));
+            Assert.True(money.SubMoney(MoneyType.Gold, 150));
+            Assert.Equal(gold - 150, money.GetMoney(MoneyType.Gold));
+            Assert.True(Shows(Hud + "Gold text: " + (gold - 150)));
+            // A coin item adds a random amount within its range, and is no bag item.
+            GM.InventoryManager.AddItem(AssetData.Load<ConfAssetItem>("Config/Item/ConfAssetItemCoin_902"));
+            Assert.InRange(money.GetMoney(MoneyType.Tech), 10050, 10099);
+            Assert.True(Shows(Hud + "Tech text: " + money.GetMoney(MoneyType.Tech)));
+
+            // Clear keeps the Tech money, ClearAll drops it too.
+            money.Clear();
+            Assert.True(Shows(Hud + "Gold text: 0"));
+            Assert.True(money.GetMoney(MoneyType.Tech) > 10000);
+            money.ClearAll();
+            Assert.True(Shows(Hud + "Tech text: 0"));
+            Assert.False(money.IsEnoughMoney(MoneyType.Tech, 0));
+        }
     }
 }
