@@ -178,5 +178,27 @@ namespace ELLEDEX.Tests
             Assert.True(Shows(Hud + "Tech text: 0"));
             Assert.False(money.IsEnoughMoney(MoneyType.Tech, 0));
         }
+        [Fact]
+        public void TheShopLaysOutItsStockWithPricesSkipsOwnedEquipmentAndRaisesTheSelectedIndex()
+        {
+            // The second lord wears both equip configs, so the equip pool has nothing to offer.
+            StartToHome(2);
+            Click("GameManager/Canvas/PanelGamePlay/Home/Shop");
+            const string Shop = "GameManager/Canvas/Panels/PanelShop(Clone)/";
+            Assert.True(Shows(Shop + "Item0/Icon image: Art/Item/MotherShip_302"));
+            Assert.True(Shows(Shop + "Item0/Price/Icon image: Art/Money/Tech"));
+            Assert.True(Shows(Shop + "Item0/Price/Value text: 2000"));
+            Assert.True(Shows(Shop + "Item2/Icon image: Art/Item/Ship_202"));
+            Assert.True(Shows(Shop + "Item2/Price/Value text: 150"));
+            Assert.True(Shows(Shop + "Item3/Icon image: Art/Item/TechMaterial_911"));
+            Assert.Contains(UIHost.Screen(), l => l.StartsWith(Shop + "Item4/Icon image: Art/Weapon/Weapon_80"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Shop + "Item5/"));
+
+            var selected = new System.Collections.Generic.List<int>();
+            GameEvent.OnItemShopSelected += selected.Add;
+            Click(Shop + "Item5");
+            Click(Shop + "Item2");
+            Assert.Equal(new[] { 2 }, selected);
+        }
     }
 }
