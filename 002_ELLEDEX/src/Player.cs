@@ -303,6 +303,11 @@ namespace ELLEDEX
                             newEquip.m_attributes = item.attributes;
                         }
 
+                        if (item.randomAttributes.m_list.Count > 0)
+                        {
+                            newEquip.m_randomAttributes = item.randomAttributes;
+                        }
+
                         PersistentSingleton<GameManager>.Instance.InventoryManager.AddItem(newEquip);
                         if (item.isEquipped)
                         {

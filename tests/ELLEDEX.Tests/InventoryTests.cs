@@ -200,5 +200,23 @@ namespace ELLEDEX.Tests
             Click(Shop + "Item2");
             Assert.Equal(new[] { 2 }, selected);
         }
+        [Fact]
+        public void TheWornGearComesBackFromTheSaveWithItsRolledAttributes()
+        {
+            StartToHome(2);
+            var body = Player.GetEquipItem(EquipPos.Body);
+            long defense = body.m_attributes.GetAttributeValue(CharacterAttributeName.Defense);
+            // A value no roll gives, so a re-roll cannot match it.
+            body.RandomAttributes.m_list[0].m_value = 99;
+            GM.Save();
+            var extra = body.RandomAttributes.m_list.Select(a => (a.m_name, a.m_value)).ToList();
+
+            Engine.Reset();
+            StartToHome(2);
+            body = Player.GetEquipItem(EquipPos.Body);
+            Assert.Equal(defense, body.m_attributes.GetAttributeValue(CharacterAttributeName.Defense));
+            Assert.Equal(extra, body.RandomAttributes.m_list.Select(a => (a.m_name, a.m_value)));
+            Assert.Equal(102, Player.GetEquipItem(EquipPos.LeftArm).m_config.m_id);
+        }
     }
 }
