@@ -70,6 +70,11 @@ namespace ELLEDEX.Tests
             long gold = GM.MoneyManager.GetMoney(MoneyType.Gold);
             Assert.Null(bag.AddItem(AssetData.Load<ConfAssetItem>("Config/Item/ConfAssetItemCoin_901")));
             Assert.InRange(GM.MoneyManager.GetMoney(MoneyType.Gold) - gold, 10, 19);
+            // Scene and attribute weapons go to the player, not the bag.
+            Assert.IsType<SceneWeaponItem>(bag.AddItem(GM.GetConfAssetSceneWeapon(601)));
+            Assert.IsType<AttributeWeaponItem>(bag.AddItem(GM.GetConfAssetAttributeWeapon(801)));
+            Assert.Single(Player.GetSceneWeaponHolders());
+            Assert.Single(Player.GetAttributeWeaponHolders());
             Assert.Equal(worn + 3, bag.Items.Count);
 
             const string Hud = "GameManager/Canvas/PanelGamePlay/";
