@@ -161,7 +161,7 @@ namespace ELLEDEX.Tests
             Assert.Null(GM.InventoryManager.GetShip(201));
 
             // The first level gives two frigates, which spawn there while the places last.
-            WalkRightInto("Level1");
+            WalkUpInto("Level1");
             StepUntil(() => GM.UnitCount == 2 && GM.InventoryManager.GetShip(201) == null);
         }
 

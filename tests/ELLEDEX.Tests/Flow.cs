@@ -47,12 +47,17 @@ namespace ELLEDEX.Tests
             WaitForScene("Home");
         }
 
-        /// <summary>Walks the player right with D until the scene changes.</summary>
-        public static void WalkRightInto(string scene)
+        /// <summary>Walks the player right with D (a level's exit) until the scene changes.</summary>
+        public static void WalkRightInto(string scene) => WalkInto(Key.D, scene);
+
+        /// <summary>Walks the player up with W (the home scene's door) until the scene changes.</summary>
+        public static void WalkUpInto(string scene) => WalkInto(Key.W, scene);
+
+        static void WalkInto(Key key, string scene)
         {
-            Keyboard.current[Key.D].Set(true);
+            Keyboard.current[key].Set(true);
             StepUntil(() => Scene == scene);
-            Keyboard.current[Key.D].Set(false);
+            Keyboard.current[key].Set(false);
             Engine.Step(60);
         }
 
@@ -60,7 +65,7 @@ namespace ELLEDEX.Tests
         public static void StartToLevel(int lordCard = 1)
         {
             StartToHome(lordCard);
-            WalkRightInto("Level1");
+            WalkUpInto("Level1");
         }
 
         public static void Click(string path)

@@ -23,7 +23,7 @@ namespace ELLEDEX.Tests
             StartToHome();
             // The home scene has the lord panel again, with the difficulty slider.
             UIHost.Find("MainMenu/PanelRoleSelect/Difficulty").GetComponent<Slider>().value = 2;
-            WalkRightInto("Level1");
+            WalkUpInto("Level1");
             Assert.Equal(new[] { "Normal" }, new[] { "Easy", "Normal", "Hard" }.Where(n => UIHost.Find("Progress/" + n) != null));
             Assert.True(Shows(Kill + "Count text: 0/1"));
 

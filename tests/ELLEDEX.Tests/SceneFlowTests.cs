@@ -95,7 +95,7 @@ namespace ELLEDEX.Tests
             Assert.Null(UIHost.Find("GameManager/Canvas/PanelLoadScene"));
             Assert.True(File.Exists(Path.Combine(DataPath, "Save", "Player.data")));
 
-            WalkRightInto("Level1");
+            WalkUpInto("Level1");
             Assert.Same(player, PlayerController.Instance);
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith("GameManager/Canvas/PanelGamePlay/Home/"));
             var door = Object.FindObjectOfType<SceneDoor>();
@@ -121,6 +121,9 @@ namespace ELLEDEX.Tests
 
             SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
             WalkRightInto("Home");
+            // The player arrives where it left the level, away from the home's door.
+            Engine.Step(120);
+            Assert.Equal("Home", Scene);
             Assert.Same(player, PlayerController.Instance);
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
 

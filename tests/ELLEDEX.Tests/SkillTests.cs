@@ -83,7 +83,7 @@ namespace ELLEDEX.Tests
             Assert.True(Shows(Bar + "/Icon image: Art/Skill/Skill_503"));
 
             // Leaving home takes the shrine down, and its skill with it.
-            WalkRightInto("Level1");
+            WalkUpInto("Level1");
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Bar));
             Assert.DoesNotContain(Log, l => l.type == LogType.Exception);
         }
@@ -100,7 +100,8 @@ namespace ELLEDEX.Tests
             // The level-up card offers a passive, drawn from the two configs.
             PlayerController.Instance.AddExp(100);
             Random.InitState(3);
-            UIHost.Find(Card).GetComponent<UIGridSkillSelect>().Refresh(SkillType.PassiveSkill);
+            // The card may be hidden when its own draw had nothing to offer; it is found either way.
+            UIHost.Find("GameManager/Canvas/PanelSkillSelect").transform.Find("Card1").GetComponent<UIGridSkillSelect>().Refresh(SkillType.PassiveSkill);
             Assert.True(Shows(Card + "/Name text: 锋锐"));
             Click(Card);
 
