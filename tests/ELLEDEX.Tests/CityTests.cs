@@ -21,7 +21,6 @@ namespace ELLEDEX.Tests
         const string Units = Home + "Units/";
         long Gold => GM.MoneyManager.GetMoney(MoneyType.Gold);
 
-        static bool Shows(string line) => UIHost.Screen().Contains(line);
         static Image Image(string path) => UIHost.Find(path).GetComponent<Image>();
 
         /// <summary>Lord 1 with both of its buildings picked, into the home scene.</summary>

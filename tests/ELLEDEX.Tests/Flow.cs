@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
@@ -66,6 +67,17 @@ namespace ELLEDEX.Tests
         {
             StartToHome(lordCard);
             WalkUpInto("Level1");
+        }
+
+        public static bool Shows(string line) => UIHost.Screen().Contains(line);
+
+        /// <summary>A key down for one frame, then up for one.</summary>
+        public static void Press(Key key)
+        {
+            Keyboard.current[key].Set(true);
+            Engine.Step();
+            Keyboard.current[key].Set(false);
+            Engine.Step();
         }
 
         public static void Click(string path)

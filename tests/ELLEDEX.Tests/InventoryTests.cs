@@ -12,15 +12,6 @@ namespace ELLEDEX.Tests
     {
         static GameManager GM => GameManager.Instance;
         static Player Player => PlayerController.Instance.Player;
-        static bool Shows(string line) => UIHost.Screen().Contains(line);
-
-        static void Press(Key key)
-        {
-            Keyboard.current[key].Set(true);
-            Engine.Step();
-            Keyboard.current[key].Set(false);
-            Engine.Step();
-        }
 
         [Fact]
         public void TheLordsGearRollsItsAttributesAndADoubleClickInThePanelTakesItOff()

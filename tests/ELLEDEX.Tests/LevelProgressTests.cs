@@ -15,8 +15,6 @@ namespace ELLEDEX.Tests
         const string Kill = "GameManager/Canvas/PanelKillMonster/";
         const string Win = "Progress/Result/Win/";
 
-        static bool Shows(string line) => UIHost.Screen().Contains(line);
-
         [Fact]
         public void KillsRevealRewardsAndTheWinWhoseResultPaysTheScoreAsTech()
         {

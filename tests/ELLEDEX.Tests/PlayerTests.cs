@@ -175,6 +175,5 @@ namespace ELLEDEX.Tests
             Assert.Equal(570, HpMax);
         }
 
-        static bool Shows(string line) => UIHost.Screen().Contains(line);
     }
 }

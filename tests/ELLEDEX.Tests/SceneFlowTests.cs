@@ -14,8 +14,6 @@ namespace ELLEDEX.Tests
         static GameManager GM => GameManager.Instance;
         const string Init = "MainMenu/PanelRoleInit/";
 
-        static bool Shows(string line) => UIHost.Screen().Contains(line);
-
         [Fact]
         public void ALordsLoadoutIsPickedUpToItsCapAndConfirmed()
         {

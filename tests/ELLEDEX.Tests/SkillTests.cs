@@ -18,17 +18,8 @@ namespace ELLEDEX.Tests
         const string Bar = "GameManager/Canvas/PanelGamePlay/ActiveSkills/GridPlayerActiveSkill(Clone)";
         const string Tech = "MainMenu/PanelTech/";
 
-        static bool Shows(string line) => UIHost.Screen().Contains(line);
         static long Mp(Character c) => (long)typeof(Character).GetField("m_mp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c);
         static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
-
-        static void Press(Key key)
-        {
-            Keyboard.current[key].Set(true);
-            Engine.Step();
-            Keyboard.current[key].Set(false);
-            Engine.Step();
-        }
 
         [Fact]
         public void TheBarCastsTheChosenSkillsOnceAndTheShrinesSkillWithManaAndCooldownWhileItStands()
