@@ -154,5 +154,40 @@ namespace ELLEDEX.Tests
             Assert.True(player.transform.position.y > 1);
             Assert.Equal(player.transform.position.y, camera.y, 3);
         }
+
+        [Fact]
+        public void HomePanelsOpenAndCloseAndTheLevelSelectLoadsALevel()
+        {
+            StartToHome();
+            const string Levels = "Home/LevelSelect/PanelLevelSelect";
+            const string Shop = "GameManager/Canvas/Panels/PanelShop(Clone)";
+
+            // UIOpenPanel opens its panel by name, with UI input, and the same button closes it.
+            Click("GameManager/Canvas/PanelGamePlay/Home/Shop");
+            Assert.NotNull(UIHost.Find(Shop));
+            Assert.False(GM.IsInputGameAction());
+            Click("GameManager/Canvas/PanelGamePlay/Home/Shop");
+            Assert.Null(UIHost.Find(Shop));
+            Assert.True(GM.IsInputGameAction());
+
+            // The level select closes by its button or Escape, showing its opener again.
+            Click("Home/LevelSelect/Open");
+            Assert.NotNull(UIHost.Find(Levels));
+            Assert.Null(UIHost.Find("Home/LevelSelect/Open"));
+            Click(Levels + "/Close");
+            Assert.Null(UIHost.Find(Levels));
+            Click("Home/LevelSelect/Open");
+            Press(Key.Escape);
+            Assert.Null(UIHost.Find(Levels));
+            Assert.NotNull(UIHost.Find("Home/LevelSelect/Open"));
+
+            var player = PlayerController.Instance;
+            Click("Home/LevelSelect/Open");
+            Click(Levels + "/Level2");
+            WaitForScene("Level2");
+            Assert.Same(player, PlayerController.Instance);
+            Assert.True(player.transform.position.x < 0);
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
     }
 }
