@@ -19,7 +19,7 @@ namespace ELLEDEX.Tests
         public void PlayUnlocksEachRuledAchievementAndStoresTheStats()
         {
             SteamUserStats.ResetAllStats(true);
-            // An earlier session passed the third boss level with the human lord.
+            // An earlier run of the game passed the third boss level with the human lord.
             SteamUserStats.SetStat("STAT_HUMAN_PASS_MASK", 1 << 15);
             StartToLevel(1);
 
