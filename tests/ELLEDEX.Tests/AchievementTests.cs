@@ -9,8 +9,6 @@ namespace ELLEDEX.Tests
     /// <summary>The Steam stats and achievements the game's events reach, through the Steam stand-in.</summary>
     public class AchievementTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
-
         static bool Unlocked(Achievement a) => SteamUserStats.GetAchievement(a.ToString(), out bool done) && done;
 
         static int Stat(string name) => SteamUserStats.GetStat(name, out int v) ? v : -1;

@@ -15,7 +15,6 @@ namespace ELLEDEX.Tests
     /// <summary>The home city: its save and starting gold, the build tool and the buildings, the units and the barracks.</summary>
     public class CityTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
         const string Home = "GameManager/Canvas/PanelGamePlay/Home/";
         const string Tools = Home + "BuildMask/Tools/";
         const string Units = Home + "Units/";

@@ -15,6 +15,8 @@ namespace ELLEDEX.Tests
 
         public static string Scene => SceneManager.GetActiveScene().name;
 
+        public static GameManager GM => GameManager.Instance;
+
         /// <summary>Steps frames until the condition holds; fails after the given number.</summary>
         public static void StepUntil(Func<bool> done, int frames = 600)
         {

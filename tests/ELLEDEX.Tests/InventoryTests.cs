@@ -10,7 +10,6 @@ namespace ELLEDEX.Tests
     /// <summary>The bag, the equipment and its panel, money and the shop.</summary>
     public class InventoryTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
         static Player Player => PlayerController.Instance.Player;
 
         [Fact]

@@ -11,7 +11,6 @@ namespace ELLEDEX.Tests
     /// <summary>A level's kills, tasks, difficulty set, rewards by kill count, and its result.</summary>
     public class LevelProgressTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
         const string Kill = "GameManager/Canvas/PanelKillMonster/";
         const string Win = "Progress/Result/Win/";
 

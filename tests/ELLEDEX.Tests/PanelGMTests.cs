@@ -11,7 +11,6 @@ namespace ELLEDEX.Tests
     /// <summary>The GM panel from the HUD: pause and UI input while open, a grant per button, god mode, the Steam reset.</summary>
     public class PanelGMTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
         const string Panel = "GameManager/Canvas/PanelGM/";
 
         [Fact]

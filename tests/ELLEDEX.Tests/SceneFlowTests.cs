@@ -11,7 +11,6 @@ namespace ELLEDEX.Tests
     /// <summary>The lord choice and its loadout, and the way from the main menu through the home scene and the levels.</summary>
     public class SceneFlowTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
         const string Init = "MainMenu/PanelRoleInit/";
 
         [Fact]

@@ -14,7 +14,6 @@ namespace ELLEDEX.Tests
 {
     public class SkillTests : EngineTest
     {
-        static GameManager GM => GameManager.Instance;
         const string Bar = "GameManager/Canvas/PanelGamePlay/ActiveSkills/GridPlayerActiveSkill(Clone)";
         const string Tech = "MainMenu/PanelTech/";
 
