@@ -75,6 +75,7 @@ public static class Host
                 foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Tree(root, 0, output);
                 break;
             case "quit":
+                Application.Quit();
                 return false;
             default:
                 output.WriteLine("unknown command: " + line);

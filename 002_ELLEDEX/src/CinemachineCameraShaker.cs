@@ -16,6 +16,8 @@ namespace ELLEDEX
 
         private void LateUpdate()
         {
+            // Each scene's rig follows the player until a lord swap hands it a new one.
+            if (m_followTarget == null && PlayerController.Instance != null) m_followTarget = PlayerController.Instance.transform;
             if (m_followTarget == null) return;
             var position = m_followTarget.position;
             transform.position = new Vector3(position.x, position.y, transform.position.z);

@@ -59,6 +59,8 @@ namespace ELLEDEX
                         GameEvent.OnRestart();
                     }
                     PersistentSingleton<GameManager>.Instance.UIManager.ShowPanelGamePlay(true);
+                    // The run starts with the ships picked for the lord, after the reset above.
+                    PersistentSingleton<GameManager>.Instance.InventoryManager.AddInitSelectShip();
                     break;
                 }
 

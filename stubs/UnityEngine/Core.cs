@@ -165,7 +165,11 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static string version => "1.0";
         public static bool isQuitting { get; private set; }
-        public static void Quit() => isQuitting = true;
+        public static void Quit()
+        {
+            isQuitting = true;
+            Engine.Quit();
+        }
         public static void OpenURL(string url) => Debug.Log($"OpenURL {url}");
     }
 

@@ -40,6 +40,15 @@ namespace UnityEngine
             AssetData.ClearCache();
         }
 
+        /// <summary>Unity's quit: OnApplicationQuit to each active behaviour, then OnDisable to all, then OnDestroy to all.</summary>
+        internal static void Quit()
+        {
+            foreach (var b in s_behaviours.ToArray())
+                if (b.isActiveAndEnabled && !b.m_destroyed) Call(b, "OnApplicationQuit", null);
+            foreach (var r in Roots.ToArray()) HierarchyActiveChanged(r, false);
+            foreach (var r in Roots.ToArray()) DestroyNow(r);
+        }
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Frame();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
+using UnityEngine.InputSystem;
 using Xunit;
 using static ELLEDEX.Tests.Flow;
 
@@ -18,8 +18,12 @@ namespace ELLEDEX.Tests
         public void KillsRevealRewardsAndTheWinWhoseResultPaysTheScoreAsTech()
         {
             StartToHome();
-            // The home scene has the lord panel again, with the difficulty slider.
-            UIHost.Find("MainMenu/PanelRoleSelect/Difficulty").GetComponent<Slider>().value = 2;
+            // At home the lord select opens by its button; a press at the difficulty slider's middle sets Normal.
+            Click("MainMenu/Lords");
+            Mouse.current.position.Set(new Vector2(960, 140));
+            Engine.Step();
+            Click("MainMenu/PanelRoleSelect/Difficulty");
+            Assert.Equal(2, PlayerPrefs.GetInt("STAR_LORD_LEVEL_DIFFICULTY"));
             WalkUpInto("Level1");
             Assert.Equal(new[] { "Normal" }, new[] { "Easy", "Normal", "Hard" }.Where(n => UIHost.Find("Progress/" + n) != null));
             Assert.True(Shows(Kill + "Count text: 0/1"));

@@ -50,6 +50,15 @@ namespace ELLEDEX.Tests
             Assert.True(Shows("MainMenu/PanelRoleSelected/Name text: 机械领主"));
             Assert.True(Shows("MainMenu/PanelRoleSelected/Items/GridInitSkillSelected(Clone)[1] image: Art/Item/Ship_202"));
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init));
+
+            // The run starts with the picked ships in the bag and on the HUD, and with the Tech of
+            // the save the start made, which the second lord's card does not promise otherwise.
+            Assert.True(Shows("MainMenu/PanelRoleSelect/Card2/Desc text: 冷酷的机械军团之主"));
+            Click("MainMenu/PanelRoleSelected/Go");
+            WaitForScene("Home");
+            Assert.Equal(new[] { 201, 202 }, GM.InventoryManager.Ship.Select(s => s.m_config.m_id));
+            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Ships/Ship2/Icon image: Art/Item/Ship_202"));
+            Assert.Equal(10000, GM.MoneyManager.GetMoney(MoneyType.Tech));
         }
 
         [Fact]
@@ -72,6 +81,12 @@ namespace ELLEDEX.Tests
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init));
             Assert.True(Shows("MainMenu/PanelRoleSelect/Card1/Name text: 人类领主"));
             Assert.Equal(1, GM.GetSelectedCharacter().m_id);
+
+            // Escape on the lord list leaves its button, which brings it back.
+            Press(Key.Escape);
+            Assert.Null(UIHost.Find("MainMenu/PanelRoleSelect"));
+            Click("MainMenu/Lords");
+            Assert.True(Shows("MainMenu/PanelRoleSelect/Card1/Name text: 人类领主"));
         }
 
         [Fact]
@@ -105,6 +120,7 @@ namespace ELLEDEX.Tests
             Keyboard.current[Key.D].Set(false);
             Assert.Equal("Level1", Scene);
             Assert.True(player.transform.position.x > 9);
+            Assert.Equal(player.transform.position.x, SingletonMonoBehaviour<CinemachineCameraShaker>.Instance.transform.position.x, 3);
             SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
             Assert.True(door.m_opened);
             Assert.True(door.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Open"));
@@ -122,6 +138,7 @@ namespace ELLEDEX.Tests
             Engine.Step(120);
             Assert.Equal("Home", Scene);
             Assert.Same(player, PlayerController.Instance);
+            Assert.Equal(player.transform.position.x, SingletonMonoBehaviour<CinemachineCameraShaker>.Instance.transform.position.x, 3);
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
 
             Engine.Reset();
@@ -137,6 +154,7 @@ namespace ELLEDEX.Tests
             StartToHome(2);
             Assert.Equal("Player2", PlayerController.Instance.name);
 
+            Click("MainMenu/Lords");
             Click("MainMenu/PanelRoleSelect/Card1");
             Click(Init + "Start");
             Click(Init + "Confirm/Yes");
@@ -160,6 +178,9 @@ namespace ELLEDEX.Tests
             StartToHome();
             const string Levels = "Home/LevelSelect/PanelLevelSelect";
             const string Shop = "GameManager/Canvas/Panels/PanelShop(Clone)";
+            // The lord select waits behind its button.
+            Assert.Equal(new[] { "MainMenu/Lords image: Art/UI/Button", "MainMenu/Lords/Label text: 领主" },
+                UIHost.Screen().Where(l => l.StartsWith("MainMenu/")));
 
             // UIOpenPanel opens its panel by name, with UI input, and the same button closes it.
             Click("GameManager/Canvas/PanelGamePlay/Home/Shop");
@@ -168,6 +189,14 @@ namespace ELLEDEX.Tests
             Click("GameManager/Canvas/PanelGamePlay/Home/Shop");
             Assert.Null(UIHost.Find(Shop));
             Assert.True(GM.IsInputGameAction());
+            Click("GameManager/Canvas/PanelGamePlay/Home/Shop");
+            Press(Key.Escape);
+            Assert.Null(UIHost.Find(Shop));
+            Click("MainMenu/Lords");
+            Assert.True(Shows("MainMenu/PanelRoleSelect/Card1/Name text: 人类领主"));
+            Press(Key.Escape);
+            Assert.Null(UIHost.Find("MainMenu/PanelRoleSelect"));
+            Assert.NotNull(UIHost.Find("MainMenu/Lords"));
 
             // The level select closes by its button or Escape, showing its opener again.
             Click("Home/LevelSelect/Open");
@@ -187,6 +216,21 @@ namespace ELLEDEX.Tests
             Assert.Same(player, PlayerController.Instance);
             Assert.True(player.transform.position.x < 0);
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+        }
+
+        [Fact]
+        public void QuitEndsTheEngineAsUnityDoesSoWhatHomeAddedIsSavedForTheNextStart()
+        {
+            StartToHome();
+            Click("GameManager/Canvas/PanelGamePlay/GM");
+            Click("GameManager/Canvas/PanelGM/Equipment/Add");
+            Click("GameManager/Canvas/PanelGM/Close");
+
+            Assert.False(Host.Run("quit", TextWriter.Null));
+            Assert.Null(UIHost.Find("GameManager"));
+            Assert.DoesNotContain(Log, l => l.type != LogType.Log);
+            StartToHome();
+            Assert.Equal(101, PlayerController.Instance.Player.GetEquipItem(EquipPos.Body).EquipConfig.m_id);
         }
     }
 }

@@ -8,6 +8,8 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
+        /// <summary>The pointer's screen position, in pixels from the bottom left.</summary>
+        public Vector2 position { get; set; }
     }
 
     public interface IEventSystemHandler { }

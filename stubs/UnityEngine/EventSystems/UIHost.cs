@@ -30,12 +30,12 @@ namespace UnityEngine.EventSystems
             return found;
         }
 
-        /// <summary>Pointer down, up and click, each to the object that handles it, as a left click does.</summary>
+        /// <summary>Pointer down, up and click at the mouse's position, each to the object that handles it, as a left click does.</summary>
         public static bool Click(string path)
         {
             var go = Reachable(path);
             if (go == null) return false;
-            var data = new PointerEventData();
+            var data = new PointerEventData { position = InputSystem.Mouse.current.position.ReadValue() };
             var down = Handler<IPointerDownHandler>(go);
             Execute<IPointerDownHandler>(down, h => h.OnPointerDown(data));
             var click = Handler<IPointerClickHandler>(go);

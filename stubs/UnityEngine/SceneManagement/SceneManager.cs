@@ -41,7 +41,7 @@ namespace UnityEngine.SceneManagement
                 foreach (var root in Engine.Roots.ToArray())
                     if (!root.m_dontDestroyOnLoad) Engine.DestroyNow(root);
             var built = new List<GameObject>();
-            foreach (var (key, position) in entries)
+            foreach (var (key, position, overrides) in entries)
             {
                 var prefab = AssetData.Load<GameObject>(key);
                 if (prefab == null)
@@ -58,6 +58,12 @@ namespace UnityEngine.SceneManagement
                 go.m_activeSelf = active;
                 go.name = prefab.name;
                 go.transform.position = position;
+                foreach (var (path, on) in overrides)
+                {
+                    var child = go.transform.Find(path);
+                    if (child == null) Debug.LogError($"Scene '{name}': '{key}' has no '{path}'.");
+                    else child.gameObject.m_activeSelf = on;
+                }
                 built.Add(go);
             }
             var scene = new Scene(name);

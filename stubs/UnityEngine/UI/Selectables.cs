@@ -50,7 +50,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IPointerDownHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
@@ -71,6 +71,18 @@ namespace UnityEngine.UI
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
+        }
+
+        /// <summary>
+        /// Sets the value where the pointer presses along the slider's width, left to right. The
+        /// canvas's origin is the screen's centre.
+        /// </summary>
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            if (!isActiveAndEnabled || !IsInteractable()) return;
+            float x = eventData.position.x - Screen.width / 2f - transform.position.x;
+            float half = ((RectTransform)transform).sizeDelta.x / 2f;
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, Mathf.InverseLerp(-half, half, x));
         }
     }
 }
