@@ -4,6 +4,8 @@
 //   translate-setup APPID SECRET     stores the translation API's app id and secret (PlayerPrefs)
 //   translate TEXT FROM TO           prints TranslateBaidu.Translate(TEXT, FROM, TO)
 //   pointer X Y                      moves the mouse, clicks, and prints what PointerUtility reads
+//   csv                              prints the configs the GameManager loads: per list a header, then a row each
+// --scene NAME starts from that scene of the table (Builder: the level tools) rather than GameStart.
 using System;
 using System.IO;
 using ELLEDEX;
@@ -32,9 +34,14 @@ static class Program
                 Engine.Step();
                 Console.WriteLine($"released {PointerUtility.IsPointerReleasedThisFrame()} cancel {PointerUtility.IsPointerCancel()}");
                 return 0;
+            case "csv" when args.Length == 1:
+                Host.Start(Host.FindRoot(Directory.GetCurrentDirectory()));
+                Host.Csv(Console.Out);
+                return 0;
+            case "--scene" when args.Length == 2:
             case "":
             case string file when args.Length == 1 && File.Exists(file):
-                Host.Start(Host.FindRoot(Directory.GetCurrentDirectory()));
+                Host.Start(Host.FindRoot(Directory.GetCurrentDirectory()), args.Length == 2 ? args[1] : "GameStart");
                 using (var input = args.Length == 1 ? new StreamReader(args[0]) : Console.In)
                 {
                     string line;
@@ -42,7 +49,7 @@ static class Program
                 }
                 return 0;
             default:
-                Console.Error.WriteLine("usage: [COMMAND-FILE] | translate-setup APPID SECRET | translate TEXT FROM TO | pointer X Y");
+                Console.Error.WriteLine("usage: [COMMAND-FILE] | translate-setup APPID SECRET | translate TEXT FROM TO | pointer X Y | csv | --scene NAME");
                 return 2;
         }
     }

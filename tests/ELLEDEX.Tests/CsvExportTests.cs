@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using ELLEDEX.Skill;
 using UnityEngine;
@@ -29,10 +30,12 @@ namespace ELLEDEX.Tests
         }
 
         /// <summary>The row as header name → cell; the row must have exactly the header's columns.</summary>
-        static Dictionary<string, string> Row(string head, ICsvData config)
+        static Dictionary<string, string> Row(string head, ICsvData config) => Row(head, config.CvsData());
+
+        static Dictionary<string, string> Row(string head, string line)
         {
             var names = Cells(head);
-            var cells = Cells(config.CvsData());
+            var cells = Cells(line);
             Assert.Equal(names.Count, cells.Count);
             var row = new Dictionary<string, string>();
             for (int i = 0; i < names.Count; i++) row[names[i]] = cells[i];
@@ -42,11 +45,26 @@ namespace ELLEDEX.Tests
         [Fact]
         public void EachConfigRowHasItsHeaderColumns()
         {
-            var gm = GameSetup.GameManager();
-            var armor = Row(ConfAssetEquip.CvsHead(), gm.GetEquipConfig(101));
-            Assert.Equal(("101", "星际护甲", "Body"), (armor["ID"], armor["名称"], armor["装备类型"]));
-            var ship = Row(ConfAssetItemShip.CvsHead(), gm.GetConfAssetShip(201));
-            Assert.Equal(("201", "护卫舰"), (ship["ID"], ship["名称"]));
+            // The host's csv subcommand: per loaded list a "# name" line, its header, then its rows.
+            Flow.StartToMainMenu();
+            var output = new StringWriter();
+            Host.Csv(output);
+            var rows = new List<Dictionary<string, string>>();
+            string head = null;
+            foreach (var line in output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')))
+            {
+                if (line.StartsWith("# ")) head = null;
+                else if (head == null) head = line;
+                else rows.Add(Row(head, line));
+            }
+            Dictionary<string, string> Config(string id) => rows.Single(r => r["ID"] == id);
+            Assert.Equal(("星际护甲", "Body"), (Config("101")["名称"], Config("101")["装备类型"]));
+            Assert.Equal(("护卫舰", "HpMax:20;AttackPower:3"), (Config("201")["名称"], Config("201")["升一级科技属性"]));
+            Assert.Equal("AttackPower:10;FireCoolDown:150;MagazineCapacity:30;ReloadInterval:2", Config("702")["属性"]);
+            Assert.Equal(("SpawnAtSelf", "1:4:15:200:;2:3:10:400:"), (Config("501")["主动技能类型"], Config("501")["科技升级数据"]));
+            // Every active skill is exported under the spawn skill's header; the heal pads its columns.
+            Assert.Equal("HealAllBuildings", Config("502")["主动技能类型"]);
+            Assert.Equal(("兵营", "1000"), (Config("401")["名称"], Config("401")["科技升一级血量"]));
 
             var tower = ScriptableObject.CreateInstance<ConfAssetBuildingData>();
             tower.m_termName = "Tower, north";
@@ -55,18 +73,6 @@ namespace ELLEDEX.Tests
             var building = Row(ConfAssetBuildingData.CvsHead(), tower);
             Assert.Equal(("Tower, north", "Gold:50;Clay:5"), (building["名称"], building["价格"]));
             Assert.Equal(("1", "100", "7"), (building["领主最小等级"], building["领主最大等级"], building["最大科技等级"]));
-
-            var blade = ScriptableObject.CreateInstance<ConfAssetEquipWeapon>();
-            blade.m_levels = new[] { new ConfAssetEquipWeapon.LevelData { m_level = 1 } };
-            blade.m_levels[0].m_attributes.SetAttributeValue(CharacterAttributeName.AttackPower, 12);
-            Assert.Equal("AttackPower:12", Row(ConfAssetEquipWeapon.CvsHead(), blade)["属性"]);
-
-            var mine = ScriptableObject.CreateInstance<ConfAssetSpawnAtSelf>();
-            mine.m_levelTechDatas.Add(new ConfAssetSpawnAtSelf.TechLevelData { m_level = 2, m_coolDown = 1.5f, m_mp = 10, m_amount = 300 });
-            var skill = Row(ConfAssetSpawnAtSelf.CvsHead(), mine);
-            Assert.Equal(("SpawnAtSelf", "2:1.5:10:300:"), (skill["主动技能类型"], skill["科技升级数据"]));
-            // Every active skill is exported under the spawn skill's header; the heal pads its columns.
-            Assert.Equal("HealAllBuildings", Row(ConfAssetSpawnAtSelf.CvsHead(), ScriptableObject.CreateInstance<ConfAssetHealAllBuildings>())["主动技能类型"]);
         }
     }
 }

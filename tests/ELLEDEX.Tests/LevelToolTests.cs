@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ELLEDEX.Builder;
 using MoreMountains.TopDownEngine;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -12,9 +11,6 @@ namespace ELLEDEX.Tests
     /// <summary>The level builder's camera and painter, random tiles, prop placement and achievement objects.</summary>
     public class LevelToolTests : EngineTest
     {
-        /// <summary>At z 0, so that screen points land on the tilemap's layer (the painter does not flatten them).</summary>
-        static Camera MainCamera() => new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-
         static Tilemap Floor(int width, int height, TileBase tile)
         {
             var floor = new GameObject("Floor").AddComponent<Tilemap>();
@@ -23,13 +19,20 @@ namespace ELLEDEX.Tests
             return floor;
         }
 
+        /// <summary>The host's Builder scene: its camera (at z 0, so that screen points land on the tilemap's layer: the
+        /// painter does not flatten them), its floor tilemap and the painter with its weighted floor tile.</summary>
+        static Camera StartBuilder()
+        {
+            Host.Start(Host.FindRoot(System.AppContext.BaseDirectory), "Builder");
+            return Camera.main;
+        }
+
         static void MouseAt(Camera camera, float x, float y) => Mouse.current.position.Set(camera.WorldToScreenPoint(new Vector3(x, y, 0)));
 
         [Fact]
         public void TheBuilderCameraZoomsWithinItsLimitsAndPansByMiddleDrag()
         {
-            var camera = MainCamera();
-            camera.gameObject.AddComponent<CameraController>();
+            var camera = StartBuilder();
             Engine.Step();
 
             Mouse.current.scroll.Set(new Vector2(0, 10));
@@ -53,12 +56,9 @@ namespace ELLEDEX.Tests
         [Fact]
         public void ThePainterPaintsEachCellTheDragLandsOnWhileTheButtonIsHeld()
         {
-            var camera = MainCamera();
-            var grass = ScriptableObject.CreateInstance<Tile>();
-            var map = new GameObject("Map").AddComponent<Tilemap>();
-            var painter = GameSetup.Inactive<TilemapPainter>("Painter").Set("m_mainCamera", camera);
-            (painter.tilemap, painter.tileToPaint) = (map, grass);
-            painter.Live();
+            var camera = StartBuilder();
+            var grass = AssetData.Load<WeightedRandomTile>("Tiles/Floor");
+            var map = Object.FindObjectOfType<Tilemap>();
 
             MouseAt(camera, 2.5f, 1.5f);
             Mouse.current.leftButton.Set(true);
@@ -74,6 +74,7 @@ namespace ELLEDEX.Tests
             Assert.Same(grass, map.GetTile(new Vector3Int(4, 1, 0)));
             Assert.Null(map.GetTile(new Vector3Int(3, 1, 0)));
             Assert.Null(map.GetTile(new Vector3Int(6, 1, 0)));
+            Assert.Contains(map.GetSprite(new Vector3Int(2, 1, 0)).name, new[] { "Art/Tiles/Grass", "Art/Tiles/Flowers" });
         }
 
         [Fact]
