@@ -22,6 +22,8 @@ namespace ELLEDEX.Tests
             UIHost.Find("MainMenu/PanelRoleSelect/Difficulty").GetComponent<Slider>().value = 2;
             WalkUpInto("Level1");
             Assert.Equal(new[] { "Normal" }, new[] { "Easy", "Normal", "Hard" }.Where(n => UIHost.Find("Progress/" + n) != null));
+            // One of the level's props, by weight.
+            Assert.Single(new[] { "Barrel", "Rocks" }, n => UIHost.Find("Level1/Props/" + n) != null);
             Assert.True(Shows(Kill + "Count text: 0/1"));
 
             var passed = new List<(LevelPassMask, RaceType)>();
@@ -61,8 +63,12 @@ namespace ELLEDEX.Tests
             Assert.Equal(tech + score, saved.moneys.Single(m => m.type == MoneyType.Tech).amount);
 
             Click(Win + "Close");
+            // The score blinks, then the scene changes.
+            Assert.False(Shows(Win + "分数总计 text: " + score));
+            Assert.False(GM.InputControl.m_playerInputActions.Gameplay.enabled);
             WaitForScene("Home");
             Assert.Null(UIHost.Find("GameManager/Canvas/PanelKillMonster"));
+            Assert.Equal(3, Log.Count(l => l.text == "出现 分数总计"));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
     }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ELLEDEX.Tests
 {
-    /// <summary>Music and sound effects reach the GameManager's AudioManager, whose sources record what they play.</summary>
+    /// <summary>Music reaches the GameManager's AudioManager, whose sources record what they play (the effects' sounds: WeaponTests).</summary>
     public class SoundTests : EngineTest
     {
         internal static AudioSource Source(string field) => (AudioSource)typeof(AudioManager)
@@ -33,28 +33,6 @@ namespace ELLEDEX.Tests
             var theme = AssetData.Load<AudioClip>("Audio/BGM_1");
             GameSetup.Inactive<MusicPlay>("Theme").Set("_music", theme).Live();
             Assert.Equal((theme, true, true), (bgm.clip, bgm.loop, bgm.isPlaying));
-        }
-
-        [Fact]
-        public void SoundEffectsPlayOnEnableOrStart()
-        {
-            StartTests.StartToMainMenu();
-            var sfx = Source("m_sfxPlayer");
-            var click = AssetData.Load<AudioClip>("Audio/Click");
-            var hit = AssetData.Load<AudioClip>("Audio/Hit");
-
-            GameSetup.Inactive<SfxPlay>("Click").Set("_music", click).Live();
-            Assert.Equal(click, sfx.lastPlayedClip);
-
-            var random = GameSetup.Inactive<RandomAudioPlayer>("Hits");
-            random.audioClips = new[] { hit };
-            random.Live();
-            Assert.Equal(click, sfx.lastPlayedClip);
-            Engine.Step();
-            Assert.Equal(hit, sfx.lastPlayedClip);
-
-            GameManager.Instance.AudioManager.PlayRandomSFX(new AudioData { m_clips = new[] { click } });
-            Assert.Equal(click, sfx.lastPlayedClip);
         }
     }
 }

@@ -135,6 +135,8 @@ namespace ELLEDEX.Tests
             // The pistol's 15 attack and the lord's, less the target's 5 defense.
             Assert.Equal(100 - (15 + attack - 5), GameSetup.Hp(target));
             Assert.Equal(1, Active("Hit"));
+            // The hit effect plays its sound as the pool shows it.
+            Assert.Equal("Audio/Hit", SoundTests.Source("m_sfxPlayer").lastPlayedClip.name);
 
             target.gameObject.SetActive(false);
             var wall = new GameObject("Wall");
@@ -259,6 +261,9 @@ namespace ELLEDEX.Tests
             Trigger(false);
             StepUntil(() => Active("Blast") == 1, 20);
             Assert.Equal(1000 - 10 - attack - 20, GameSetup.Hp(target));
+            // The blast plays one of its explosions as it starts.
+            Engine.Step();
+            Assert.Contains(SoundTests.Source("m_sfxPlayer").lastPlayedClip.name, new[] { "Audio/Explosion_1", "Audio/Explosion_2" });
             target.gameObject.SetActive(false);
             Engine.Step(30);
 
