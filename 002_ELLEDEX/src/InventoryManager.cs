@@ -22,8 +22,11 @@ namespace ELLEDEX
 
         public void Clear()
         {
+            m_matherShip.ForEach(x => GameEvent.OnMotherShipRemove.Invoke(x));
             m_matherShip.Clear();
+            var ships = m_ships.ToList();
             m_ships.Clear();
+            ships.ForEach(x => GameEvent.OnShipRemove.Invoke(x));
             // Equip items survive this reset; every other item type, all ships and all mother
             // ships are dropped.
             m_items.RemoveAll(item => item.Type != ItemType.Equip);
