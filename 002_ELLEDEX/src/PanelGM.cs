@@ -133,6 +133,7 @@ namespace ELLEDEX
             // The as cast yields null instead of throwing if the passive config is not a
             // ConfAssetAddAttribute.
             PersistentSingleton<GameManager>.Instance.m_passiveSkillManager.Add((object)passiveSkillConf as ConfAssetAddAttribute);
+            GameEvent.OnSelectPassiveSkill.Invoke();
         }
 
         private void OnAddActive()
