@@ -19,6 +19,7 @@ namespace ELLEDEX.Tests
         const string Tools = Home + "BuildMask/Tools/";
         const string Units = Home + "Units/";
         long Gold => GM.MoneyManager.GetMoney(MoneyType.Gold);
+        static Player Player => PlayerController.Instance.Player;
 
         static Image Image(string path) => UIHost.Find(path).GetComponent<Image>();
 
@@ -134,8 +135,20 @@ namespace ELLEDEX.Tests
             Assert.Contains(Log, l => l.text == "Not Enough Population!");
             Assert.Equal(3000, Gold);
 
-            GM.InventoryManager.AddItem(GM.GetConfAssetMotherShip(301));
-            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Capacity text: 2"));
+            // The shop's mother ship docks three.
+            Click(Home + "Shop");
+            Click("GameManager/Canvas/Panels/PanelShop(Clone)/Item0");
+            Click(Home + "Shop");
+            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Capacity text: 3"));
+            Assert.Equal(8000, GM.MoneyManager.GetMoney(MoneyType.Tech));
+            // A ship card raises its ship's level, and the unit spawns at that level.
+            PlayerController.Instance.AddExp(100);
+            const string Card = "GameManager/Canvas/PanelSkillSelect/Card1";
+            do UIHost.Find("GameManager/Canvas/PanelSkillSelect").transform.Find("Card1").GetComponent<UIGridSkillSelect>().Refresh(SkillType.ShipUpgrade);
+            while (!Shows(Card + "/Name text: " + GM.GetConfAssetShip(202).Name));
+            Click(Card);
+            Player.AddGameEffect(GM.GetGameEffect(GameEffectType.Population));
+            long hp = Player.GetAttributeValue(CharacterAttributeName.HpMax);
             Click(Units + "GridPlayerUnity(Clone)[1]");
             Assert.Equal(2850, Gold);
             Assert.Equal(1, GM.InventoryManager.GetShip(202).m_count);
@@ -143,16 +156,21 @@ namespace ELLEDEX.Tests
             StepUntil(() => Image("GameManager/Canvas/PanelGamePlay/Population/Cooldown").enabled);
             StepUntil(() => GM.InventoryManager.GetShip(202) == null);
             var ship = Object.FindObjectsOfType<EnemyBrain>().Single(b => b.m_confItemShip.m_id == 202);
+            Assert.Equal("Ship_202_2(Clone)", ship.name);
             Assert.NotNull(ship.GetComponent<Brain>());
             Assert.Equal(1.5f, Vector3.Distance(ship.transform.position, PlayerController.Instance.transform.position), 3);
             Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Count text: 2"));
+            // The Population effect counts each unit.
+            Assert.Equal(hp + 40, Player.GetAttributeValue(CharacterAttributeName.HpMax));
 
-            // Full now: the next purchase waits for a place.
+            // Full after a frigate: the next purchase waits for a place.
             Click(Units + "GridPlayerUnity(Clone)");
-            Assert.Equal(2850, Gold);
+            StepUntil(() => GM.UnitCount == 3);
+            Click(Units + "GridPlayerUnity(Clone)");
+            Assert.Equal(2750, Gold);
             ship.TakeDamage(1000, ship.transform.position, Vector2.zero);
-            StepUntil(() => GM.UnitCount == 0);
-            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Count text: 0"));
+            StepUntil(() => GM.UnitCount == 1);
+            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Count text: 1"));
             GM.MoneyManager.SetMoney(MoneyType.Gold, 50);
             Click(Units + "GridPlayerUnity(Clone)");
             Assert.Contains(Log, l => l.text == "Not Enough Money!");
@@ -160,7 +178,7 @@ namespace ELLEDEX.Tests
 
             // The first level gives two frigates, which spawn there while the places last.
             WalkUpInto("Level1");
-            StepUntil(() => GM.UnitCount == 2 && GM.InventoryManager.GetShip(201) == null);
+            StepUntil(() => GM.UnitCount == 3 && GM.InventoryManager.GetShip(201) == null);
         }
 
         [Fact]

@@ -174,7 +174,7 @@ namespace ELLEDEX.Tests
             Assert.False(money.IsEnoughMoney(MoneyType.Tech, 0));
         }
         [Fact]
-        public void TheShopLaysOutItsStockWithPricesSkipsOwnedEquipmentAndRaisesTheSelectedIndex()
+        public void TheShopLaysOutItsStockWithPricesSkipsOwnedEquipmentAndSellsTheSelectedItem()
         {
             // The second lord wears both equip configs, so the equip pool has nothing to offer.
             StartToHome(2);
@@ -185,15 +185,36 @@ namespace ELLEDEX.Tests
             Assert.True(Shows(Shop + "Item0/Price/Value text: 2000"));
             Assert.True(Shows(Shop + "Item2/Icon image: Art/Item/Ship_202"));
             Assert.True(Shows(Shop + "Item2/Price/Value text: 150"));
-            Assert.True(Shows(Shop + "Item3/Icon image: Art/Item/TechMaterial_911"));
-            Assert.Contains(UIHost.Screen(), l => l.StartsWith(Shop + "Item4/Icon image: Art/Weapon/Weapon_80"));
-            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Shop + "Item5/"));
+            Assert.True(Shows(Shop + "Item3/Icon image: Art/Item/Coin_901"));
+            Assert.True(Shows(Shop + "Item5/Icon image: Art/Item/TechMaterial_911"));
+            Assert.Contains(UIHost.Screen(), l => l.StartsWith(Shop + "Item6/Icon image: Art/Weapon/Weapon_80"));
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Shop + "Item7/"));
 
+            var money = GM.MoneyManager;
+            long gold = money.GetMoney(MoneyType.Gold), tech = money.GetMoney(MoneyType.Tech);
             var selected = new System.Collections.Generic.List<int>();
             GameEvent.OnItemShopSelected += selected.Add;
-            Click(Shop + "Item5");
+            Click(Shop + "Item7");
             Click(Shop + "Item2");
             Assert.Equal(new[] { 2 }, selected);
+            // The selected item is paid with its price and goes to the bag.
+            Assert.Equal(gold -= 150, money.GetMoney(MoneyType.Gold));
+            Assert.Equal(1, GM.InventoryManager.GetShip(202).m_count);
+            // A coin costs Tech and adds its gold.
+            Click(Shop + "Item3");
+            Assert.Equal(tech - 15, money.GetMoney(MoneyType.Tech));
+            Assert.InRange(money.GetMoney(MoneyType.Gold) - gold, 10, 19);
+            // A mother ship docks once and is paid once.
+            Click(Shop + "Item0");
+            Click(Shop + "Item0");
+            Assert.Equal(tech - 2015, money.GetMoney(MoneyType.Tech));
+            Assert.Equal(new[] { 302 }, GM.InventoryManager.MatherShip.Select(m => m.m_id));
+            // Short of the price, the purchase is refused.
+            money.SetMoney(MoneyType.Gold, 100);
+            Click(Shop + "Item2");
+            Assert.Contains((LogType.Log, "货币不足 Gold 150"), Log);
+            Assert.Equal(100, money.GetMoney(MoneyType.Gold));
+            Assert.Equal(1, GM.InventoryManager.GetShip(202).m_count);
         }
         [Fact]
         public void TheWornGearComesBackFromTheSaveWithItsRolledAttributes()

@@ -36,8 +36,11 @@ namespace ELLEDEX.Tests
             Assert.Equal(10000, GM.MoneyManager.GetMoney(MoneyType.Gold));
             Assert.True(SteamUserStats.GetAchievement("ACH_MONEY_GOLD_10000", out bool rich) && rich);
 
+            long attack = player.GetAttributeValue(CharacterAttributeName.AttackPower);
             Click(Panel + "Passive/Add");
+            Assert.Equal(attack + 5, player.GetAttributeValue(CharacterAttributeName.AttackPower));
             Assert.Equal(1, GM.m_passiveSkillManager.Data[601].m_level);
+            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/PassiveSkills/GridPlayerPassiveSkill(Clone)/Icon image: Art/Skill/Skill_601"));
             Click(Panel + "Active/Add");
             Assert.Contains("GameManager/Canvas/PanelGamePlay/ActiveSkills/GridPlayerActiveSkill(Clone)/Icon image: Art/Skill/Skill_502", UIHost.Screen());
             Click(Panel + "Ship/Add");

@@ -97,6 +97,8 @@ namespace ELLEDEX.Tests
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith("GameManager/Canvas/PanelGamePlay/Home/"));
             var door = Object.FindObjectOfType<SceneDoor>();
             Assert.False(door.m_opened);
+            // The level's two frigates wait in the bag, on the HUD, for a place.
+            Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Ships/Ship1/Count text: 2"));
 
             // The closed door lets the player walk past it; a score opens it, and walking back in fades
             // out of the level and loads the next one.
@@ -122,6 +124,8 @@ namespace ELLEDEX.Tests
             Engine.Step(120);
             Assert.Equal("Home", Scene);
             Assert.Same(player, PlayerController.Instance);
+            // Entering Home empties the bag's ships, and the HUD with it.
+            Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith("GameManager/Canvas/PanelGamePlay/Ships/"));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
 
             Engine.Reset();
