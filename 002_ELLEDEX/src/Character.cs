@@ -75,11 +75,12 @@ namespace ELLEDEX
 			// HP is refilled to the current HpMax every time the object is enabled, including
 			// after pooling.
 			m_hp = GetAttributeValue(CharacterAttributeName.HpMax);
+			if (GetCharacterType() == CharacterType.Enemy) EnemyManager.Instance.AddToList(gameObject);
 		}
 		
 		protected virtual void OnDisable()
 		{
-			
+			if (GetCharacterType() == CharacterType.Enemy) EnemyManager.Instance.RemoveFromList(gameObject);
 		}
 		
 		public override void AddHp(long hp)

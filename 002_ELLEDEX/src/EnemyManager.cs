@@ -5,7 +5,7 @@ using UnityEngine;
 namespace ELLEDEX
 {
     /// <summary>
-    /// Only SpawnEnemy adds to the list, so every despawn should be paired with RemoveFromList.
+    /// Every enemy adds itself when enabled and removes itself when it dies or is disabled.
     /// </summary>
     public class EnemyManager : SingletonMonoBehaviour<EnemyManager>
     {
@@ -33,6 +33,11 @@ namespace ELLEDEX
             m_enemyList = new List<GameObject>();
         }
 
+        public void AddToList(GameObject enemy)
+        {
+            if (!m_enemyList.Contains(enemy)) m_enemyList.Add(enemy);
+        }
+
         public void RemoveFromList(GameObject enemy)
         {
             m_enemyList.Remove(enemy);
@@ -41,7 +46,7 @@ namespace ELLEDEX
         public GameObject SpawnEnemy(GameObject prefab, Vector3 position)
         {
             GameObject enemy = PoolManager.Release(prefab, position);
-            m_enemyList.Add(enemy);
+            AddToList(enemy);
 
             return enemy;
         }

@@ -51,7 +51,8 @@ namespace UnityEngine
             if (m_activeSelf == value || m_destroyed) return;
             bool parentActive = transform.parent == null || transform.parent.gameObject.activeInHierarchy;
             m_activeSelf = value;
-            if (parentActive) Engine.HierarchyActiveChanged(this, value);
+            // A prefab asset is in no scene (not among the roots): its scripts do not run.
+            if (parentActive && Engine.Roots.Contains(transform.root.gameObject)) Engine.HierarchyActiveChanged(this, value);
         }
 
         public bool CompareTag(string t) => tag == t;

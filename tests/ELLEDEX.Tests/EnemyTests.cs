@@ -189,16 +189,17 @@ namespace ELLEDEX.Tests
             Assert.Contains(spawned[0].name, new[] { "Shooter(Clone)", "Runner(Clone)" });
             Assert.NotNull(GameObject.Find("SpawnEffect(Clone)"));
 
-            // The registry hands out living enemies from the pool and forgets the dead.
+            // The registry hands out the level's living enemies, the trap's and those from the pool, and forgets the dead.
             var manager = SingletonMonoBehaviour<EnemyManager>.Instance;
-            Assert.Null(manager.RandomEnemy);
+            GameObject[] Living(params GameObject[] enemies) => enemies.OrderBy(e => e.GetInstanceID()).ToArray();
+            GameObject[] Listed() => Living(Enumerable.Range(0, 300).Select(_ => EnemyManager.Instance.RandomEnemy).Distinct().ToArray());
             var prefab = AssetData.Load<GameObject>("Prefabs/Enemy/Shooter");
             var a = manager.SpawnEnemy(prefab, new Vector3(-5, 5, 0));
             var b = manager.SpawnEnemy(prefab, new Vector3(-3, 5, 0));
             Assert.True(a.activeSelf && a != b);
             Assert.Equal(new Vector3(-5, 5, 0), a.transform.position);
             a.GetComponent<EnemyBrain>().TakeDamage(30, Vector3.zero, Vector2.zero);
-            for (int i = 0; i < 10; i++) Assert.Same(b, manager.RandomEnemy);
+            Assert.Equal(Living(GameObject.Find("Shooter"), GameObject.Find("Runner"), GameObject.Find("Chaser"), spawned[0].gameObject, b), Listed());
 
             // The spawn point of the second level makes its enemy as the level starts.
             Find<EnemyBrain>("Shooter").TakeDamage(30, Vector3.zero, Vector2.zero);
@@ -206,6 +207,7 @@ namespace ELLEDEX.Tests
             Assert.Null(GameObject.Find("SpawnPoint"));
             var made = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Chaser(Clone)" || t.name == "Sentry(Clone)").ToList();
             Assert.Single(made);
+            Assert.Equal(Living(GameObject.Find("Chaser"), GameObject.Find("Sentry"), made[0].gameObject), Listed());
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
     }

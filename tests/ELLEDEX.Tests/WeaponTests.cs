@@ -147,18 +147,16 @@ namespace ELLEDEX.Tests
             StepUntil(() => Active("GunBullet") == 0, 20);
             Object.Destroy(wall);
 
-            // The missile launcher's shots turn to the one enemy spawned, behind the aim.
+            // The missile launcher's shots turn to the level's one enemy back in play, behind the aim.
             Walk(Key.W, () => P.transform.position.y >= 3);
             Walk(Key.D, () => P.GetSceneWeaponHolders().Count == 1);
-            var prefab = GameSetup.Inactive<Character>("Enemy");
-            prefab.gameObject.layer = LayerMask.NameToLayer("Enemy");
-            prefab.gameObject.AddComponent<BoxCollider2D>();
-            var enemy = EnemyManager.Instance.SpawnEnemy(prefab.gameObject, P.transform.position + new Vector3(-4, 3, 0)).GetComponent<Character>();
-            enemy.Set("m_hp", 100L);
+            var enemy = Object.FindObjectsOfType<EnemyBrain>(true).Single(e => e.name == "Runner");
+            enemy.transform.position = P.transform.position + new Vector3(-4, 3, 0);
+            enemy.gameObject.SetActive(true);
             Trigger(true);
             Trigger(false);
-            StepUntil(() => GameSetup.Hp(enemy) < 100, 60);
-            Assert.Equal(100 - (30 + attack), GameSetup.Hp(enemy));
+            StepUntil(() => GameSetup.Hp(enemy) < 60, 60);
+            Assert.Equal(60 - (30 + attack), GameSetup.Hp(enemy));
             Assert.Equal(0, Active("Missile"));
         }
 
