@@ -14,14 +14,14 @@ namespace ELLEDEX.Tests
         static T Find<T>(string name) where T : Component =>
             Object.FindObjectsOfType<T>().Single(c => c.name == name);
 
-        /// <summary>A player's bullet with a knockback effect, where an enemy stands.</summary>
+        /// <summary>One shot of the player's rifle (25 a second), aimed where an enemy stands within 5.</summary>
         static void KnockBackHit(Vector3 at)
         {
-            var hit = new GameObject("Hit") { layer = LayerMask.NameToLayer("PlayerBullet") };
-            hit.transform.position = at;
-            hit.AddComponent<CircleCollider2D>().isTrigger = true;
-            hit.AddComponent<EffectKnockBack>();
-            Engine.Step(2);
+            Mouse.current.position.Set(Camera.main.WorldToScreenPoint(at));
+            Mouse.current.leftButton.Set(true);
+            Engine.Step();
+            Mouse.current.leftButton.Set(false);
+            Engine.Step(10);
         }
 
         static bool Plays(Component c, string state) => c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
@@ -51,10 +51,14 @@ namespace ELLEDEX.Tests
             Vector2 aim = new Vector2(gun.right.x * brain.transform.localScale.x, gun.right.y);
             Assert.True(Vector2.Angle(aim, player.transform.position - brain.transform.position) < 20);
 
-            // A knockback hit pushes it away; killed inside the knockback it still dies and despawns.
-            KnockBackHit(brain.transform.position);
+            // The player's shot pushes it away; killed inside the knockback it still dies and despawns.
+            var from = brain.transform.position;
+            KnockBackHit(from);
             Assert.Equal("KnockBack", brain.currentStateName);
             Assert.True(brain.IsKnockback);
+            Engine.Step(10);
+            var pushed = brain.transform.position - from;
+            Assert.True(pushed.magnitude > 0.5f && Vector2.Dot(pushed, from - player.transform.position) > 0);
             var door = Object.FindObjectOfType<SceneDoor>();
             Assert.False(door.m_opened);
             long exp = player.Player.Exp;
