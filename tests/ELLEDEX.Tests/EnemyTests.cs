@@ -120,15 +120,21 @@ namespace ELLEDEX.Tests
             StartToLevel2();
             var boss = Find<EnemyBehaivor>("Boss");
             var body = boss.transform.Find("Body").GetComponent<Animator>();
+            var player = PlayerController.Instance.Player;
+            foreach (var other in Object.FindObjectsOfType<Enemy>().Concat<Character>(Object.FindObjectsOfType<CharacterAI>())) other.gameObject.SetActive(false);
             // It has walked toward the player; a dash pushes it on.
             Assert.True(boss.transform.position.x < 0 && boss.transform.position.y < 6);
             StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Dash"));
             var start = boss.transform.position;
             Engine.Step(20);
             Assert.True(Vector2.Distance(boss.transform.position, start) > 0.5f);
-            // The attack clip's events make the attack object where the boss stands, then remove it.
+            // The attack clip's events make the attack object where the boss stands, then remove it; it hurts the player in its reach.
             StepUntil(() => GameObject.Find("Attack(Clone)") != null);
             Assert.True(Vector2.Distance(GameObject.Find("Attack(Clone)").transform.position, boss.transform.position) < 2);
+            long hp = GameSetup.Hp(player);
+            player.transform.position = GameObject.Find("Attack(Clone)").transform.position;
+            Engine.Step();
+            Assert.Equal(hp - 30, GameSetup.Hp(player));
             StepUntil(() => GameObject.Find("Attack(Clone)") == null, 30);
             StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Idle"), 30);
 
