@@ -146,6 +146,13 @@ namespace ELLEDEX.Tests
             Assert.Equal(1, Active("GunBullet"));
             StepUntil(() => Active("GunBullet") == 0, 20);
             Object.Destroy(wall);
+            // After the cooldown, a shot across the trap in the middle of the level flies on.
+            AimAt(Vector3.zero);
+            Engine.Step(15);
+            Trigger(true);
+            Trigger(false);
+            Engine.Step(30);
+            Assert.True(Object.FindObjectsOfType<ProjectileWeapon>().Single().transform.position.x > 1);
 
             // The missile launcher's shots turn to the level's one enemy back in play, behind the aim.
             Walk(Key.W, () => P.transform.position.y >= 3);
