@@ -218,6 +218,11 @@ namespace ELLEDEX.Tests
             var made = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Chaser(Clone)" || t.name == "Sentry(Clone)").ToList();
             Assert.Single(made);
             Assert.Equal(Living(GameObject.Find("Chaser"), GameObject.Find("Sentry"), made[0].gameObject), Listed());
+            // Its random spawner leaves an HP pickup on two of its four points.
+            var points = GameObject.Find("Level2/Supplies").transform.Cast<Transform>().Select(t => t.position).ToList();
+            var supplies = Object.FindObjectsOfType<HPPickUp>().Select(h => h.transform.position).Distinct().ToList();
+            Assert.Equal(2, supplies.Count);
+            Assert.All(supplies, s => Assert.Contains(s, points));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
     }
