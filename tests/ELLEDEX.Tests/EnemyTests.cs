@@ -14,14 +14,14 @@ namespace ELLEDEX.Tests
         static T Find<T>(string name) where T : Component =>
             Object.FindObjectsOfType<T>().Single(c => c.name == name);
 
-        /// <summary>A player's bullet with a knockback effect, where an enemy stands.</summary>
+        /// <summary>One shot of the player's rifle (25 a second), aimed where an enemy stands within 5.</summary>
         static void KnockBackHit(Vector3 at)
         {
-            var hit = new GameObject("Hit") { layer = LayerMask.NameToLayer("PlayerBullet") };
-            hit.transform.position = at;
-            hit.AddComponent<CircleCollider2D>().isTrigger = true;
-            hit.AddComponent<EffectKnockBack>();
-            Engine.Step(2);
+            Mouse.current.position.Set(Camera.main.WorldToScreenPoint(at));
+            Mouse.current.leftButton.Set(true);
+            Engine.Step();
+            Mouse.current.leftButton.Set(false);
+            Engine.Step(10);
         }
 
         static bool Plays(Component c, string state) => c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
@@ -51,10 +51,14 @@ namespace ELLEDEX.Tests
             Vector2 aim = new Vector2(gun.right.x * brain.transform.localScale.x, gun.right.y);
             Assert.True(Vector2.Angle(aim, player.transform.position - brain.transform.position) < 20);
 
-            // A knockback hit pushes it away; killed inside the knockback it still dies and despawns.
-            KnockBackHit(brain.transform.position);
+            // The player's shot pushes it away; killed inside the knockback it still dies and despawns.
+            var from = brain.transform.position;
+            KnockBackHit(from);
             Assert.Equal("KnockBack", brain.currentStateName);
             Assert.True(brain.IsKnockback);
+            Engine.Step(10);
+            var pushed = brain.transform.position - from;
+            Assert.True(pushed.magnitude > 0.5f && Vector2.Dot(pushed, from - player.transform.position) > 0);
             var door = Object.FindObjectOfType<SceneDoor>();
             Assert.False(door.m_opened);
             long exp = player.Player.Exp;
@@ -116,15 +120,21 @@ namespace ELLEDEX.Tests
             StartToLevel2();
             var boss = Find<EnemyBehaivor>("Boss");
             var body = boss.transform.Find("Body").GetComponent<Animator>();
+            var player = PlayerController.Instance.Player;
+            foreach (var other in Object.FindObjectsOfType<Enemy>().Concat<Character>(Object.FindObjectsOfType<CharacterAI>())) other.gameObject.SetActive(false);
             // It has walked toward the player; a dash pushes it on.
             Assert.True(boss.transform.position.x < 0 && boss.transform.position.y < 6);
             StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Dash"));
             var start = boss.transform.position;
             Engine.Step(20);
             Assert.True(Vector2.Distance(boss.transform.position, start) > 0.5f);
-            // The attack clip's events make the attack object where the boss stands, then remove it.
+            // The attack clip's events make the attack object where the boss stands, then remove it; it hurts the player in its reach.
             StepUntil(() => GameObject.Find("Attack(Clone)") != null);
             Assert.True(Vector2.Distance(GameObject.Find("Attack(Clone)").transform.position, boss.transform.position) < 2);
+            long hp = GameSetup.Hp(player);
+            player.transform.position = GameObject.Find("Attack(Clone)").transform.position;
+            Engine.Step();
+            Assert.Equal(hp - 30, GameSetup.Hp(player));
             StepUntil(() => GameObject.Find("Attack(Clone)") == null, 30);
             StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Idle"), 30);
 
@@ -189,16 +199,17 @@ namespace ELLEDEX.Tests
             Assert.Contains(spawned[0].name, new[] { "Shooter(Clone)", "Runner(Clone)" });
             Assert.NotNull(GameObject.Find("SpawnEffect(Clone)"));
 
-            // The registry hands out living enemies from the pool and forgets the dead.
+            // The registry hands out the level's living enemies, the trap's and those from the pool, and forgets the dead.
             var manager = SingletonMonoBehaviour<EnemyManager>.Instance;
-            Assert.Null(manager.RandomEnemy);
+            GameObject[] Living(params GameObject[] enemies) => enemies.OrderBy(e => e.GetInstanceID()).ToArray();
+            GameObject[] Listed() => Living(Enumerable.Range(0, 300).Select(_ => EnemyManager.Instance.RandomEnemy).Distinct().ToArray());
             var prefab = AssetData.Load<GameObject>("Prefabs/Enemy/Shooter");
             var a = manager.SpawnEnemy(prefab, new Vector3(-5, 5, 0));
             var b = manager.SpawnEnemy(prefab, new Vector3(-3, 5, 0));
             Assert.True(a.activeSelf && a != b);
             Assert.Equal(new Vector3(-5, 5, 0), a.transform.position);
             a.GetComponent<EnemyBrain>().TakeDamage(30, Vector3.zero, Vector2.zero);
-            for (int i = 0; i < 10; i++) Assert.Same(b, manager.RandomEnemy);
+            Assert.Equal(Living(GameObject.Find("Shooter"), GameObject.Find("Runner"), GameObject.Find("Chaser"), spawned[0].gameObject, b), Listed());
 
             // The spawn point of the second level makes its enemy as the level starts.
             Find<EnemyBrain>("Shooter").TakeDamage(30, Vector3.zero, Vector2.zero);
@@ -206,6 +217,12 @@ namespace ELLEDEX.Tests
             Assert.Null(GameObject.Find("SpawnPoint"));
             var made = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Chaser(Clone)" || t.name == "Sentry(Clone)").ToList();
             Assert.Single(made);
+            Assert.Equal(Living(GameObject.Find("Chaser"), GameObject.Find("Sentry"), made[0].gameObject), Listed());
+            // Its random spawner leaves an HP pickup on two of its four points.
+            var points = GameObject.Find("Level2/Supplies").transform.Cast<Transform>().Select(t => t.position).ToList();
+            var supplies = Object.FindObjectsOfType<HPPickUp>().Select(h => h.transform.position).Distinct().ToList();
+            Assert.Equal(2, supplies.Count);
+            Assert.All(supplies, s => Assert.Contains(s, points));
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);
         }
     }
