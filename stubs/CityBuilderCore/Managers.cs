@@ -30,7 +30,8 @@ namespace CityBuilderCore
     /// <summary>
     /// Saves the map, each building with its id, position and storage, to CitySaves/NAME.json under
     /// Application.persistentDataPath. Loading gives each building found at its saved id and position its
-    /// saved storage, then raises OnLoadComplete(true); with no readable save it raises OnLoadComplete(false).
+    /// saved storage (one not in the scene is placed again from the prefab of the scene's builder for its id),
+    /// then raises OnLoadComplete(true); with no readable save it raises OnLoadComplete(false).
     /// </summary>
     public class DefaultGameManager : MonoBehaviour, IGameSaver
     {
@@ -83,7 +84,9 @@ namespace CityBuilderCore
             foreach (var record in save.buildings)
             {
                 var b = live.FirstOrDefault(x => x.BuildId == record.id && (x.transform.position - record.position).sqrMagnitude < 1E-4f);
-                if (b == null)
+                var prefab = b == null ? FindObjectsOfType<BuildingBuilder>(true).Select(t => t.BuildingInfo?.Prefab).FirstOrDefault(p => p && p.BuildId == record.id) : null;
+                if (prefab) b = Instantiate(prefab, record.position, Quaternion.identity);
+                else if (b == null)
                 {
                     Debug.LogWarning($"Save: no building {record.id} at {record.position} to restore.");
                     continue;

@@ -48,12 +48,13 @@ namespace ELLEDEX.Tests
         }
 
         [Fact]
-        public void TheFirstHomeGrantsTheStartingGoldAndTheBuildMaskSavesTheCityForTheNextStart()
+        public void TheFirstHomeGrantsTheStartingGoldAndTheBuildMaskSavesTheCityWhichTheNextStartRestores()
         {
             HomeWithBuildings();
             Assert.Contains(Log, l => l.text == "没有找到存档Home");
             Assert.Equal(GM.GetSelectedCharacter().m_goldMoney, Gold);
 
+            Place<Barracks>(401, 4, -3);
             Click(Home + "Build");
             Click(Home + "BuildMask/Done");
             Assert.True(File.Exists(Path.Combine(DataPath, "CitySaves", "Main.json")));
@@ -63,6 +64,9 @@ namespace ELLEDEX.Tests
             HomeWithBuildings();
             Assert.DoesNotContain(Log, l => l.text == "没有找到存档Home");
             Assert.Equal(0, Gold);
+            // The saved barracks is placed again from its builder's prefab, and counts as a building.
+            Assert.Equal(new Vector3(4, -3, 0), Object.FindObjectOfType<Barracks>().transform.position);
+            Assert.Equal(1, SingletonMonoBehaviour<UnitFactoryManager>.Instance.BuildingCount);
         }
 
         [Fact]

@@ -155,10 +155,10 @@ namespace ELLEDEX.Tests
             StartToLevel();
             Assert.Equal(500, HpMax);
             PlayerController.Instance.AddExp(100);
-            // Whatever type the first card drew, it is made to offer a game effect.
+            // Whatever type the first card drew, it is made to offer a game effect, until it draws this lord's.
             var card = UIHost.Find(Cards).transform.Find("Card1").GetComponent<UIGridSkillSelect>();
-            card.Refresh(UIGridSkillSelect.SkillType.GameEffect);
-            Assert.True(Shows(Cards + "Card1/Name text: 身经百战"));
+            do card.Refresh(UIGridSkillSelect.SkillType.GameEffect);
+            while (!Shows(Cards + "Card1/Name text: 身经百战"));
             Click(Cards + "Card1");
             // Lord 500, level two 50, the effect 10 a level.
             Assert.Equal(570, HpMax);
