@@ -53,9 +53,10 @@ namespace ELLEDEX
 
                         // A dead player is revived first, so the player comes home alive. Only
                         // after saving is the run state reset.
-                        PlayerController.Instance.Player.ClearLevel();
                         PlayerController.Instance.Player.ClearWeapon();
                         PersistentSingleton<GameManager>.Instance.Clear();
+                        // Last, so the hp refill sees the maxima without the run's weapons and skills.
+                        PlayerController.Instance.Player.ClearLevel();
                         GameEvent.OnRestart();
                     }
                     PersistentSingleton<GameManager>.Instance.UIManager.ShowPanelGamePlay(true);

@@ -564,7 +564,7 @@ namespace ELLEDEX
         /// <summary>
         /// 魔法盾
         /// </summary>
-        private void ShowMagicShield()
+        public void ShowMagicShield()
         {
             if (m_magicShield.Count > 0)
             {

@@ -29,8 +29,12 @@ namespace ELLEDEX
             }
         }
 
+        /// <summary>
+        /// Holds the player still: a push from another body leaves no speed behind.
+        /// </summary>
         public override void PhysicUpdate()
         {
+            player.SetVelocity(0f, 0f);
         }
     }
 }

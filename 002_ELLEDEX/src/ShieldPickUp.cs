@@ -9,10 +9,11 @@ namespace ELLEDEX
         [SerializeField] private AudioData fullHealthPickUpSFX;
 
         /// <summary>
-        /// Pickup behaviour comes entirely from the base LootItem.
+        /// Raises the player's magic shield before the base pickup runs.
         /// </summary>
         protected override void PickUp()
         {
+            PersistentSingleton<PlayerController>.Instance.Player.ShowMagicShield();
             base.PickUp();
         }
     }

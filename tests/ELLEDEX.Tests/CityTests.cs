@@ -54,7 +54,7 @@ namespace ELLEDEX.Tests
             Assert.Contains(Log, l => l.text == "没有找到存档Home");
             Assert.Equal(GM.GetSelectedCharacter().m_goldMoney, Gold);
 
-            Place<Barracks>(401, 4, -3);
+            Place<Barracks>(41, 4, -3);
             Click(Home + "Build");
             Click(Home + "BuildMask/Done");
             Assert.True(File.Exists(Path.Combine(DataPath, "CitySaves", "Main.json")));
@@ -78,26 +78,26 @@ namespace ELLEDEX.Tests
             GameEvent.OnBuildingToolEnable += t => enabled = t;
             GameEvent.OnBuildingToolDisable += t => disabled = t;
             Click(Home + "Build");
-            Click(Tools + "GridBuildingTool401(Clone)");
-            Assert.Equal(GM.GetConfAssetBuildingData(401).BuildingInfo, ((BuildingBuilder)enabled).BuildingInfo);
+            Click(Tools + "GridBuildingTool41(Clone)");
+            Assert.Equal(GM.GetConfAssetBuildingData(41).BuildingInfo, ((BuildingBuilder)enabled).BuildingInfo);
             Assert.Equal(0f, Time.timeScale);
             Assert.True(player.m_isBuildingTool);
             Assert.False(GM.IsInputGameAction());
 
-            var barracks = Place<UnitFactory>(401, 4, -3);
+            var barracks = Place<UnitFactory>(41, 4, -3);
             Assert.Same(enabled, disabled);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(player.m_isBuildingTool);
             Assert.True(GM.IsInputGameAction());
-            Assert.Null(UIHost.Find(Tools + "GridBuildingTool401(Clone)"));
-            Assert.NotNull(UIHost.Find(Tools + "GridBuildingTool402(Clone)"));
+            Assert.Null(UIHost.Find(Tools + "GridBuildingTool41(Clone)"));
+            Assert.NotNull(UIHost.Find(Tools + "GridBuildingTool42(Clone)"));
 
             // The turret's cannon needs tech level 1, which also adds the config's 800 hp to its 200.
             GM.TechManager.ConvertFromSaveData(new List<SaveSkillTypeData>
             {
-                new SaveSkillTypeData { skillType = SkillType.Building, skills = { new SaveSkillLevel { skillId = 402, level = 1 } } },
+                new SaveSkillTypeData { skillType = SkillType.Building, skills = { new SaveSkillLevel { skillId = 42, level = 1 } } },
             });
-            var turret = Place<SceneBuilding>(402, -3, -3);
+            var turret = Place<SceneBuilding>(42, -3, -3);
             Assert.Equal(2, SingletonMonoBehaviour<UnitFactoryManager>.Instance.BuildingCount);
             Assert.True(turret.transform.Find("Cannon").gameObject.activeSelf);
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Tools));
@@ -128,7 +128,7 @@ namespace ELLEDEX.Tests
         public void ABoughtShipSpawnsBesideThePlayerWhenAMotherShipDocksItAndItsDeathFreesThePlace()
         {
             HomeWithBuildings();
-            Place<UnitFactory>(401, 4, -3);
+            Place<UnitFactory>(41, 4, -3);
             Assert.True(Shows(Units + "GridPlayerUnity(Clone)/Icon image: Art/Item/Ship_201"));
             Assert.True(Shows(Units + "GridPlayerUnity(Clone)[1]/Icon image: Art/Item/Ship_202"));
             Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Population/Capacity text: 0"));
@@ -163,7 +163,7 @@ namespace ELLEDEX.Tests
             Assert.Null(GM.InventoryManager.GetShip(201));
 
             // The first level gives two frigates, which spawn there while the places last.
-            WalkUpInto("Level1");
+            WalkUpInto("L1-1");
             StepUntil(() => GM.UnitCount == 2 && GM.InventoryManager.GetShip(201) == null);
         }
 
@@ -171,7 +171,7 @@ namespace ELLEDEX.Tests
         public void ClickingTheBarracksOpensItsPanelWhichChargesQueuesAndTrainsUnitsAtItsSpawnPoint()
         {
             HomeWithBuildings();
-            var barracks = Place<Barracks>(401, 4, -3);
+            var barracks = Place<Barracks>(41, 4, -3);
             Mouse.current.position.Set(Camera.main.WorldToScreenPoint(barracks.transform.position));
             Mouse.current.leftButton.Set(true);
             Engine.Step();

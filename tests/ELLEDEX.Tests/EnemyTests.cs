@@ -107,7 +107,7 @@ namespace ELLEDEX.Tests
         {
             StartToLevel();
             Find<EnemyBrain>("Shooter").TakeDamage(30, Vector3.zero, Vector2.zero);
-            WalkRightInto("Level2");
+            WalkRightInto("L1-5");
         }
 
         [Fact]
@@ -202,7 +202,7 @@ namespace ELLEDEX.Tests
 
             // The spawn point of the second level makes its enemy as the level starts.
             Find<EnemyBrain>("Shooter").TakeDamage(30, Vector3.zero, Vector2.zero);
-            WalkRightInto("Level2");
+            WalkRightInto("L1-5");
             Assert.Null(GameObject.Find("SpawnPoint"));
             var made = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Chaser(Clone)" || t.name == "Sentry(Clone)").ToList();
             Assert.Single(made);

@@ -68,7 +68,7 @@ namespace ELLEDEX.Tests
         public static void StartToLevel(int lordCard = 1)
         {
             StartToHome(lordCard);
-            WalkUpInto("Level1");
+            WalkUpInto("L1-1");
         }
 
         public static bool Shows(string line) => UIHost.Screen().Contains(line);

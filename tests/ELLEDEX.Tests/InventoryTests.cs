@@ -54,9 +54,9 @@ namespace ELLEDEX.Tests
             Assert.Equal(2, bag.FindItemByID(911, ItemType.TechMaterial).m_count);
             ConfAssetBuildingData unlocked = null;
             GameEvent.OnUnLockBuilding += b => unlocked = b;
-            Assert.IsType<ItemBuilding>(bag.AddItem(GM.GetConfAssetBuildingData(402)));
-            Assert.Equal(402, unlocked.m_id);
-            Assert.Null(bag.FindItemByID(402, ItemType.Building));
+            Assert.IsType<ItemBuilding>(bag.AddItem(GM.GetConfAssetBuildingData(42)));
+            Assert.Equal(42, unlocked.m_id);
+            Assert.Null(bag.FindItemByID(42, ItemType.Building));
             long gold = GM.MoneyManager.GetMoney(MoneyType.Gold);
             Assert.Null(bag.AddItem(AssetData.Load<ConfAssetItem>("Config/Item/ConfAssetItemCoin_901")));
             Assert.InRange(GM.MoneyManager.GetMoney(MoneyType.Gold) - gold, 10, 19);
@@ -122,6 +122,13 @@ namespace ELLEDEX.Tests
             Assert.Equal(hp + 100, GameSetup.Hp(Player));
             Assert.Equal(mp + 30, GameSetup.Mp(Player));
             Assert.Equal(gold + 10, GM.MoneyManager.GetMoney(MoneyType.Gold));
+            // The shield pickup raised the magic shield: a hit, once the last one's invincibility is over, costs mana.
+            Assert.NotNull(Player.transform.Find("MagicShield(Clone)"));
+            Engine.Step(51);
+            hp = GameSetup.Hp(Player);
+            mp = GameSetup.Mp(Player);
+            Player.TakeDamage(1, Player.transform.position, Vector2.left);
+            Assert.Equal((hp, mp - 10), (GameSetup.Hp(Player), GameSetup.Mp(Player)));
 
             var bag = GM.InventoryManager;
             int held = bag.Items.Count;
@@ -149,10 +156,10 @@ namespace ELLEDEX.Tests
             Assert.True(Shows(Hud + "Tech text: 10000"));
 
             Click("GameManager/Canvas/PanelGamePlay/Home/Build");
-            Click("GameManager/Canvas/PanelGamePlay/Home/BuildMask/Tools/GridBuildingTool401(Clone)");
+            Click("GameManager/Canvas/PanelGamePlay/Home/BuildMask/Tools/GridBuildingTool41(Clone)");
             Assert.True(Shows(Hud + $"Gold text: {gold}<color=red>-300</color>"));
             Assert.True(Shows(Hud + "Tech text: 10000"));
-            CityTests.Place<SceneBuilding>(402, 4, -3);
+            CityTests.Place<SceneBuilding>(42, 4, -3);
             Assert.True(Shows(Hud + "Gold text: " + gold));
 
             Assert.False(money.SubMoney(MoneyType.Gold, gold + 1));

@@ -20,7 +20,7 @@ namespace ELLEDEX.Tests
             StartToHome();
             // The home scene has the lord panel again, with the difficulty slider.
             UIHost.Find("MainMenu/PanelRoleSelect/Difficulty").GetComponent<Slider>().value = 2;
-            WalkUpInto("Level1");
+            WalkUpInto("L1-1");
             Assert.Equal(new[] { "Normal" }, new[] { "Easy", "Normal", "Hard" }.Where(n => UIHost.Find("Progress/" + n) != null));
             Assert.True(Shows(Kill + "Count text: 0/1"));
 
@@ -30,7 +30,7 @@ namespace ELLEDEX.Tests
             GameEvent.OnLevelTaskComplete(9);
             Assert.Empty(passed);
             GameEvent.OnLevelTaskComplete(2);
-            Assert.Equal(new[] { (LevelPassMask.LV1_5, RaceType.Human) }, passed);
+            Assert.Equal(new[] { (LevelPassMask.LV1_1, RaceType.Human) }, passed);
 
             GameEvent.OnEnemyDead(CharacterType.Enemy);
             Assert.NotNull(UIHost.Find("Progress/Reward"));

@@ -57,7 +57,7 @@ namespace ELLEDEX.Tests
         {
             StartToMainMenu();
             Click("MainMenu/PanelRoleSelect/Card1");
-            Assert.True(Shows(Init + "Buildings/GridInitSkillSelect(Clone)[1]/Icon image: Art/Building/Building_402"));
+            Assert.True(Shows(Init + "Buildings/GridInitSkillSelect(Clone)[1]/Icon image: Art/Building/Building_42"));
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Init + "Ships/GridInitSkillSelect(Clone)[1]"));
 
             Click(Init + "Start");
@@ -92,7 +92,7 @@ namespace ELLEDEX.Tests
             Assert.Null(UIHost.Find("GameManager/Canvas/PanelLoadScene"));
             Assert.True(File.Exists(Path.Combine(DataPath, "Save", "Player.data")));
 
-            WalkUpInto("Level1");
+            WalkUpInto("L1-1");
             Assert.Same(player, PlayerController.Instance);
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith("GameManager/Canvas/PanelGamePlay/Home/"));
             var door = Object.FindObjectOfType<SceneDoor>();
@@ -103,16 +103,16 @@ namespace ELLEDEX.Tests
             Keyboard.current[Key.D].Set(true);
             Engine.Step(200);
             Keyboard.current[Key.D].Set(false);
-            Assert.Equal("Level1", Scene);
+            Assert.Equal("L1-1", Scene);
             Assert.True(player.transform.position.x > 9);
             SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
             Assert.True(door.m_opened);
             Assert.True(door.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Open"));
             Keyboard.current[Key.A].Set(true);
             StepUntil(() => UIHost.Find("GameManager/Canvas/PanelFade") != null);
-            Assert.Equal("Level1", Scene);
+            Assert.Equal("L1-1", Scene);
             Keyboard.current[Key.A].Set(false);
-            WaitForScene("Level2");
+            WaitForScene("L1-5");
             // Each level puts the player at its spawn point.
             Assert.True(player.transform.position.x < 0);
 
@@ -183,7 +183,7 @@ namespace ELLEDEX.Tests
             var player = PlayerController.Instance;
             Click("Home/LevelSelect/Open");
             Click(Levels + "/Level2");
-            WaitForScene("Level2");
+            WaitForScene("L1-5");
             Assert.Same(player, PlayerController.Instance);
             Assert.True(player.transform.position.x < 0);
             Assert.DoesNotContain(Log, l => l.type != LogType.Log);

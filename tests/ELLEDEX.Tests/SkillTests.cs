@@ -73,7 +73,7 @@ namespace ELLEDEX.Tests
             Assert.True(Shows(Bar + "/Icon image: Art/Skill/Skill_503"));
 
             // Leaving home takes the shrine down, and its skill with it.
-            WalkUpInto("Level1");
+            WalkUpInto("L1-1");
             Assert.DoesNotContain(UIHost.Screen(), l => l.StartsWith(Bar));
             Assert.DoesNotContain(Log, l => l.type == LogType.Exception);
         }
@@ -104,7 +104,7 @@ namespace ELLEDEX.Tests
             Assert.False(bl_ToolTip.Instance.IsShow);
 
             SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
-            WalkRightInto("Level2");
+            WalkRightInto("L1-5");
             SingletonMonoBehaviour<LevelManager>.Instance.AddScore(1);
             WalkRightInto("Home");
             Assert.Empty(GM.m_passiveSkillManager.Data);
@@ -173,10 +173,10 @@ namespace ELLEDEX.Tests
             Assert.Equal(9400, GM.MoneyManager.GetMoney(MoneyType.Tech));
 
             GM.MoneyManager.SetMoney(MoneyType.Tech, 99);
-            Click(Tech + "Building401");
+            Click(Tech + "Building41");
             Engine.Step(30);
             Assert.Equal(1, needTech);
-            Assert.Equal(0, GM.TechManager.GetLevel(GM.GetConfAssetBuildingData(401)));
+            Assert.Equal(0, GM.TechManager.GetLevel(GM.GetConfAssetBuildingData(41)));
             Assert.Equal(99, GM.MoneyManager.GetMoney(MoneyType.Tech));
         }
 
