@@ -64,7 +64,7 @@ namespace ELLEDEX.Tests
             Assert.Equal(("SpawnAtSelf", "1:4:15:200:;2:3:10:400:"), (Config("501")["主动技能类型"], Config("501")["科技升级数据"]));
             // Every active skill is exported under the spawn skill's header; the heal pads its columns.
             Assert.Equal("HealAllBuildings", Config("502")["主动技能类型"]);
-            Assert.Equal(("兵营", "1000"), (Config("401")["名称"], Config("401")["科技升一级血量"]));
+            Assert.Equal(("兵营", "1000"), (Config("41")["名称"], Config("41")["科技升一级血量"]));
 
             var tower = ScriptableObject.CreateInstance<ConfAssetBuildingData>();
             tower.m_termName = "Tower, north";

@@ -24,7 +24,7 @@ namespace ELLEDEX.Tests
             Engine.Step();
             Click("MainMenu/PanelRoleSelect/Difficulty");
             Assert.Equal(2, PlayerPrefs.GetInt("STAR_LORD_LEVEL_DIFFICULTY"));
-            WalkUpInto("Level1");
+            WalkUpInto("L1-1");
             Assert.Equal(new[] { "Normal" }, new[] { "Easy", "Normal", "Hard" }.Where(n => UIHost.Find("Progress/" + n) != null));
             // One of the level's props, by weight.
             Assert.Single(new[] { "Barrel", "Rocks" }, n => UIHost.Find("Level1/Props/" + n) != null);
@@ -36,7 +36,7 @@ namespace ELLEDEX.Tests
             GameEvent.OnLevelTaskComplete(9);
             Assert.Empty(passed);
             GameEvent.OnLevelTaskComplete(2);
-            Assert.Equal(new[] { (LevelPassMask.LV1_5, RaceType.Human) }, passed);
+            Assert.Equal(new[] { (LevelPassMask.LV1_1, RaceType.Human) }, passed);
 
             GameEvent.OnEnemyDead(CharacterType.Enemy);
             Assert.NotNull(UIHost.Find("Progress/Reward"));

@@ -25,7 +25,7 @@ namespace ELLEDEX.Tests
             StartToHome();
             Click("Home/LevelSelect/Open");
             Click("Home/LevelSelect/PanelLevelSelect/Level2");
-            WaitForScene("Level2");
+            WaitForScene("L1-5");
 
             // The chaser's axe in its MELEE 46 skin, and its mask set straight on the HEAD slot: a 128 x 128 corner of a 512 texture.
             var chaser = Find<SkeletonAnimation>("Chaser");
