@@ -137,6 +137,11 @@ namespace ELLEDEX.Tests
             Assert.Equal(hp - 30, GameSetup.Hp(player));
             StepUntil(() => GameObject.Find("Attack(Clone)") == null, 30);
             StepUntil(() => body.GetCurrentAnimatorStateInfo(0).IsName("Idle"), 30);
+            // The next step fires the aimed shot, which turns to the player and hurts it.
+            StepUntil(() => GameObject.Find("Shot(Clone)") != null);
+            hp = GameSetup.Hp(player);
+            StepUntil(() => GameSetup.Hp(player) < hp, 60);
+            Assert.Equal(hp - 20, GameSetup.Hp(player));
 
             var fill = boss.transform.Find("HealthBar/Fill").GetComponent<UnityEngine.UI.Image>();
             boss.TakeDamage(50, boss.transform.position, Vector2.zero);

@@ -170,17 +170,6 @@ namespace ELLEDEX.Tests
         }
 
         [Fact]
-        public void AnAimedEnemyShotTurnsToThePlayerAndHurtsIt()
-        {
-            StartToQuietLevel();
-            long hp = GameSetup.Hp(P);
-            var shot = EnemyShot<ProjectileAimingPlayer>(P.transform.position + new Vector3(3, 3, 0), 7, Vector2.up);
-            StepUntil(() => GameSetup.Hp(P) < hp, 50);
-            Assert.Equal(hp - 7, GameSetup.Hp(P));
-            Assert.False(shot.gameObject.activeSelf);
-        }
-
-        [Fact]
         public void ThePistolTakesTheFreeArmFiresOncePerClickAndShowsAndReloadsItsMagazine()
         {
             // The second lord's left arm holds armour, so the one-handed pistol takes the right.
