@@ -115,6 +115,12 @@ namespace ELLEDEX
             }
         }
 
+        private void OnDestroy()
+        {
+            // A unit removed alive, as with its scene, frees its place as its death does.
+            if (m_confItemShip != null && !IsDead()) GameManager.Instance?.SubUnitCount(m_confItemShip.m_population);
+        }
+
         public override CharacterType GetCharacterType()
         {
             return CharacterType.Enemy;

@@ -180,9 +180,10 @@ namespace ELLEDEX.Tests
             Assert.Contains(Log, l => l.text == "Not Enough Money!");
             Assert.Null(GM.InventoryManager.GetShip(201));
 
-            // The first level gives two frigates, which spawn there while the places last.
+            // The frigate left at home frees its place; the first level gives two, which spawn there.
             WalkUpInto("L1-1");
-            StepUntil(() => GM.UnitCount == 3 && GM.InventoryManager.GetShip(201) == null);
+            StepUntil(() => GM.UnitCount == 2 && GM.InventoryManager.GetShip(201) == null);
+            Assert.Equal(2, Object.FindObjectsOfType<EnemyBrain>().Count(b => b.m_confItemShip != null));
         }
 
         [Fact]

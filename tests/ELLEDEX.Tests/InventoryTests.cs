@@ -207,6 +207,11 @@ namespace ELLEDEX.Tests
             // The selected item is paid with its price and goes to the bag.
             Assert.Equal(gold -= 150, money.GetMoney(MoneyType.Gold));
             Assert.Equal(1, GM.InventoryManager.GetShip(202).m_count);
+            // The attribute weapon is paid with its price too.
+            long price = long.Parse(UIHost.Screen().Single(l => l.StartsWith(Shop + "Item6/Price/Value text: ")).Split(": ")[1]);
+            Assert.InRange(price, 200, 250);
+            Click(Shop + "Item6");
+            Assert.Equal(gold -= price, money.GetMoney(MoneyType.Gold));
             // A coin costs Tech and adds its gold.
             Click(Shop + "Item3");
             Assert.Equal(tech - 15, money.GetMoney(MoneyType.Tech));
