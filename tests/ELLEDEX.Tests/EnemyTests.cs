@@ -85,15 +85,16 @@ namespace ELLEDEX.Tests
             Keyboard.current[Key.D].Set(true);
             StepUntil(() => runner.currentStateName == "Chase");
             Keyboard.current[Key.D].Set(false);
-            // Its AIPath moves it; the shot's push ends with the knockback's time.
+            StepUntil(() => runner.currentStateName == "Attack");
+            // Its AIPath moves it; the shot's push ends with the knockback's time, and it comes back into range.
             KnockBackHit(runner.transform.position);
             Assert.Equal("KnockBack", runner.currentStateName);
             StepUntil(() => !runner.IsKnockback, 60);
             Engine.Step();
             Assert.Equal(Vector2.zero, runner.GetComponent<Rigidbody2D>().velocity);
             float away = Vector2.Distance(runner.transform.position, player.transform.position);
-            StepUntil(() => Vector2.Distance(runner.transform.position, player.transform.position) < away - 1, 300);
-            Assert.Contains(runner.currentStateName, new[] { "Chase", "Attack" });
+            StepUntil(() => runner.currentStateName == "Attack", 300);
+            Assert.True(Vector2.Distance(runner.transform.position, player.transform.position) < away);
         }
 
         [Fact]
