@@ -448,7 +448,7 @@ namespace ELLEDEX
             yield return new WaitForSeconds(m_knockbackDuration);
             m_isKnockBack = false;
             // The push ends with its time; an AIPath agent would otherwise keep its speed.
-            m_rigidbody.velocity = Vector2.zero;
+            SetVelocity(0, 0);
             // After the knockback time has passed, a state named "KnockBack" is entered; if that
             // state is already current, nothing changes. A unit that died meanwhile stays dead.
             if (!m_owner.IsDead()) TransitionToState("KnockBack");
