@@ -91,9 +91,10 @@ namespace ELLEDEX
             #endregion
 
             #region 获取http响应
-            var httpResponse = webRequest.GetResponse();
-            var stream = httpResponse.GetResponseStream();
-            StreamReader sr = new StreamReader(stream, Encoding.GetEncoding("utf-8"));  //创建一个stream流
+            // The using declarations close the response, stream and reader even when reading throws.
+            using var httpResponse = webRequest.GetResponse();
+            using var stream = httpResponse.GetResponseStream();
+            using StreamReader sr = new StreamReader(stream, Encoding.GetEncoding("utf-8"));  //创建一个stream流
             string responseContent = sr.ReadToEnd();
             sr.Close();
             stream.Close();

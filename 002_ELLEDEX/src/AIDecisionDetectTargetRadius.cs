@@ -215,9 +215,9 @@ namespace ELLEDEX
 				return;
 			}
 
-			// The gizmo origin is computed differently from ComputeRaycastOrigin: x scales with
-			// _facingDirection and half the offset. It also overwrites the _raycastOrigin field.
-			_raycastOrigin.x = m_brain.transform.position.x + _facingDirection.x * DetectionOriginOffset.x / 2f;
+			// The gizmo origin is the detection origin that ComputeRaycastOrigin uses. It also
+			// overwrites the _raycastOrigin field.
+			_raycastOrigin.x = m_brain.transform.position.x + DetectionOriginOffset.x;
 			_raycastOrigin.y = m_brain.transform.position.y + DetectionOriginOffset.y;
 			
 			// we draw our circle

@@ -16,8 +16,8 @@ namespace ELLEDEX
 		/// </summary>
 		public override void OnEnterState()
 		{
-			// Each entry starts a new coroutine without stopping earlier ones. An older one
-			// finishing can clear m_isStay early.
+			// Each entry stops the earlier stay first, so an older one cannot clear m_isStay early.
+			StopAllCoroutines();
 			StartCoroutine(StayCoroutine(m_duration));
 		}
 

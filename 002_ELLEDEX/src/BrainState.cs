@@ -63,7 +63,7 @@ namespace ELLEDEX
             // entry.
             foreach (BrainAction action in m_actions)
             {
-                action.OnEnterState(m_context);
+                if (action != null) action.OnEnterState(m_context);
             }
             foreach (BrainTransition transition in m_transitions)
             {
@@ -81,7 +81,7 @@ namespace ELLEDEX
         {
             foreach (BrainAction action in m_actions)
             {
-                action.OnExitState(m_context);
+                if (action != null) action.OnExitState(m_context);
             }
             foreach (BrainTransition transition in m_transitions)
             {

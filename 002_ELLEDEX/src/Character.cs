@@ -245,8 +245,8 @@ namespace ELLEDEX
 			// ---Show---
 			ConfAssetEquip config = equipItem.EquipConfig;
 		
-			// The sprite is updated before the equip manager is asked. If it refuses, the visual
-			// has already changed.
+			// The equip manager is asked first, so a refused item leaves the visual as it was.
+			if (!m_equipManager.EquipItem(this, equipItem, pos, force)) return false;
 			switch (pos)
 			{
 				case EquipPos.Hair:
@@ -276,7 +276,7 @@ namespace ELLEDEX
 				default:
 					break;
 			}
-			return m_equipManager.EquipItem(this, equipItem, pos, force);
+			return true;
 		}
 		
 		public virtual bool UnequipItem(EquipPos pos)

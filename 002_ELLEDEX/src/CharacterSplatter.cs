@@ -29,9 +29,9 @@ namespace ELLEDEX
 			}
 			else
 			{
-				// On desktop the direction is from this object to the mouse. It is not normalized,
-				// so the offset grows with mouse distance.
-				attackDirection = (Vector2)(SingletonMonoBehaviour<LevelManager>.Instance.MouseWorldPosition() - transform.position);
+				// On desktop the direction is from this object to the mouse, normalized, so the
+				// offset does not grow with mouse distance.
+				attackDirection = ((Vector2)(SingletonMonoBehaviour<LevelManager>.Instance.MouseWorldPosition() - transform.position)).normalized;
 			}
 			
 			// Splatter is pushed along the direction by m_splatOffset. A zero direction places it

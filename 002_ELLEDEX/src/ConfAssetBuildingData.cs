@@ -113,7 +113,7 @@ namespace ELLEDEX
         /// <returns></returns>
         public bool IsMaxLevel()
         {
-            return PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this) >= m_maxLevel;
+            return PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this) >= GetMaxLevel();
         }
     }
 }

@@ -30,9 +30,9 @@ namespace ELLEDEX
             // its position and rotation.
             m_projectile = GameObject.Instantiate(m_attackPrefab,  m_attackPrefab.transform.position, m_attackPrefab.transform.rotation);
             
-            // When the owner is mirrored, the projectile is turned 180° around Y and its X angle
-            // is negated so that it faces the other way.
-            if (m_owner.transform.localScale.x < 0)
+            // When the owner's body is mirrored, the projectile is turned 180° around Y and its X
+            // angle is negated so that it faces the other way.
+            if (m_owner.Body.localScale.x < 0)
             {
                 Vector3 barrageWarEuler = m_attackPrefab.transform.rotation.eulerAngles;
                 m_projectile.transform.localEulerAngles = new Vector3(-barrageWarEuler.x, barrageWarEuler.y + 180f, barrageWarEuler.z);

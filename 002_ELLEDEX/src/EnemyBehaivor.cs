@@ -37,6 +37,7 @@ namespace ELLEDEX
 
         [SerializeField]
         private Transform _body;
+        public Transform Body => _body;
 
         public BossHealthBar healthBar;
 

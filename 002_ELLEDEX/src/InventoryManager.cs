@@ -325,7 +325,7 @@ namespace ELLEDEX
 
         /// <summary>
         /// Each list entry takes one unit. Every entry is looked up before anything is changed, so
-        /// one missing material leaves all counts untouched. An empty list succeeds.
+        /// one missing or short material leaves all counts untouched. An empty list succeeds.
         /// </summary>
         public bool RemoveTechMaterial(List<ConfAssetItemTechMaterial> configs)
         {
@@ -338,9 +338,9 @@ namespace ELLEDEX
             for (int i = 0; i < configs.Count; i++)
             {
                 // A repeated config finds the same item each time, so that item is decremented
-                // once per repeat. This pass does not check that enough units exist.
+                // once per repeat, and it must hold a unit for each.
                 Item item = FindItemByID(configs[i].m_id, ItemType.TechMaterial);
-                if (item == null)
+                if (item == null || removeList.FindAll(x => x == item).Count >= item.m_count)
                 {
                     return false;
                 }

@@ -22,6 +22,10 @@ namespace ELLEDEX
         private RectTransform _itemParent;
 
         private List<UIGridPlayerActiveSkill> _listGrid = new List<UIGridPlayerActiveSkill>();
+        /// <summary>
+        /// Building skills of a kind already listed, waiting to take over its slot.
+        /// </summary>
+        private List<ActiveSkill> _sharedList = new List<ActiveSkill>();
         public UnityEngine.Events.UnityEvent OnSkillCast;
 
         public void OnRestart()
@@ -60,7 +64,10 @@ namespace ELLEDEX
                 // A building skill whose config id is already listed is not added again, so
                 // several buildings of one kind share one slot.
                 if (skill.m_conf.m_isBuildingSkill && _list.Exists(x => x.m_conf.m_id == skill.m_conf.m_id))
+                {
+                    _sharedList.Add(skill);
                     return;
+                }
 
                 _list.Add(skill);
 
@@ -70,10 +77,15 @@ namespace ELLEDEX
             }
             else
             {
-                // Removing a skill that is not in the list is a no-op for both the list and the
-                // grids.
+                // A skill waiting on a shared slot just leaves the wait. Removing a listed one hands
+                // its slot to a waiting building of the same kind, if one still stands.
+                if (_sharedList.Remove(skill))
+                    return;
                 _list.Remove(skill);
                 RefreshDelete(skill);
+                var next = _sharedList.Find(x => x.m_conf.m_id == skill.m_conf.m_id);
+                if (_sharedList.Remove(next))
+                    OnBuildActiveSkill(next, true);
             }
         }
 

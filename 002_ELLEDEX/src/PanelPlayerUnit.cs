@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using I2.Loc;
 using UnityEngine;
 
@@ -32,7 +33,8 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// A type is removed even if another standing factory still offers it.
+        /// Each factory takes away its own entry of a type, so a type stays while another standing
+        /// factory still offers it.
         /// </summary>
         private void OnUnityFactoryDestroy(UnitFactory factory)
         {
@@ -54,11 +56,9 @@ namespace ELLEDEX
             var ships = factory.ConfAssetShips;
             for (var i = 0; i < ships.Count; i++)
             {
-                // Each unit type appears once, however many factories offer it.
-                if (!_unitList.Contains(ships[i]))
-                {
-                    _unitList.Add(ships[i]);
-                }
+                // Each factory adds its own entry; the panel shows each unit type once, however
+                // many factories offer it.
+                _unitList.Add(ships[i]);
             }
 
             Refresh();
@@ -75,7 +75,7 @@ namespace ELLEDEX
                 Destroy(child.gameObject);
             }
 
-            foreach (var item in _unitList)
+            foreach (var item in _unitList.Distinct())
             {
                 var obj = Instantiate(_itemPrefab, _itemParent);
                 obj.SetData(item, onMoneyNeed, onPopNeed);

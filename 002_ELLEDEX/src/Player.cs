@@ -266,13 +266,6 @@ namespace ELLEDEX
                         EquipWeaponItem weapon = new EquipWeaponItem(
                             PersistentSingleton<GameManager>.Instance.GetConfAssetEquipWeapon(item.id));
                         PersistentSingleton<GameManager>.Instance.InventoryManager.AddItem(weapon);
-                        if (item.isEquipped)
-                        {
-                            // Equipping happens before the saved attributes are assigned below.
-                            // The effect recalculation in EquipItem therefore runs while the
-                            // weapon still holds its config attributes.
-                            EquipItem(weapon, (EquipPos)item.bagIndex, false);
-                        }
 
                         // Saved attribute lists replace the item's own lists only when they are
                         // non-empty. An empty saved list keeps the attributes built from config.
@@ -284,6 +277,13 @@ namespace ELLEDEX
                         if (item.randomAttributes.m_list.Count > 0)
                         {
                             weapon.m_randomAttributes = item.randomAttributes;
+                        }
+
+                        if (item.isEquipped)
+                        {
+                            // Equipping comes after the saved attributes are assigned above, so
+                            // the effect recalculation in EquipItem counts them.
+                            EquipItem(weapon, (EquipPos)item.bagIndex, false);
                         }
                     }
                     else if (item.equipType != EquipType.Face)

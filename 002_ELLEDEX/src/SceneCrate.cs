@@ -58,6 +58,8 @@ namespace ELLEDEX
         /// </summary>
         public override void TakeDamage(long damage, Vector3 hitPoint, Vector2 hitDirection)
         {
+            // A broken crate waiting for its destruction takes no more hits, so it dies once.
+            if (m_hp <= 0) return;
             m_hp--;
             if (m_hp <= 0)
             {

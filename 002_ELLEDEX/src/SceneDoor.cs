@@ -30,8 +30,8 @@ namespace ELLEDEX
         }
         private void OnScoreChanged(int score)
         {
-            // Any score change opens the door once; the score value itself is ignored.
-            if (this.m_opened) return;
+            // The door opens once, when the score reaches m_needScore.
+            if (this.m_opened || score < m_needScore) return;
             this.m_opened = true;
             // Skipping Play while already in "Open" keeps the animation from restarting at its
             // first frame.

@@ -59,7 +59,7 @@ public class ShowByKillMonster : MonoBehaviour
             m_deadEnemy += 3;
         }
 
-        // sum accumulates only the counts of items already shown, in list order.
+        // sum accumulates the counts of items shown, in list order.
         var sum = 0;
         foreach (var item in _list)
         {
@@ -68,12 +68,13 @@ public class ShowByKillMonster : MonoBehaviour
                 sum += item.m_count;
                 continue;
             }
-            // Several items can reveal on a single kill. Because sum does not grow inside this
-            // loop, each newly shown item is judged without the others' counts.
+            // Several items can reveal on a single kill. A newly shown item's count joins sum, so
+            // each later item is judged on its cumulative threshold.
             if (m_deadEnemy >= item.m_count + sum)
             {
                 item.m_gameObject.SetActive(true);
                 item.m_alreadyShow = true;
+                sum += item.m_count;
                 GameEvent.OnShowByKillMonster.Invoke(item);
             }
         }

@@ -23,7 +23,7 @@ namespace ELLEDEX
             if (_targetPlayer)
             {
                 // With no player controller or player, the target becomes null.
-                _skill.m_target = PersistentSingleton<PlayerController>.Instance?.Player.transform;
+                _skill.m_target = PersistentSingleton<PlayerController>.Instance?.Player?.transform;
             }
         }
 

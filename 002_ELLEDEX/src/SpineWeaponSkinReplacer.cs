@@ -57,7 +57,8 @@ public class SpineWeaponSkinReplacer : MonoBehaviour
 
         Spine.AtlasRegion region = new Spine.AtlasRegion();
         region.name = skinName;
-        region.page = new Spine.AtlasPage { rendererObject = sprite.texture };
+        // The renderer draws a page through its material, so the texture goes into one.
+        region.page = new Spine.AtlasPage { rendererObject = new Material(Shader.Find("Sprites/Default")) { mainTexture = sprite.texture } };
         // The UVs cover the whole texture, not the sprite rect. The entire texture is drawn,
         // stretched to the rect's size.
         region.u = 0;

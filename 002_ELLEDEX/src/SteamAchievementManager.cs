@@ -173,14 +173,14 @@ public class SteamAchievementManager : MonoBehaviour
         m_UserStatsReceived = Callback<UserStatsReceived_t>.Create(OnUserStatsReceived);
         m_UserStatsStored = Callback<UserStatsStored_t>.Create(OnUserStatsStored);
         m_UserAchievementStored = Callback<UserAchievementStored_t>.Create(OnAchievementStored);
-        // Cached values are read now and re-read when Steam reports received stats.
-        LoadStat();
         if (m_resetStats)
         {
             // A debug option that wipes all stats and achievements, including unlocked ones, on
             // each enable.
             SteamUserStats.ResetAllStats(true);
         }
+        // Cached values are read now, after any reset, and re-read when Steam reports received stats.
+        LoadStat();
     }
 
     /// <summary>
@@ -215,6 +215,9 @@ public class SteamAchievementManager : MonoBehaviour
         GameEvent.OnLevelPassed -= OnLevelPassed;
         GameEvent.OnPlayerDead -= OnPlayerDead;
         GameEvent.OnBuildingCreate -= OnBuildingCreate;
+        m_UserStatsReceived?.Dispose();
+        m_UserStatsStored?.Dispose();
+        m_UserAchievementStored?.Dispose();
     }
 
     /// <summary>

@@ -86,7 +86,10 @@ namespace ELLEDEX
 			// objects.
 			int generatorCount = Random.Range(m_minCount, m_maxCount + 1);
 			int index = 0;
-			while (index < generatorCount)
+			// Rejected spots are tried again, at most as many times as the map has cells, so a map
+			// with no room left ends the loop instead of hanging it.
+			int tries = tileMap.cellBounds.size.x * tileMap.cellBounds.size.y;
+			while (index < generatorCount && tries > 0)
 			{
 				var objGenerator = GetObject();
 				var randomPos = GetRandomPosition(tileMap);
@@ -95,6 +98,7 @@ namespace ELLEDEX
 				{
 					// A rejected spot does not count; in ordered mode the pool index has already
 					// advanced.
+					tries--;
 					continue;
 				}
 

@@ -30,6 +30,8 @@ namespace ELLEDEX
 		private void OnDisable()
 		{
 			GameEvent.OnSpawnUnit -= StartCooldown;
+			// Disabling stops the sweep, so its image is hidden rather than left part filled.
+			_cooldownImage.enabled = false;
 		}
 
 		// 启动冷却

@@ -18,9 +18,8 @@ namespace ELLEDEX
 		private void OnEnable()
 		{
 			GameEvent.OnLevelUp += OnLevelChanged;
-			// Shows 1 on every enable; Start then overwrites it with the player's real level once,
-			// if a player controller exists.
-			m_value.text = "1";
+			// Shows the player's level on every enable, or 1 before a player controller exists.
+			m_value.text = PlayerController.Instance != null ? $"{PlayerController.Instance.Player.Level}" : "1";
 	    }
 
 		private void OnDisable()

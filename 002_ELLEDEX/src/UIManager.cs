@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace ELLEDEX
@@ -127,10 +128,9 @@ namespace ELLEDEX
 		/// <param name="panel"></param>
 		private void OnClose(PanelBase panel)
         {
-			// The top of the stack is popped whichever panel closed, so closing out of order
-			// leaves the stack holding the wrong panels.
-			if (m_showingPanel.Count > 0)
-				m_showingPanel.Pop();
+			// Only the closed panel's entries leave the stack, wherever they stand, so closing out
+			// of order or twice keeps the other panels' places.
+			m_showingPanel = new Stack<PanelBase>(m_showingPanel.Where(x => x != panel).Reverse());
 
 			// Game input returns only when no panel is stacked and skill selection is hidden.
 			if (m_showingPanel.Count == 0 && !this._panelSkillSelect.gameObject.activeSelf)
@@ -157,7 +157,7 @@ namespace ELLEDEX
         {
 			Debug.Log($"打开面板{panelName}");
 			// A cached panel skips OnInit and only runs OnOpen. It is also pushed again, so
-			// opening a panel that is already open adds a second stack entry.
+			// opening a panel that is already open adds a second stack entry; its close takes both.
 			if(m_allOpenPanels.TryGetValue(panelName, out var panel))
             {
 				panel.OnOpen();
@@ -201,9 +201,9 @@ namespace ELLEDEX
             {
 				return;
             }
-			// Removing the entry does not destroy the GameObject here; it only forgets the
-			// instance so the next Open creates a new one.
+			// The instance is destroyed and forgotten, so the next Open creates a new one.
 			m_allOpenPanels.Remove(panelName);
+			Destroy(panel.gameObject);
 		}
 
 		/// <summary>
@@ -213,7 +213,6 @@ namespace ELLEDEX
         {
 			CloseSkillSelectPanel();
 			// Close is called without destroy, so the dictionary is not changed during the loop.
-			// Each Close pops the stack, even for panels that were not open.
 			foreach(var kv in m_allOpenPanels)
             {
 				Close(kv.Key);

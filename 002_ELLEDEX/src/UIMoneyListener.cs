@@ -6,7 +6,7 @@ namespace ELLEDEX
 {
 	/// <summary>
 	/// Shows one currency. While a build tool is active it appends the cost of the tool's first
-	/// cost entry in red.
+	/// cost entry in red, when that entry is paid in this currency.
 	/// </summary>
 	public class UIMoneyListener : MonoBehaviour
 	{
@@ -81,20 +81,20 @@ namespace ELLEDEX
 		{
 			_tool = tool;
 
-			// Only the first cost entry is shown; other entries are ignored. A price of zero
-			// leaves plain text.
+			// Only the first cost entry is shown, and only on its own currency; other entries are
+			// ignored. A price of zero leaves plain text.
 			int price = 0;
 			if(tool is RoadBuilder)
 	        {
 				RoadBuilder builder = tool as RoadBuilder;
-				if(builder.Road.Cost.Length > 0)
+				if(builder.Road.Cost.Length > 0 && builder.Road.Cost[0].Item == _item)
 	            {
 					price = builder.Road.Cost[0].Quantity;
 				}
 			}else if(tool is BuildingBuilder)
 	        {
 				BuildingBuilder builder = tool as BuildingBuilder;
-				if(builder.BuildingInfo.Cost.Length > 0)
+				if(builder.BuildingInfo.Cost.Length > 0 && builder.BuildingInfo.Cost[0].Item == _item)
 	            {
 					price = builder.BuildingInfo.Cost[0].Quantity;
 				}

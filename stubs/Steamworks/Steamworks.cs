@@ -67,6 +67,9 @@ namespace Steamworks
             return cb;
         }
 
+        /// <summary>Ends the registration: T no longer reaches its handler.</summary>
+        public void Dispose() => s_registered.Remove(this);
+
         internal static void Raise(T param)
         {
             foreach (var cb in s_registered.ToArray())

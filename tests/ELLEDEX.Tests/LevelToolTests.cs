@@ -54,7 +54,7 @@ namespace ELLEDEX.Tests
         }
 
         [Fact]
-        public void ThePainterPaintsEachCellTheDragLandsOnWhileTheButtonIsHeld()
+        public void ThePainterPaintsEachCellTheDragCrossesWhileTheButtonIsHeld()
         {
             var camera = StartBuilder();
             var grass = AssetData.Load<WeightedRandomTile>("Tiles/Floor");
@@ -72,7 +72,7 @@ namespace ELLEDEX.Tests
 
             Assert.Same(grass, map.GetTile(new Vector3Int(2, 1, 0)));
             Assert.Same(grass, map.GetTile(new Vector3Int(4, 1, 0)));
-            Assert.Null(map.GetTile(new Vector3Int(3, 1, 0)));
+            Assert.Same(grass, map.GetTile(new Vector3Int(3, 1, 0)));
             Assert.Null(map.GetTile(new Vector3Int(6, 1, 0)));
             Assert.Contains(map.GetSprite(new Vector3Int(2, 1, 0)).name, new[] { "Art/Tiles/Grass", "Art/Tiles/Flowers" });
         }

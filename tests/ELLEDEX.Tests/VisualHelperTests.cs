@@ -62,11 +62,11 @@ namespace ELLEDEX.Tests
             chaser.TakeDamage(5, at, Vector2.right);
             chaser.TakeDamage(15, at, Vector2.right);
 
-            // The killing blow splatters as a hit, then as a death; a hit lies a tenth of the way to the mouse.
+            // The killing blow splatters as a hit, then as a death; a hit lies a tenth of a unit toward the mouse.
             Assert.Equal(3, splats.Count);
             var mouse = Camera.main.ScreenToWorldPoint(Mouse.current.position.ReadValue());
             mouse.z = 0;
-            Assert.True(Vector3.Distance(splats[0].position, at + 0.1f * (mouse - at)) < 0.01f);
+            Assert.True(Vector3.Distance(splats[0].position, at + 0.1f * (mouse - at).normalized) < 0.01f);
             Assert.True(splats[0].position.x > at.x);
             Assert.Equal(Color.red, splats[0].color.Value);
             Assert.Equal((at, (Vector3?)null), (splats[2].position, splats[2].direction));

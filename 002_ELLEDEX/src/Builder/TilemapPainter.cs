@@ -32,10 +32,12 @@ namespace ELLEDEX.Builder
                 Vector3Int currentPos = tilemap.WorldToCell(mousePos);
 
                 // Writes only when the cursor changes cell. A fast drag can jump several cells in
-                // one frame, and only the cell it lands on is painted.
+                // one frame, so each cell on the line from the last one is painted.
                 if (currentPos != startPos)
                 {
-                    tilemap.SetTile(currentPos, tileToPaint);
+                    int steps = Mathf.Max(Mathf.Abs(currentPos.x - startPos.x), Mathf.Abs(currentPos.y - startPos.y));
+                    for (int i = 1; i <= steps; i++)
+                        tilemap.SetTile(Vector3Int.RoundToInt(Vector3.Lerp(startPos, currentPos, (float)i / steps)), tileToPaint);
                     startPos = currentPos;
                 }
             }
