@@ -68,6 +68,13 @@ namespace ELLEDEX.Tests
             // The saved barracks is placed again from its builder's prefab, and counts as a building.
             Assert.Equal(new Vector3(4, -3, 0), Object.FindObjectOfType<Barracks>().transform.position);
             Assert.Equal(1, SingletonMonoBehaviour<UnitFactoryManager>.Instance.BuildingCount);
+
+            // A second barracks offers the same ships, which stay on the HUD while one of the two stands.
+            var second = Place<SceneBuilding>(41, 7, -3);
+            second.TakeDamage(10000, second.transform.position, Vector2.zero);
+            Engine.Step(2);
+            Assert.True(second == null);
+            Assert.True(Shows(Units + "GridPlayerUnity(Clone)/Icon image: Art/Item/Ship_201"));
         }
 
         [Fact]
@@ -216,6 +223,23 @@ namespace ELLEDEX.Tests
             Click(Panel + "Build");
             Assert.Equal(40, Gold);
             Assert.Empty(barracks.m_buildQueue);
+
+            // Panels close in any order, each leaving the stack with its own entries: the shop opened
+            // under the panel (clicked twice) closes by its button, and Escape then closes the panel.
+            Click(Home + "Shop");
+            for (int i = 0; i < 2; i++)
+            {
+                Mouse.current.leftButton.Set(true);
+                Engine.Step();
+                Mouse.current.leftButton.Set(false);
+                Engine.Step();
+            }
+            Click(Home + "Shop");
+            Assert.NotNull(UIHost.Find(Panel + "Build"));
+            Press(Key.Escape);
+            Engine.Step();
+            Assert.Null(UIHost.Find(Panel + "Build"));
+            Assert.True(GM.IsInputGameAction());
         }
     }
 }

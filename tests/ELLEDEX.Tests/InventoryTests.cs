@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -52,6 +53,10 @@ namespace ELLEDEX.Tests
             bag.AddItem(GM.m_confTechMaterial[0]);
             bag.AddItem(GM.m_confTechMaterial[1]);
             Assert.Equal(2, bag.FindItemByID(911, ItemType.TechMaterial).m_count);
+            // A recipe takes a held unit for each entry: one unit does not pay for the same material twice.
+            var twice = new List<ConfAssetItemTechMaterial> { GM.m_confTechMaterial[1], GM.m_confTechMaterial[1] };
+            Assert.False(bag.RemoveTechMaterial(twice));
+            Assert.Equal(1, bag.FindItemByID(GM.m_confTechMaterial[1].m_id, ItemType.TechMaterial).m_count);
             ConfAssetBuildingData unlocked = null;
             GameEvent.OnUnLockBuilding += b => unlocked = b;
             Assert.IsType<ItemBuilding>(bag.AddItem(GM.GetConfAssetBuildingData(42)));

@@ -101,6 +101,7 @@ namespace ELLEDEX.Tests
             WaitForScene("Home");
 
             var player = PlayerController.Instance;
+            long hpMax = player.Player.GetAttributeValue(CharacterAttributeName.HpMax);
             Assert.Equal("Player2", player.name);
             Assert.True(Shows("GameManager/Canvas/PanelGamePlay/Home/Title text: 主城"));
             Assert.Null(UIHost.Find("GameManager/Canvas/PanelFade"));
@@ -147,9 +148,19 @@ namespace ELLEDEX.Tests
 
             Engine.Reset();
             Log.Clear();
+            // The equipped pistol's saved attributes count once it is back on.
+            var save = SaveSystem.Load<PlayerSaveData>(GameManager.SaveFile);
+            save.inventoryItems.Single(i => i.id == 701).attributes.m_list.Add(new CharacterAttribute { m_name = CharacterAttributeName.HpMax, m_value = 50 });
+            SaveSystem.Save(SaveSystem.GetSaveFileName(GameManager.SaveFile), save);
             StartToMainMenu();
             Assert.Contains(Log, l => l.text.StartsWith("Successfully load data from"));
             Assert.Equal(2, GM.GetSelectedCharacter().m_id);
+            Click("MainMenu/PanelRoleSelect/Card2");
+            Click(Init + "Start");
+            Click(Init + "Confirm/Yes");
+            Click("MainMenu/PanelRoleSelected/Go");
+            WaitForScene("Home");
+            Assert.Equal(hpMax + 50, PlayerController.Instance.Player.GetAttributeValue(CharacterAttributeName.HpMax));
         }
 
         [Fact]
