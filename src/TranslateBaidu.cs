@@ -171,7 +171,7 @@ namespace ELLEDEX
 
                 #region 获取http响应
                 // Each using block also closes on the early returns inside it.
-                using (var httpResponse = webRequest.GetResponse() as HttpWebResponse)
+                using (var httpResponse = webRequest.GetResponse())
                 {
                     using (var stream = httpResponse.GetResponseStream())
                     {
