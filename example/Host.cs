@@ -104,11 +104,11 @@ public static class Host
             // A list's rows go under the header of its first config's class (or the nearest base that has one).
             var configs = (field.GetValue(GameManager.Instance) as IEnumerable)?.OfType<ICsvData>().Where(printed.Add).ToList();
             var head = configs?.FirstOrDefault()?.GetType();
-            while (head != null && head.GetMethod("CvsHead", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly) == null) head = head.BaseType;
+            while (head != null && head.GetMethod("CsvHead", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly) == null) head = head.BaseType;
             if (head == null) continue;
             output.WriteLine("# " + field.Name);
-            output.WriteLine(head.GetMethod("CvsHead").Invoke(null, null));
-            foreach (var config in configs) output.WriteLine(config.CvsData());
+            output.WriteLine(head.GetMethod("CsvHead").Invoke(null, null));
+            foreach (var config in configs) output.WriteLine(config.CsvData());
         }
     }
 

@@ -143,9 +143,9 @@ namespace ELLEDEX
 			return false;
 		}
 
-		public string CvsData()
+		public string CsvData()
 		{
-			return CvsTool.ListAttribute(m_list);
+			return CsvTool.ListAttribute(m_list);
 		}
 	}
 }

@@ -41,15 +41,15 @@ namespace ELLEDEX
         /// </summary>
         protected ActiveSkillType m_activeSkillType;
 
-        public static string CvsHead()
+        public static string CsvHead()
         {
-            // Four columns are added here, matching the four values CvsData appends, in the same
+            // Four columns are added here, matching the four values CsvData appends, in the same
             // order.
-            return ConfAssetSkill.CvsHead() + ",冷却时间,消耗法力,是否是建筑技能,主动技能类型";
+            return ConfAssetSkill.CsvHead() + ",冷却时间,消耗法力,是否是建筑技能,主动技能类型";
         }
-        public override string CvsData()
+        public override string CsvData()
         {
-            return base.CvsData() + "," +
+            return base.CsvData() + "," +
                 $"{m_coolDown}," +
                 $"{m_mp}," +
                 $"{m_isBuildingSkill}," +

@@ -28,9 +28,9 @@ namespace ELLEDEX
 
         public BuildingInfo BuildingInfo;
 
-        public static string CvsHead()
+        public static string CsvHead()
         {
-            return ConfAssetItem.CvsHead()
+            return ConfAssetItem.CsvHead()
                    + ",领主最小等级"
                    + ",领主最大等级"
                    + ",最大科技等级"
@@ -39,17 +39,17 @@ namespace ELLEDEX
                    + ",升一级科技消耗材料";
         }
 
-        public override string CvsData()
+        public override string CsvData()
         {
-            // Column order must match CvsHead. Each format adds its own trailing comma before the
+            // Column order must match CsvHead. Each format adds its own trailing comma before the
             // material list.
-            return base.CvsData()
+            return base.CsvData()
                    + "," + string.Format("{0},", minLevel)
                    + string.Format("{0},", maxLevel)
                    + string.Format("{0},", m_maxLevel)
                    + string.Format("{0},", m_hp)
                    + string.Format("{0},", m_amount)
-                   + CvsTool.ListTechMaterial(m_materials);
+                   + CsvTool.ListTechMaterial(m_materials);
         }
 
         /// <summary>

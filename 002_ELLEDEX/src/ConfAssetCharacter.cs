@@ -60,7 +60,7 @@ namespace ELLEDEX
         /// <summary>
         /// Always returns an empty string; characters export no CSV columns.
         /// </summary>
-        public string CvsData()
+        public string CsvData()
         {
             return "";
         }

@@ -29,9 +29,9 @@ namespace ELLEDEX
 
         public string DescBase => base.Desc;
 
-        public static string CvsHead()
+        public static string CsvHead()
         {
-            return ConfAssetItem.CvsHead()
+            return ConfAssetItem.CsvHead()
                    + ",外观"
                    + ",职业"
                    + ",装备类型"
@@ -41,17 +41,17 @@ namespace ELLEDEX
                    + ",随机属性组ID";
         }
 
-        public override string CvsData()
+        public override string CsvData()
         {
             var show = m_show ? m_show.name : "";
-            // Eight fields follow the base columns. Their order must stay aligned with CvsHead.
+            // Eight fields follow the base columns. Their order must stay aligned with CsvHead.
             return string.Format("{0},{1},{2},{3},{4},{5},{6},{7}"
-                , base.CvsData()
+                , base.CsvData()
                 , show
                 , m_job
                 , m_equipType
                 , m_quality
-                , m_attributes.CvsData()
+                , m_attributes.CsvData()
                 , m_randomAttributesCount
                 , m_randomAttributesLibId);
         }

@@ -37,25 +37,25 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// Desc and CvsData both need a row with level 1. Without one, GetLevelData returns null
+        /// Desc and CsvData both need a row with level 1. Without one, GetLevelData returns null
         /// and they throw.
         /// </summary>
         public override string Desc => base.Desc + "\n" + GetLevelData(1).m_attributes.GetAttributesText();
 
-        public static new string CvsHead()
+        public static new string CsvHead()
         {
-            return ConfAssetEquip.CvsHead()
+            return ConfAssetEquip.CsvHead()
                    + ",属性"
                    + ",武器预制体"
                    + ",手持类型"
                    + ",伤害分类";
         }
 
-        public override string CvsData()
+        public override string CsvData()
         {
             return string.Format("{0},{1},{2},{3},{4}"
-                , base.CvsData()
-                , GetLevelData(1).m_attributes.CvsData()
+                , base.CsvData()
+                , GetLevelData(1).m_attributes.CsvData()
                 , m_prefab?.name ?? ""
                 , m_handType
                 , m_damageType);

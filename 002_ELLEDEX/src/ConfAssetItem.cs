@@ -42,26 +42,26 @@ namespace ELLEDEX
 
         public ItemType Type => m_type;
 
-        public static string CvsHead()
+        public static string CsvHead()
         {
             return "文件名,ID,物品类型,名称,描述,图标,价格,领主角色ID";
         }
 
         /// <summary>
         /// Name and description are CSV-escaped because they can contain commas. Columns match
-        /// CvsHead.
+        /// CsvHead.
         /// </summary>
-        public virtual string CvsData()
+        public virtual string CsvData()
         {
             return string.Format("{0},{1},{2},{3},{4},{5},{6},{7}",
                 this.name,
                 m_id,
                 m_type,
-                CvsTool.EscapeCsv(Name),
-                CvsTool.EscapeCsv(LocalizationManager.GetTranslation(m_termDesc)),
+                CsvTool.EscapeCsv(Name),
+                CsvTool.EscapeCsv(LocalizationManager.GetTranslation(m_termDesc)),
                 m_icon?.name ?? "",
-                CvsTool.ListMoney(m_price),
-                CvsTool.ListInt(m_roleIdList));
+                CsvTool.ListMoney(m_price),
+                CsvTool.ListInt(m_roleIdList));
         }
     }
 }

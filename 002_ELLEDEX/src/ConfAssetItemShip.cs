@@ -55,10 +55,10 @@ namespace ELLEDEX
 		/// 生成配置表头
 		/// </summary>
 		/// <returns></returns>
-		public static string CvsHead()
+		public static string CsvHead()
 		{
-			// Column order here must match the field order written by CvsData.
-			return ConfAssetItem.CvsHead() + ",兵种," +
+			// Column order here must match the field order written by CsvData.
+			return ConfAssetItem.CsvHead() + ",兵种," +
 				"默认预制体," +
 				"占人口数量," +
 				"局内等级预制体," +
@@ -74,20 +74,20 @@ namespace ELLEDEX
 		/// 生成配置数据
 		/// </summary>
 		/// <returns></returns>
-		public override string CvsData()
+		public override string CsvData()
 		{
-			return base.CvsData() + "," +
+			return base.CsvData() + "," +
 				$"{m_shipType}," +
 				$"{m_prefab?.name}," +
 				$"{m_population}," +
-				CvsTool.ListLevelData(m_levelDatas) + "," +
+				CsvTool.ListLevelData(m_levelDatas) + "," +
 				$"{m_giveCount}," +
 				$"{minLevel}," +
 				$"{maxLevel}," +
 				$"{m_maxTechLevel}," +
-				m_attributesTech.CvsData() + "," +
+				m_attributesTech.CsvData() + "," +
 				$"{m_amountTech}," +
-				CvsTool.ListTechMaterial(m_materials);
+				CsvTool.ListTechMaterial(m_materials);
 		}
 
 		/// <summary>

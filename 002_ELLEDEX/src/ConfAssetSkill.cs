@@ -56,19 +56,19 @@ namespace ELLEDEX
         /// </summary>
         public int m_roleId = -1;
 
-        public static string CvsHead()
+        public static string CsvHead()
         {
             return "文件名,ID,技能类型,名称,描述,图标,领主最小等级,领主最大等级,领主ID";
         }
 
-        public virtual string CvsData()
+        public virtual string CsvData()
         {
             return string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}",
                 this.name,
                 m_id,
                 m_type,
-                CvsTool.EscapeCsv(Name),
-                CvsTool.EscapeCsv(Desc),
+                CsvTool.EscapeCsv(Name),
+                CsvTool.EscapeCsv(Desc),
                 m_icon?.name ?? "",
                 m_minLevel,
                 m_maxLevel,

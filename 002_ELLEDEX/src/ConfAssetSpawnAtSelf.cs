@@ -40,16 +40,16 @@ namespace ELLEDEX
 			public GameObject m_prefab;
 		}
 
-		public static string CvsHead()
+		public static string CsvHead()
 		{
-			return ConfAssetActiveSkill.CvsHead() + ",默认预制体,是否跟随玩家,科技升级数据";
+			return ConfAssetActiveSkill.CsvHead() + ",默认预制体,是否跟随玩家,科技升级数据";
 		}
-		public override string CvsData()
+		public override string CsvData()
 		{
-			return base.CvsData() + "," +
+			return base.CsvData() + "," +
 				$"{m_prefab?.name}," +
 				$"{m_followPlayer}," +
-				CvsTool.ListTechLevelData(m_levelTechDatas);
+				CsvTool.ListTechLevelData(m_levelTechDatas);
 		}
 
 		public ConfAssetSpawnAtSelf()

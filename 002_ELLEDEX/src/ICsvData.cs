@@ -6,7 +6,7 @@ namespace ELLEDEX
     /// </summary>
     public interface ICsvData
     {
-        string CvsData();
+        string CsvData();
     }
 
 }

@@ -30,7 +30,7 @@ namespace ELLEDEX.Tests
         }
 
         /// <summary>The row as header name → cell; the row must have exactly the header's columns.</summary>
-        static Dictionary<string, string> Row(string head, ICsvData config) => Row(head, config.CvsData());
+        static Dictionary<string, string> Row(string head, ICsvData config) => Row(head, config.CsvData());
 
         static Dictionary<string, string> Row(string head, string line)
         {
@@ -70,7 +70,7 @@ namespace ELLEDEX.Tests
             tower.m_termName = "Tower, north";
             tower.m_price = new List<Money> { new Money(MoneyType.Gold, 50), new Money(MoneyType.Clay, 5) };
             tower.m_maxLevel = 7;
-            var building = Row(ConfAssetBuildingData.CvsHead(), tower);
+            var building = Row(ConfAssetBuildingData.CsvHead(), tower);
             Assert.Equal(("Tower, north", "Gold:50;Clay:5"), (building["名称"], building["价格"]));
             Assert.Equal(("1", "100", "7"), (building["领主最小等级"], building["领主最大等级"], building["最大科技等级"]));
         }

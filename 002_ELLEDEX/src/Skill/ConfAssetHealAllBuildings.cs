@@ -8,11 +8,11 @@ namespace ELLEDEX.Skill
     [CreateAssetMenu(fileName = "ConfAssetHealAllBuildings", menuName = "MM/Skill/Active/ConfAssetHealAllBuildings", order = 1)]
     public class ConfAssetHealAllBuildings : ConfAssetActiveSkill
     {
-        public override string CvsData()
+        public override string CsvData()
         {
             // Pads three empty cells so rows line up with the three extra columns that
             // ConfAssetSpawnAtSelf adds to the shared header.
-            return base.CvsData() + ",,,";
+            return base.CsvData() + ",,,";
         }
 
         public ConfAssetHealAllBuildings()

@@ -8,7 +8,7 @@ namespace ELLEDEX
     /// Builds the cells of the config CSV export: each method returns one cell, with a list's
     /// entries joined by ';' and an entry's parts by ':'.
     /// </summary>
-    public static class CvsTool
+    public static class CsvTool
     {
         /// <summary>
         /// A value holding a comma, quote or line break is quoted, with its quotes doubled.
