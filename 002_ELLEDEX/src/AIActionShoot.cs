@@ -14,8 +14,8 @@ namespace ELLEDEX
             {
                 return;
             }
-            Vector2 _direction = (m_brain.Target.position - m_brain.transform.position).normalized;
-            m_brain.AILookTowards(_direction);
+            Vector2 direction = (m_brain.Target.position - m_brain.transform.position).normalized;
+            m_brain.AILookTowards(direction);
             PointTowardsPlayer();
         }
         public void PointTowardsPlayer()

@@ -80,11 +80,10 @@ namespace ELLEDEX
             Vector3 center = m_initialPosition;
             // Samples around the spawn point, not the current position, so patrols stay tethered
             // to where the enemy was born or placed.
-            var robustRandomNode = RandomPointOnGraph(center, patrolRange);
-            if (robustRandomNode != null)
+            var randomNode = RandomPointOnGraph(center, patrolRange);
+            if (randomNode != null)
             {
-                Vector3 v3 = (Vector3)robustRandomNode.position;
-                MoveTo(v3);
+                MoveTo((Vector3)randomNode.position);
             }
             else
             {
@@ -161,7 +160,7 @@ namespace ELLEDEX
         }
 
         /// <summary>
-        /// 改原方法，將行為與決策頻率分開
+        /// 將行為與決策頻率分開
         /// </summary>
         protected virtual void Update()
         {

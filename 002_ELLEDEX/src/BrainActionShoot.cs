@@ -18,11 +18,11 @@ namespace ELLEDEX
         }
         public void PointTowardsPlayer(BrainContext context)
         {
-            IDamageable _playerTarget = context.m_brain.Target;
+            IDamageable target = context.m_brain.Target;
             Vector2 weaponPosition = new Vector2(context.m_brain.transform.position.x,
                                                 context.m_brain.transform.position.y);
-            Vector2 targetPosition = new Vector2(_playerTarget.transform.position.x,
-                                                 _playerTarget.transform.position.y);
+            Vector2 targetPosition = new Vector2(target.transform.position.x,
+                                                 target.transform.position.y);
 
             // Atan2 returns -180..180 degrees, so negative angles are shifted into 0..360, e.g.
             // straight down gives -90 and then 270.

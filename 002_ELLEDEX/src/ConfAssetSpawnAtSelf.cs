@@ -67,8 +67,8 @@ namespace ELLEDEX
 			{
 				GameObject go = GameObject.Instantiate(prefab, pos, Quaternion.identity, PersistentSingleton<ELLEDEX.PlayerController>.Instance.Player.transform);
 				// Only this overload registers the spawn with the player; Cast(Vector3) parents it
-				// but does not call AddFlowSkill.
-				PersistentSingleton<ELLEDEX.PlayerController>.Instance.Player.AddFlowSkill(go);
+				// but does not call AddFollowSkill.
+				PersistentSingleton<ELLEDEX.PlayerController>.Instance.Player.AddFollowSkill(go);
 			}
 			else
 			{
@@ -83,15 +83,14 @@ namespace ELLEDEX
         /// </summary>
         public override void Cast(Vector3 position)
         {
-            Vector3 pos = position;
 			var prefab = GetPrefab();
             if (m_followPlayer)
 			{
-				GameObject.Instantiate(prefab, pos, Quaternion.identity, PersistentSingleton<ELLEDEX.PlayerController>.Instance.Player.transform);
+				GameObject.Instantiate(prefab, position, Quaternion.identity, PersistentSingleton<ELLEDEX.PlayerController>.Instance.Player.transform);
             }
 			else
 			{
-                GameObject.Instantiate(prefab, pos, Quaternion.identity);
+                GameObject.Instantiate(prefab, position, Quaternion.identity);
             }
         }
 
@@ -106,8 +105,7 @@ namespace ELLEDEX
             {
                 return m_prefab;
             }
-            // The cast selects the TechManager.GetLevel overload for active skills.
-            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel((ConfAssetActiveSkill)this);
+            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this);
             var data = m_levelTechDatas.Find(x => x.m_level == level);
             if (data != null)
 			{
@@ -127,7 +125,7 @@ namespace ELLEDEX
             {
                 return m_mp;
             }
-            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel((ConfAssetActiveSkill)this);
+            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this);
             var data = m_levelTechDatas.Find(x => x.m_level == level);
             if (data != null)
             {
@@ -147,7 +145,7 @@ namespace ELLEDEX
             {
                 return m_coolDown;
             }
-            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel((ConfAssetActiveSkill)this);
+            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this);
             var data = m_levelTechDatas.Find(x => x.m_level == level);
             if (data != null)
             {
@@ -180,7 +178,7 @@ namespace ELLEDEX
 
         public TechLevelData GetNextLevelData()
         {
-            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel((ConfAssetActiveSkill)this);
+            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this);
 
             // Returns null when no entry exists for level + 1, which callers treat as being at max
             // level.
@@ -189,7 +187,7 @@ namespace ELLEDEX
 
         public TechLevelData GetCurrentLevelData()
         {
-            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel((ConfAssetActiveSkill)this);
+            int level = PersistentSingleton<GameManager>.Instance.TechManager.GetLevel(this);
 
             return m_levelTechDatas.Find(x => x.m_level == level);
         }

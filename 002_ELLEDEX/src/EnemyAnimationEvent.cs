@@ -34,8 +34,8 @@ namespace ELLEDEX
             // angle is negated so that it faces the other way.
             if (m_owner.Body.localScale.x < 0)
             {
-                Vector3 barrageWarEuler = m_attackPrefab.transform.rotation.eulerAngles;
-                m_projectile.transform.localEulerAngles = new Vector3(-barrageWarEuler.x, barrageWarEuler.y + 180f, barrageWarEuler.z);
+                Vector3 prefabEuler = m_attackPrefab.transform.rotation.eulerAngles;
+                m_projectile.transform.localEulerAngles = new Vector3(-prefabEuler.x, prefabEuler.y + 180f, prefabEuler.z);
             }
             
             m_projectile.SetActive(true);

@@ -26,13 +26,13 @@ namespace ELLEDEX
             // maximum.
             for (int i = 0; i < EquipConfig.m_attributes.m_list.Count; i++)
             {
-                CharacterAttribute temp = EquipConfig.m_attributes.m_list[i];
-                long num = temp.m_value;
-                if (temp.m_isRandom)
+                CharacterAttribute attribute = EquipConfig.m_attributes.m_list[i];
+                long value = attribute.m_value;
+                if (attribute.m_isRandom)
                 {
-                    num = (long)UnityEngine.Random.Range((float)temp.m_randomMin, (float)temp.m_randomMax);
+                    value = (long)UnityEngine.Random.Range((float)attribute.m_randomMin, (float)attribute.m_randomMax);
                 }
-                m_attributes.SetAttributeValue(temp.m_name, num, true);
+                m_attributes.SetAttributeValue(attribute.m_name, value, true);
             }
             // Replaces the empty manager from the field initializer with the config's random
             // attributes.

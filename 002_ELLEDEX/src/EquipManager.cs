@@ -6,9 +6,9 @@ namespace ELLEDEX
     {
         public Dictionary<EquipPos, EquipItem> m_equipItems = new Dictionary<EquipPos, EquipItem>();
 
-        public EquipItem GetEquipItem(EquipPos type)
+        public EquipItem GetEquipItem(EquipPos pos)
         {
-            if (m_equipItems.TryGetValue(type, out EquipItem ret))
+            if (m_equipItems.TryGetValue(pos, out EquipItem ret))
             {
                 return ret;
             }

@@ -30,8 +30,7 @@ namespace ELLEDEX
         /// </summary>
         public override bool Fire()
         {
-            var isFire = base.Fire();
-            if (!isFire) return false;
+            if (!base.Fire()) return false;
 
             if (m_isCooldown) return false;
 
@@ -45,9 +44,9 @@ namespace ELLEDEX
                 StartCoroutine(ReloadCoroutine());
             else
             {
-                var pv = m_conf.GetLevelData(m_level).GetAttribute(CharacterAttributeName.MagazineCapacity);
+                var fullCapacity = m_conf.GetLevelData(m_level).GetAttribute(CharacterAttributeName.MagazineCapacity);
                 if (m_owner is Player)
-                    PersistentSingleton<GameManager>.Instance.UIManager.PanelGamePlay.m_panelMagazine.UpdateStats(m_magazineCapacity, pv);
+                    PersistentSingleton<GameManager>.Instance.UIManager.PanelGamePlay.m_panelMagazine.UpdateStats(m_magazineCapacity, fullCapacity);
             }
 
             // Runs for every accepted shot, including the one that empties the magazine.
@@ -131,9 +130,9 @@ namespace ELLEDEX
 
             // Opens the panel with the current round count against the full capacity for this
             // level.
-            var pv = m_conf.GetLevelData(m_level).GetAttribute(CharacterAttributeName.MagazineCapacity);
+            var fullCapacity = m_conf.GetLevelData(m_level).GetAttribute(CharacterAttributeName.MagazineCapacity);
             if (m_owner is Player)
-                PersistentSingleton<GameManager>.Instance.UIManager.PanelGamePlay.m_panelMagazine.Open(m_magazineCapacity, pv);
+                PersistentSingleton<GameManager>.Instance.UIManager.PanelGamePlay.m_panelMagazine.Open(m_magazineCapacity, fullCapacity);
         }
 
         private void OnDisable()

@@ -25,10 +25,10 @@ namespace ELLEDEX
 		/// <summary>
 		/// The floor parent is the object whose Tilemap component is read.
 		/// </summary>
-		public void SetGeneratorParent(Transform rootParent, GameObject foorParent)
+		public void SetGeneratorParent(Transform rootParent, GameObject floorParent)
 		{
 			m_rootParent = rootParent;
-			m_floorParent = foorParent;
+			m_floorParent = floorParent;
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace ELLEDEX
 {
     /// <summary>
-    /// 游戏通用才用系统的消息系统
+    /// 游戏通用采用系统的消息系统
     /// </summary>
     public static class GameEvent
     {
@@ -22,7 +22,7 @@ namespace ELLEDEX
         public static Action<int> OnItemShopSelected = new Action<int>(delegate (int index) { });
 
         /// <summary>
-        /// 装备现在
+        /// 使用装备
         /// </summary>
         public static Action<EquipItem, EquipPos> UseEquip = new Action<EquipItem, EquipPos>(delegate (EquipItem equip, EquipPos pos) { });
 
@@ -52,7 +52,7 @@ namespace ELLEDEX
         public static Action<Money, long> OnMoneyChangedUI = new Action<Money, long>(delegate (Money money, long amount) { });
 
         /// <summary>
-        /// 当前血量
+        /// 玩家属性（当前值、最大值）变化：血量与法力
         /// </summary>
         public static Action<CharacterAttributeName, long, long> OnPlayerAttributeChanged = new Action<CharacterAttributeName, long, long>(delegate (CharacterAttributeName attributeName, long currentValue, long maxValue) { });
 
@@ -147,12 +147,12 @@ namespace ELLEDEX
         /// <summary>
         /// 创建工厂
         /// </summary>
-        public static Action<UnitFactory> OnUnityFactoryBuild = new Action<UnitFactory>(delegate (UnitFactory factory) { });
+        public static Action<UnitFactory> OnUnitFactoryBuild = new Action<UnitFactory>(delegate (UnitFactory factory) { });
 
         /// <summary>
         /// 销毁工厂
         /// </summary>
-        public static Action<UnitFactory> OnUnityFactoryDestroy = new Action<UnitFactory>(delegate (UnitFactory factory) { });
+        public static Action<UnitFactory> OnUnitFactoryDestroy = new Action<UnitFactory>(delegate (UnitFactory factory) { });
 
         /// <summary>
         /// 建造建筑

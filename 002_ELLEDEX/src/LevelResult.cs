@@ -19,25 +19,25 @@ public class LevelResult : MonoBehaviour
 
     public void OnEnable()
     {
-        int num = LevelManager.Instance.DeadEnemy;
-        int num2 = LevelManager.Instance.DeadBoss;
+        int deadEnemy = LevelManager.Instance.DeadEnemy;
+        int deadBoss = LevelManager.Instance.DeadBoss;
         long goldAmount = LevelManager.Instance.GoldAmount;
-        击杀敌军.text = num.ToString();
+        击杀敌军.text = deadEnemy.ToString();
         建筑留存.text = UnitFactoryManager.Instance.BuildingCount.ToString();
         配件补给.text = PlayerController.Instance.Player.WeaponCount.ToString();
         获得资源.text = goldAmount.ToString();
-        击杀领主.text = num2.ToString();
+        击杀领主.text = deadBoss.ToString();
         本局用时.text = timer.GetElapsedTimeString();
         // Score = buildings×100 + weapons×10 + bosses×500. For example, 3 buildings, 5 weapons and
         // 1 boss give 300 + 50 + 500 = 850. Kills and gold are shown but not scored.
-        long num3 = UnitFactoryManager.Instance.BuildingCount * 100 + PlayerController.Instance.Player.WeaponCount * 10 + num2 * 500;
+        long totalScore = UnitFactoryManager.Instance.BuildingCount * 100 + PlayerController.Instance.Player.WeaponCount * 10 + deadBoss * 500;
         // The panel awards and saves Tech every time it is enabled, so showing it twice pays the
         // score twice.
-        GameManager.Instance.MoneyManager.AddMoney(MoneyType.Tech, num3);
+        GameManager.Instance.MoneyManager.AddMoney(MoneyType.Tech, totalScore);
         GameManager.Instance.Save();
-        分数总计.text = num3.ToString();
+        分数总计.text = totalScore.ToString();
         // The achievement listener receives the score as an int.
-        GameEvent.OnTotalScore.Invoke((int)num3);
+        GameEvent.OnTotalScore.Invoke((int)totalScore);
 
         bool playerDead = PlayerController.Instance.Player.IsDead();
         // When the player is dead, the close button stays disabled, so this panel cannot be

@@ -22,21 +22,21 @@ namespace ELLEDEX
 
         private void OnEnable()
         {
-            GameEvent.OnUnityFactoryBuild += OnUnityFactoryBuild;
-            GameEvent.OnUnityFactoryDestroy += OnUnityFactoryDestroy;
+            GameEvent.OnUnitFactoryBuild += OnUnitFactoryBuild;
+            GameEvent.OnUnitFactoryDestroy += OnUnitFactoryDestroy;
         }
 
         private void OnDisable()
         {
-            GameEvent.OnUnityFactoryBuild -= OnUnityFactoryBuild;
-            GameEvent.OnUnityFactoryDestroy -= OnUnityFactoryDestroy;
+            GameEvent.OnUnitFactoryBuild -= OnUnitFactoryBuild;
+            GameEvent.OnUnitFactoryDestroy -= OnUnitFactoryDestroy;
         }
 
         /// <summary>
         /// Each factory takes away its own entry of a type, so a type stays while another standing
         /// factory still offers it.
         /// </summary>
-        private void OnUnityFactoryDestroy(UnitFactory factory)
+        private void OnUnitFactoryDestroy(UnitFactory factory)
         {
             var ships = factory.ConfAssetShips;
             for (var i = 0; i < ships.Count; i++)
@@ -51,7 +51,7 @@ namespace ELLEDEX
             Refresh();
         }
 
-        private void OnUnityFactoryBuild(UnitFactory factory)
+        private void OnUnitFactoryBuild(UnitFactory factory)
         {
             var ships = factory.ConfAssetShips;
             for (var i = 0; i < ships.Count; i++)

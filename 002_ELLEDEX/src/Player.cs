@@ -44,11 +44,11 @@ namespace ELLEDEX
         private Collider2D m_collider2D;
         private Coroutine m_regenCoroutine;
 
-        private List<GameObject> _flowSkillList = new List<GameObject>();
+        private List<GameObject> _followSkillList = new List<GameObject>();
 
-        public void AddFlowSkill(GameObject skill)
+        public void AddFollowSkill(GameObject skill)
         {
-            _flowSkillList.Add(skill);
+            _followSkillList.Add(skill);
         }
 
         // 获取武器总数量
@@ -387,26 +387,26 @@ namespace ELLEDEX
             {
                 case GameEffectType.BuildingCount:
                 {
-                    EffectBuildingCount irEffect = new EffectBuildingCount(effect);
-                    irEffect.CastTo(this);
+                    EffectBuildingCount gameEffect = new EffectBuildingCount(effect);
+                    gameEffect.CastTo(this);
                     break;
                 }
                 case GameEffectType.Population:
                 {
-                    EffectPopulation irEffect = new EffectPopulation(effect);
-                    irEffect.CastTo(this);
+                    EffectPopulation gameEffect = new EffectPopulation(effect);
+                    gameEffect.CastTo(this);
                     break;
                 }
                 case GameEffectType.PlayerLevel:
                 {
-                    EffectPlayerLevel irEffect = new EffectPlayerLevel(effect);
-                    irEffect.CastTo(this);
+                    EffectPlayerLevel gameEffect = new EffectPlayerLevel(effect);
+                    gameEffect.CastTo(this);
                     break;
                 }
                 case GameEffectType.WeaponCount:
                 {
-                    EffectWeaponCount irEffect = new EffectWeaponCount(effect);
-                    irEffect.CastTo(this);
+                    EffectWeaponCount gameEffect = new EffectWeaponCount(effect);
+                    gameEffect.CastTo(this);
                     break;
                 }
             }
@@ -495,8 +495,8 @@ namespace ELLEDEX
                     // Mana left over is turned back into absorbed damage by integer division, so a
                     // remainder below _shieldParam absorbs nothing. With 35 mana and 4 damage, 3
                     // points are absorbed and 1 reaches HP.
-                    long _damage = m_mp / _shieldParam;
-                    damage -= _damage;
+                    long absorbedDamage = m_mp / _shieldParam;
+                    damage -= absorbedDamage;
                     m_mp = 0;
                     DestroyShield();
                     GameEvent.OnPlayerAttributeChanged.Invoke(CharacterAttributeName.MaxMana, m_mp,
@@ -799,7 +799,7 @@ namespace ELLEDEX
         {
             // The scene weapon limit is 6 and the attribute weapon limit is 16, compared with >=
             // so the count never goes past them through these checks.
-            return m_sceneWeaponManager.GetWeaponCount() >= 6;
+            return m_sceneWeaponManager.GetWeaponCount() >= SceneWeaponManager.MAX_WEAPON_COUNT;
         }
 
         public bool IsAttributeWeaponFull()
@@ -840,14 +840,14 @@ namespace ELLEDEX
         /// </summary>
         public void ClearWeapon()
         {
-            // Flow skills are destroyed and the list is cleared, so ClearWeapon can be called
+            // Follow skills are destroyed and the list is cleared, so ClearWeapon can be called
             // again safely with no stale references.
-            foreach (var skill in _flowSkillList)
+            foreach (var skill in _followSkillList)
             {
                 Destroy(skill);
             }
 
-            _flowSkillList.Clear();
+            _followSkillList.Clear();
             m_sceneWeaponManager.Clear();
             m_attributeWeaponManager.Clear();
         }
@@ -859,8 +859,7 @@ namespace ELLEDEX
 
         public override bool AddEquipWeapon(ConfAssetEquipWeapon config, EquipPos pos)
         {
-            var val = base.AddEquipWeapon(config, pos);
-            if (!val)
+            if (!base.AddEquipWeapon(config, pos))
             {
                 return false;
             }
@@ -882,8 +881,7 @@ namespace ELLEDEX
 
         public override bool RemoveEquipWeapon(EquipPos pos)
         {
-            var val = base.RemoveEquipWeapon(pos);
-            if (!val)
+            if (!base.RemoveEquipWeapon(pos))
             {
                 return false;
             }

@@ -108,14 +108,14 @@ namespace ELLEDEX
                 }
 
                 var spawn = m_spawnList[Random.Range(0, m_spawnList.Count)];
-                var enemy = SingletonMonoBehaviour<EnemyManager>.Instance
+                var brain = SingletonMonoBehaviour<EnemyManager>.Instance
                     .SpawnEnemy(poolItem.Config.GetPrefab(), spawn.position)
                     .GetComponent<Brain>();
 
                 // The spawned object may lack a Brain; then no born position is set.
-                if (enemy)
+                if (brain)
                 {
-                    enemy.SetBornPosition(spawn.position);
+                    brain.SetBornPosition(spawn.position);
                 }
 
 

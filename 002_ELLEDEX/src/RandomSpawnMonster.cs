@@ -43,10 +43,10 @@ namespace ELLEDEX
             {
                 // The effect goes under the same parent at the same local position, so it lines up
                 // with the spawn point.
-                GameObject m_gameObject = GameObject.Instantiate(m_effect);
-                m_gameObject.transform.parent = transform.parent;
-                m_gameObject.transform.localPosition = transform.localPosition;
-                m_gameObject.SetActive(true);
+                GameObject effect = GameObject.Instantiate(m_effect);
+                effect.transform.parent = transform.parent;
+                effect.transform.localPosition = transform.localPosition;
+                effect.SetActive(true);
             }
             Spawn();
         }
@@ -111,11 +111,11 @@ namespace ELLEDEX
                     // destroyed.
                     task.WaitForCompletion(); // 在这一帧执行掉耗时
 
-                    var m_gameObject = task.Result;
+                    var monster = task.Result;
 
-                    m_gameObject.transform.parent = m_transformParent;
-                    m_gameObject.transform.localPosition = m_localPosition;
-                    m_gameObject.SetActive(true);
+                    monster.transform.parent = m_transformParent;
+                    monster.transform.localPosition = m_localPosition;
+                    monster.SetActive(true);
 
                     break;
                 }

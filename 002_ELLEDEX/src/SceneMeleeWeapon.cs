@@ -22,10 +22,10 @@ namespace ELLEDEX
         {
             // The hit point is the enemy's own position. The push direction points from the weapon
             // to the enemy.
-            var damageToEnenmy = GetDamage(enemy, enemy.transform.position);
+            var damageToEnemy = GetDamage(enemy, enemy.transform.position);
             var selfPosition = transform.position;
             Vector2 direction = (enemy.transform.position - selfPosition).normalized;
-            enemy.TakeDamage(damageToEnenmy, enemy.transform.position, direction);
+            enemy.TakeDamage(damageToEnemy, enemy.transform.position, direction);
 
             // Turns the effect's forward axis along the hit direction.
             PoolManager.Release(m_hitVFX, enemy.transform.position, Quaternion.LookRotation(direction));

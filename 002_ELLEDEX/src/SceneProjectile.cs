@@ -30,12 +30,12 @@ namespace ELLEDEX
         protected virtual void HitDamageable(IDamageable enemy)
         {
             // Damage is always m_damage, whatever the target.
-            var damageToEnenmy = GetDamage(enemy);
+            var damageToEnemy = GetDamage(enemy);
             var selfPosition = transform.position;
             Vector2 direction = (enemy.transform.position - selfPosition).normalized;
             // Unlike the melee weapon, the hit point is the projectile's position, not the
             // enemy's.
-            enemy.TakeDamage(damageToEnenmy, selfPosition, direction);
+            enemy.TakeDamage(damageToEnemy, selfPosition, direction);
 
             PoolManager.Release(m_hitVFX, selfPosition, Quaternion.LookRotation(direction));
             PersistentSingleton<GameManager>.Instance.AudioManager.PlayRandomSFX(m_hitSFX);

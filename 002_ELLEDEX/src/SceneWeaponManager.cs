@@ -17,15 +17,15 @@ namespace ELLEDEX
             { "Player Projectile", 9 },
             { "Enemy Projectile", 12 },
         };
-        private List<SceneWeaponHolder> m_weaponsHoler = new List<SceneWeaponHolder>();
+        private List<SceneWeaponHolder> m_weaponsHolder = new List<SceneWeaponHolder>();
 
         public List<SceneWeaponHolder> GetHolders()
         {
-            return m_weaponsHoler;
+            return m_weaponsHolder;
         }
         public int GetWeaponCount()
         {
-            return m_weaponsHoler.Count;
+            return m_weaponsHolder.Count;
         }
         private bool IsTrigger()
         {
@@ -41,20 +41,20 @@ namespace ELLEDEX
             {
                 return;
             }
-            foreach (SceneWeaponHolder holder in m_weaponsHoler)
+            foreach (SceneWeaponHolder holder in m_weaponsHolder)
             {
                 holder.Weapon.Fire(owner);
             }
         }
         public void RemoveWeapon(int id)
         {
-            foreach (SceneWeaponHolder weapon in m_weaponsHoler)
+            foreach (SceneWeaponHolder weapon in m_weaponsHolder)
             {
                 // Removing from the list inside foreach works only because the method returns
                 // right after.
                 if (weapon.Weapon.SceneWeaponID == id)
                 {
-                    m_weaponsHoler.Remove(weapon);
+                    m_weaponsHolder.Remove(weapon);
                     // Listeners still get a live object, since Destroy takes effect at the end of
                     // the frame.
                     GameEvent.OnSceneWeaponRemove.Invoke(weapon);
@@ -65,13 +65,13 @@ namespace ELLEDEX
         }
         public void RemoveWeapon(SceneWeaponHolder weapon)
         {
-            m_weaponsHoler.Remove(weapon);
+            m_weaponsHolder.Remove(weapon);
             GameEvent.OnSceneWeaponRemove.Invoke(weapon);
             Destroy(weapon.gameObject);
         }
         public SceneWeaponHolder GetWeapon(int id)
         {
-            return m_weaponsHoler.Find((x) => x.Weapon.SceneWeaponID == id);
+            return m_weaponsHolder.Find((x) => x.Weapon.SceneWeaponID == id);
         }
         /// <summary>
         /// If a weapon with this id exists and has a next level, that level replaces it. Otherwise
@@ -85,42 +85,42 @@ namespace ELLEDEX
                 conf = existWeapon.Weapon.NextLevelConf;
                 RemoveWeapon(existWeapon);
             }
-            SceneWeaponHolder category;
+            SceneWeaponHolder holder;
             // Rotation-following weapons become children so they turn and flip with this
             // transform. The rest only track its position through the holder.
             if (conf.m_prefab.Weapon.FollowRotation)
             {
-                category = Instantiate(conf.m_prefab, transform);
+                holder = Instantiate(conf.m_prefab, transform);
             }
             else
             {
-                category = Instantiate(conf.m_prefab);
-                category.SetParent(transform);
+                holder = Instantiate(conf.m_prefab);
+                holder.SetParent(transform);
             }
-            category.SetOwner(character);
-            category.Weapon.SetTargetLayer(m_targetLayer);
+            holder.SetOwner(character);
+            holder.Weapon.SetTargetLayer(m_targetLayer);
             // Activated explicitly in case the prefab is stored inactive.
-            category.gameObject.SetActive(true);
-            m_weaponsHoler.Add(category);
-            GameEvent.OnSceneWeaponAdd.Invoke(category);
+            holder.gameObject.SetActive(true);
+            m_weaponsHolder.Add(holder);
+            GameEvent.OnSceneWeaponAdd.Invoke(holder);
         }
         public void SetRotation(float angle)
         {
-            foreach (SceneWeaponHolder holder in m_weaponsHoler)
+            foreach (SceneWeaponHolder holder in m_weaponsHolder)
             {
                 holder.Weapon.SetRotation(angle);
             }
         }
         public void HideWeapon()
         {
-            foreach (SceneWeaponHolder holder in m_weaponsHoler)
+            foreach (SceneWeaponHolder holder in m_weaponsHolder)
             {
                 holder.gameObject.SetActive(false);
             }
         }
         public void ShowWeapon()
         {
-            foreach (SceneWeaponHolder holder in m_weaponsHoler)
+            foreach (SceneWeaponHolder holder in m_weaponsHolder)
             {
                 holder.gameObject.SetActive(true);
             }
@@ -128,11 +128,11 @@ namespace ELLEDEX
         public void Clear()
         {
             // Backwards because RemoveWeapon removes the entry from this list.
-            for (int i = m_weaponsHoler.Count - 1; i >= 0; i--)
+            for (int i = m_weaponsHolder.Count - 1; i >= 0; i--)
             {
-                RemoveWeapon(m_weaponsHoler[i]);
+                RemoveWeapon(m_weaponsHolder[i]);
             }
-            m_weaponsHoler.Clear();
+            m_weaponsHolder.Clear();
         }
     }
 }

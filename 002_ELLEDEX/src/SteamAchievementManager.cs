@@ -95,7 +95,7 @@ public class SteamAchievementManager : MonoBehaviour
        };
 
     // 💡 通关阈值：第 5、11、15 位全部置 1
-    private const int TARGET_MASK = 34848;
+    private const int TARGET_MASK = (int)(LevelPassMask.LV1_5 | LevelPassMask.LV2_6 | LevelPassMask.LV3_4);
 
     /// <summary>
     /// GetAchievement returns the first entry whose ID matches.
@@ -190,8 +190,8 @@ public class SteamAchievementManager : MonoBehaviour
     {
         foreach (AchievementData data in m_Achievements)
         {
-            bool flag = SteamUserStats.GetAchievement(data.m_eAchievementID.ToString(), out data.m_bAchieved);
-            if (flag)
+            bool ret = SteamUserStats.GetAchievement(data.m_eAchievementID.ToString(), out data.m_bAchieved);
+            if (ret)
             {
                 data.m_strName = SteamUserStats.GetAchievementDisplayAttribute(data.m_eAchievementID.ToString(), "name");
                 data.m_strDescription = SteamUserStats.GetAchievementDisplayAttribute(data.m_eAchievementID.ToString(), "desc");
@@ -309,13 +309,13 @@ public class SteamAchievementManager : MonoBehaviour
         switch (levelName)
         {
             case LevelPassMask.LV1_5:
-                newMask |= (1 << 5);
+                newMask |= (int)LevelPassMask.LV1_5;
                 break;
             case LevelPassMask.LV2_6:
-                newMask |= (1 << 11);
+                newMask |= (int)LevelPassMask.LV2_6;
                 break;
             case LevelPassMask.LV3_4:
-                newMask |= (1 << 15);
+                newMask |= (int)LevelPassMask.LV3_4;
                 break;
 
             default:
@@ -489,8 +489,8 @@ public class SteamAchievementManager : MonoBehaviour
             SteamUserStats.SetStat(TASK_COMPLETE, m_taskComplete);
             SteamUserStats.SetStat(TECH_BUILDING, m_techBuilding41Level);
             SteamUserStats.SetStat(TOTAL_SCORE, m_totalScore);
-            bool flag = SteamUserStats.StoreStats();
-            m_bStoreStats = !flag;
+            bool success = SteamUserStats.StoreStats();
+            m_bStoreStats = !success;
         }
     }
 
@@ -560,10 +560,10 @@ public class SteamAchievementManager : MonoBehaviour
             else if (EResult.k_EResultInvalidParam == pCallback.m_eResult)
             {
                 Debug.Log("StoreStats - some failed to validate");
-                UserStatsReceived_t userStatsReceived_t = default(UserStatsReceived_t);
-                userStatsReceived_t.m_eResult = EResult.k_EResultOK;
-                userStatsReceived_t.m_nGameID = (ulong)m_GameID;
-                OnUserStatsReceived(userStatsReceived_t);
+                UserStatsReceived_t callback = default(UserStatsReceived_t);
+                callback.m_eResult = EResult.k_EResultOK;
+                callback.m_nGameID = (ulong)m_GameID;
+                OnUserStatsReceived(callback);
             }
             else
             {

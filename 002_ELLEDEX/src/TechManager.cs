@@ -31,13 +31,13 @@ namespace ELLEDEX
         /// </summary>
         public long GetBuildingMaxHp(int id)
         {
-            var myBuilding1 = PersistentSingleton<GameManager>.Instance.GetConfAssetBuildingData(id);
-            if (!myBuilding1)
+            var building = PersistentSingleton<GameManager>.Instance.GetConfAssetBuildingData(id);
+            if (!building)
             {
                 return 0;
             }
 
-            return myBuilding1.GetMaxHp();
+            return building.GetMaxHp();
         }
 
         public int GetLevel(ConfAssetBuildingData config)
@@ -157,13 +157,13 @@ namespace ELLEDEX
                     skillType = key,
                 };
 
-                foreach (var (level, index) in value)
+                foreach (var (skillId, level) in value)
                 {
                     typeData.skills.Add(
                         new SaveSkillLevel
                         {
-                            skillId = level,
-                            level = index
+                            skillId = skillId,
+                            level = level
                         }
                     );
                 }

@@ -31,12 +31,12 @@ namespace ELLEDEX
         {
             // Registers on every enable but unregisters only on destroy, so a disable and enable
             // registers it twice.
-            GameEvent.OnUnityFactoryBuild(this);
+            GameEvent.OnUnitFactoryBuild(this);
         }
 
         private void OnDestroy()
         {
-            GameEvent.OnUnityFactoryDestroy(this);
+            GameEvent.OnUnitFactoryDestroy(this);
         }
         private void OnTriggerEnter2D(Collider2D collision)
         {

@@ -15,16 +15,16 @@ namespace ELLEDEX
 
         private void OnEnable()
         {
-            GameEvent.OnUnityFactoryBuild += OnUnityFactoryBuild;
-            GameEvent.OnUnityFactoryDestroy += OnUnityFactoryDestroy;
+            GameEvent.OnUnitFactoryBuild += OnUnitFactoryBuild;
+            GameEvent.OnUnitFactoryDestroy += OnUnitFactoryDestroy;
             GameEvent.OnSceneBuildingBuild += OnBuildingCreate;
             GameEvent.OnSceneBuildingDestroy += OnBuildingDestroy;
         }
 
         private void OnDisable()
         {
-            GameEvent.OnUnityFactoryBuild -= OnUnityFactoryBuild;
-            GameEvent.OnUnityFactoryDestroy -= OnUnityFactoryDestroy;
+            GameEvent.OnUnitFactoryBuild -= OnUnitFactoryBuild;
+            GameEvent.OnUnitFactoryDestroy -= OnUnitFactoryDestroy;
             GameEvent.OnSceneBuildingBuild -= OnBuildingCreate;
             GameEvent.OnSceneBuildingDestroy -= OnBuildingDestroy;
         }
@@ -44,7 +44,7 @@ namespace ELLEDEX
             GameEvent.OnSceneBuildingCountChange();
         }
 
-        private void OnUnityFactoryDestroy(UnitFactory factory)
+        private void OnUnitFactoryDestroy(UnitFactory factory)
         {
             _factories.Remove(factory);
         }
@@ -52,7 +52,7 @@ namespace ELLEDEX
         /// <summary>
         /// No duplicate check; a factory registered twice stays listed after one removal.
         /// </summary>
-        private void OnUnityFactoryBuild(UnitFactory factory)
+        private void OnUnitFactoryBuild(UnitFactory factory)
         {
             _factories.Add(factory);
         }
