@@ -14,7 +14,7 @@ namespace ELLEDEX
         {
             base.OnAdd();
             PersistentSingleton<PlayerController>.Instance.Player.AddAttributeWeapon(m_config as ConfAssetAttributeWeapon);
-            // 添加成功自但需要从背包删除
+            // 添加成功后需要从背包删除
             PersistentSingleton<GameManager>.Instance.InventoryManager.RemoveItem(this);
         }
     }

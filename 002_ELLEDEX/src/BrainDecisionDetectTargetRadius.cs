@@ -42,8 +42,8 @@ namespace ELLEDEX
         {
             DecisionDetectTargetParameters detectTargetParameters = new DecisionDetectTargetParameters();
             detectTargetParameters._potentialTargets = new List<Transform>();
-            // The buffer is allocated per state entry, so the scan in OnOverlapCircleNonAlloc does
-            // not allocate each tick.
+            // The buffer is allocated per state entry, so the OverlapCircleNonAlloc scan in
+            // GetPotentialTargets does not allocate each tick.
             detectTargetParameters._results = new Collider2D[OverlapMaximum];
             // A zero timestamp makes the first Decide after entry scan immediately.
             detectTargetParameters._lastTargetCheckTimestamp = 0f;

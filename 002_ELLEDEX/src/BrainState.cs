@@ -38,7 +38,7 @@ namespace ELLEDEX
         BrainContext m_context;
 
         /// <summary>
-        /// Initialises this state. This is called by the AIBrain.
+        /// Initialises this state. This is called by the Brain.
         /// </summary>
         /// <param name="brain">Brain.</param>
         public virtual void Initialization(Brain brain, Animator animator)

@@ -118,8 +118,8 @@ namespace ELLEDEX
 				// 场景2：普通属性（百分比格式：10% 显示为 0.1，15.55% 显示为 0.1555）
 				else if (IsPercent(item.m_name))
 				{
-					// 调整：直接除以 10000（10.00% → 0.1，15.55% → 0.1555）
-					float percentValue = item.m_value / 10000f; 
+					// 直接除以 PERCENT_FACTOR（10.00% → 0.1，15.55% → 0.1555）
+					float percentValue = item.m_value / (float)Character.PERCENT_FACTOR; 
 					// 转字符串：保留4位小数
 					string percentStr = percentValue.ToString("F4"); 
 					str.Append(item.GetNameText()).Append(" ").Append(percentStr).AppendLine();

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ELLEDEX
 {
     /// <summary>
-    /// 场景武器配置表
+    /// 装备武器配置表
     /// </summary>
     [CreateAssetMenu(fileName = "ConfAssetEquipWeapon_", menuName = "ELLEDEX/Weapon/ConfAssetEquipWeapon", order = 1)]
     public class ConfAssetEquipWeapon : ConfAssetEquip

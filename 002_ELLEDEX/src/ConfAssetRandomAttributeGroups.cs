@@ -45,8 +45,8 @@ namespace ELLEDEX
 			/// 给randomValue赋值走完整个序列：if (randomValue <= probability[i++]) return i;
 			/// 概率权重函数：w[i]=randomSeed
 			/// randomSeed=Random(0~w)
-			/// w是一个数字，标识概率函数最出来的总权重
-			/// randomSeed随机数,范围是权重，这个权重determine是那个随机函数
+			/// w是一个数字，标识概率函数算出来的总权重
+			/// randomSeed随机数,范围是总权重，它落在哪个区间就选中哪一项
 			/// 例如总权重wColor=65
 			/// 这是三种颜色的概率，wColor由三个概率求出，面积越大，命中概率越高
 			/// 三种颜色概率，wColor=65是：（50红色概率，10绿色概率，5蓝色概率）

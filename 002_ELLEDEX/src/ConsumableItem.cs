@@ -14,7 +14,7 @@ namespace ELLEDEX
         {
             base.OnAdd();
             (m_config as ConfAssetConsumable).Use();
-            // 添加成功自但需要从背包删除(暂时)
+            // 添加成功但需要从背包删除(暂时)
             PersistentSingleton<GameManager>.Instance.InventoryManager.RemoveItem(this);
         }
     }

@@ -10,19 +10,19 @@ namespace ELLEDEX
         /// </summary>
         None=0,
         /// <summary>
-        /// 表示 物理类型 slash
+        /// 表示 物理伤害
         /// </summary>
         Physical=1,
         /// <summary>
-        /// 表示 Explosive explosion 
+        /// 表示 爆炸伤害
         /// </summary>
         Explosive=2,
         /// <summary>
-        /// 表示 Elemental 
+        /// 表示 元素伤害
         /// </summary>
         Elemental=3,
         /// <summary>
-        /// 表示  - energetic
+        /// 表示 能量伤害
         /// </summary>
         Energetic=4
     }

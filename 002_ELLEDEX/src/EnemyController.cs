@@ -19,7 +19,7 @@ namespace ELLEDEX
         private float m_lastTargetCheckTimestamp;
 
         [SerializeField]
-        public float endReachedDistanceSqr = 0.2f; // 结束点距离
+        public float endReachedDistanceSqr = 0.2f; // 结束点距离的平方
 
         private EnemyStateMachine m_stateMachine;
 

@@ -8,7 +8,7 @@ namespace ELLEDEX
     /// </summary>
     public class EquipWeaponManager : MonoBehaviour
     {
-        // Player Projectile 9, Enemy Projectile 12
+        // Projectile layer: PlayerBullet 10, EnemyBullet 11
         [SerializeField]
         protected int m_targetLayer;
 

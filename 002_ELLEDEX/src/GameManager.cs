@@ -496,8 +496,6 @@ namespace ELLEDEX
 
         private void OnSceneLoaded()
         {
-            var currentScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
-            bool isHome = currentScene.name.Equals(m_home);
             if (PlayerController.Instance != null)
             {
                 PlayerController.Instance.OnSceneChange();

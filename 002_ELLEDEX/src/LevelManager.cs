@@ -9,14 +9,12 @@ namespace ELLEDEX
     /// </summary>
     public class LevelManager : SingletonMonoBehaviour<LevelManager>
     {
-        /// <summary>
-        /// Per-level tallies; nothing here resets the score, kills or gold.
-        /// </summary>
         private Camera m_mainCamera;
         /// <summary>
         /// The z = 0 plane facing +Z; mouse rays are projected onto it to get world points.
         /// </summary>
         private Plane m_plane = new Plane(Vector3.forward, new Vector3(0, 0, 0));
+        // Per-level tallies; nothing here resets the score, kills or gold.
         private int m_score;
         private int m_deadEnemy;
         private int m_deadBoss;

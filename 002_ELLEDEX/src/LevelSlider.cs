@@ -12,8 +12,8 @@ public class LevelSlider : MonoBehaviour
     const string KEY = "STAR_LORD_LEVEL_DIFFICULTY";
     private void Awake()
     {
-        // The first run defaults to 1. The slider's range must include every stored value.
-        var levelDifficulty = PlayerPrefs.GetInt(KEY, 1);
+        // The first run defaults to Easy. The slider's range must include every stored value.
+        var levelDifficulty = PlayerPrefs.GetInt(KEY, (int)LevelDifficulty.Easy);
         _sliderLevelDifficulty.value = levelDifficulty;
         GameManager.Instance.LevelDifficulty = (LevelDifficulty)levelDifficulty;
         // A stored None becomes Easy in GameManager only. The slider still shows the raw stored

@@ -158,8 +158,7 @@ namespace ELLEDEX
             // All entries must be affordable; the first shortfall returns false.
             foreach (var opt in moneyList)
             {
-                var ret = IsEnoughMoney(opt);
-                if (ret == false)
+                if (!IsEnoughMoney(opt))
                 {
                     return false;
                 }

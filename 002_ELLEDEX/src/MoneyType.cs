@@ -4,7 +4,7 @@ using System;
 namespace ELLEDEX
 {
     /// <summary>
-    /// Serializable so currency fields save by number; reordering would change saved values.
+    /// Saved by number, so the explicit values must not change.
     /// </summary>
     [Serializable]
     public enum MoneyType

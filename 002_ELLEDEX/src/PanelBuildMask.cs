@@ -32,7 +32,6 @@ public class PanelBuildMask : MonoBehaviour
 
 
         // Saves on every real close. If no IGameSaver is registered, nothing is saved.
-        var _baseSaver = Dependencies.Get<IGameSaver>();
-        _baseSaver?.Save();
+        Dependencies.Get<IGameSaver>()?.Save();
     }
 }

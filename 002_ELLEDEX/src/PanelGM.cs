@@ -132,7 +132,7 @@ namespace ELLEDEX
             ConfAssetPassiveSkill passiveSkillConf = PersistentSingleton<GameManager>.Instance.GetConfAssetPassiveSkill(passiveID);
             // The as cast yields null instead of throwing if the passive config is not a
             // ConfAssetAddAttribute.
-            PersistentSingleton<GameManager>.Instance.m_passiveSkillManager.Add((object)passiveSkillConf as ConfAssetAddAttribute);
+            PersistentSingleton<GameManager>.Instance.m_passiveSkillManager.Add(passiveSkillConf as ConfAssetAddAttribute);
             GameEvent.OnSelectPassiveSkill.Invoke();
         }
 

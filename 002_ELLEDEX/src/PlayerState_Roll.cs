@@ -10,8 +10,7 @@ namespace ELLEDEX
         public override void Enter()
         {
             // stateName is set before base.Enter so base.Enter sees the dash animation name.
-            string animationName = PersistentSingleton<PlayerController>.Instance.Player.GetDashStateName();
-            stateName = animationName;
+            stateName = PersistentSingleton<PlayerController>.Instance.Player.GetDashStateName();
             base.Enter();
             if (m_rollVFX != null)
             {

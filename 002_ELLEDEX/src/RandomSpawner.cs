@@ -44,7 +44,7 @@ namespace ELLEDEX
             // 生成指定数量的物品
             for (int i = 0; i < itemCount; i++)
             {
-                // 从随机化后的列表中取出第一个点
+                // 从随机化后的列表中取出第 i 个点
                 Transform spawnPoint = availablePoints[i];
 
                 // 在选定的位置生成物品

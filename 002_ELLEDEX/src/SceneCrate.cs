@@ -71,7 +71,7 @@ namespace ELLEDEX
             {
                 // Example: with 4 sprites, the first hit leaves hp 3, so index 1. Hp 1 gives index
                 // 3.
-                int spriteIndex = (int)m_sprites.Length - (int)m_hp;
+                int spriteIndex = m_sprites.Length - (int)m_hp;
 
                 spriteIndex = Mathf.Clamp(spriteIndex, 0, m_sprites.Length - 1);
                 m_spriteRenderer.sprite = m_sprites[spriteIndex];

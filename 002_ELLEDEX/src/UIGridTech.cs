@@ -57,7 +57,7 @@ namespace ELLEDEX
                     Show(ship.m_icon, TechManager.GetLevel(ship));
                     break;
                 case ConfAssetSpawnAtSelf activeSkill:
-                    Show(activeSkill.m_icon, TechManager.GetLevel((ConfAssetActiveSkill)activeSkill));
+                    Show(activeSkill.m_icon, TechManager.GetLevel(activeSkill));
                     break;
             }
         }

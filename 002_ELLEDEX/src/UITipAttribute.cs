@@ -19,7 +19,7 @@ namespace ELLEDEX
 
         public void OpenCurrentLevel(ConfAssetSpawnAtSelf activeSkill)
         {
-            Open(TechManager.GetLevel((ConfAssetActiveSkill)activeSkill));
+            Open(TechManager.GetLevel(activeSkill));
             _rowMp.Open($"{activeSkill.GetCostMp()}");
             _rowCoolDown.Open($"{activeSkill.GetCoolDown()}");
         }

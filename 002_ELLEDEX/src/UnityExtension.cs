@@ -21,8 +21,8 @@ namespace ELLEDEX
 
         public static bool Contains(this LayerMask layers, GameObject gameObject)
         {
-            // Tests the mask bit for the object's layer: an object on layer 3 checks bit 8 (1 <<
-            // 3).
+            // Tests the mask bit for the object's layer: an object on layer 3 checks bit 3
+            // (1 << 3, value 8).
             return (layers.value & (1 << gameObject.layer)) != 0;
         }
 

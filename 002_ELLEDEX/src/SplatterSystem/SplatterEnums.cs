@@ -28,7 +28,7 @@ namespace SplatterSystem
     public enum ColorMode
     {
         /// <summary>
-        /// List presumably picks from fixed colors; Continuous varies color along a range.
+        /// List picks from fixed colors; Continuous varies color along a range.
         /// </summary>
         List,
         Continuous
