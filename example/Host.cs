@@ -15,19 +15,19 @@ using UnityEngine.Tilemaps;
 
 public static class Host
 {
-    /// <summary>The checkout's root: the folder that holds 002_ELLEDEX/Assets, searched upward from here.</summary>
+    /// <summary>The checkout's root: the folder that holds Assets, searched upward from here.</summary>
     public static string FindRoot(string from)
     {
         for (var dir = new DirectoryInfo(from); dir != null; dir = dir.Parent)
-            if (Directory.Exists(Path.Combine(dir.FullName, "002_ELLEDEX", "Assets"))) return dir.FullName;
-        throw new DirectoryNotFoundException("002_ELLEDEX/Assets not found above " + from);
+            if (Directory.Exists(Path.Combine(dir.FullName, "Assets"))) return dir.FullName;
+        throw new DirectoryNotFoundException("Assets not found above " + from);
     }
 
     /// <summary>Starts the player: data, settings, scene table, then the first scene.</summary>
     public static void Start(string root, string scene = "GameStart")
     {
         Engine.Reset();
-        AssetData.Root = Path.Combine(root, "002_ELLEDEX", "Assets");
+        AssetData.Root = Path.Combine(root, "Assets");
         ProjectSettings.Load(Path.Combine(AssetData.Root, "ProjectSettings.json"));
         SceneTable.LoadFile(Path.Combine(root, "example", "scenes.json"));
         SceneManager.activeSceneChanged -= OnActiveSceneChanged;
