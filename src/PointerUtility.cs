@@ -53,7 +53,7 @@ namespace ELLEDEX
                 }
             }
 
-            // 没有找到任何指针设备，返回デフォルト値
+            // 没有找到任何指针设备，返回false
             return false;
         }
 
